@@ -1,0 +1,32 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using Core.Mes.ServerFrameWork;
+
+namespace Core.Mes.ServerManager
+{
+    public class RemotingGate
+    {
+        private ServerConfigure _servConf = null;
+
+        public RemotingGate(ServerConfigure _servCfg)
+        {
+            _servConf = _servCfg;
+            StartServer();
+        }
+
+        public void StartServer()
+        {
+            //Tcp채널
+            IDictionary props = new Hashtable();
+            props["port"] = _servConf.ServerPort;
+
+            RemotingConfiguration.CustomErrorsMode = System.Runtime.Remoting.CustomErrorsModes.Off;
+
+            ChannelServices.RegisterChannel(new TcpChannel(Convert.ToInt32(props["port"])), false);
+        }
+    }
+}
