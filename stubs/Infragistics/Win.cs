@@ -1,0 +1,122 @@
+// Stand-in for the commercial grid/toolbar control library the client forms were built on,
+// written from the callers only (gaps/infragistics.md): shared appearance settings, enums and
+// value lists. Appearance-only settings are kept and, where simple, applied; otherwise ignored.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Infragistics.Win
+{
+    public enum DefaultableBoolean { Default, True, False }
+    public enum ButtonDisplayStyle { Always, Never, OnMouseEnterEditorOrDropDown }
+    public enum DropDownStyle { DropDown, DropDownList }
+    public enum GradientAlignment { Element }
+    public enum GradientStyle { None, Horizontal, Vertical, VerticalBump }
+    public enum HAlign { Default, Left, Center, Right }
+    public enum HeaderStyle { Standard, XPThemed, WindowsXPCommand }
+    public enum TextTrimming { None, EllipsisCharacter, EllipsisWord }
+    public enum UIElementBorderStyle { None, Etched, Dotted, Solid, RaisedSoft }
+
+    /// <summary>Appearance settings bag; Changed lets the owning control repaint.</summary>
+    public class Appearance
+    {
+        Color backColor, backColor2, borderColor, foreColor;
+        HAlign textHAlign;
+        internal event EventHandler Changed;
+        void Set<T>(ref T field, T value) { field = value; Changed?.Invoke(this, EventArgs.Empty); }
+
+        public Color BackColor { get => backColor; set => Set(ref backColor, value); }
+        public Color BackColor2 { get => backColor2; set => Set(ref backColor2, value); }
+        public Color BorderColor { get => borderColor; set => Set(ref borderColor, value); }
+        public Color ForeColor { get => foreColor; set => Set(ref foreColor, value); }
+        public HAlign TextHAlign { get => textHAlign; set => Set(ref textHAlign, value); }
+        public GradientStyle BackGradientStyle { get; set; }
+        public GradientAlignment BackGradientAlignment { get; set; }
+        public HAlign ImageHAlign { get; set; }
+        public TextTrimming TextTrimming { get; set; }
+    }
+
+    /// <summary>What a grid column's ValueList accepts.</summary>
+    public interface IValueList { }
+
+    public class ValueListItem
+    {
+        public ValueListItem() { }
+        internal ValueListItem(object dataValue, string displayText) { DataValue = dataValue; DisplayText = displayText; }
+        public object DataValue { get; set; }
+        public string DisplayText { get; set; }
+        public override string ToString() => DisplayText ?? (DataValue == null ? "" : DataValue.ToString());
+    }
+
+    public class ValueListItemsCollection : IEnumerable
+    {
+        readonly List<ValueListItem> items = new List<ValueListItem>();
+        internal event EventHandler Changed;
+        void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
+
+        public int Count => items.Count;
+        public ValueListItem this[int index] => items[index];
+        public ValueListItem Add(ValueListItem item) { items.Add(item); OnChanged(); return item; }
+        public ValueListItem Add(object dataValue, string displayText) => Add(new ValueListItem(dataValue, displayText));
+        public ValueListItem Add(object dataValue) => Add(new ValueListItem(dataValue, dataValue == null ? "" : dataValue.ToString()));
+        public void Clear() { items.Clear(); OnChanged(); }
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+
+        internal int IndexOfValue(object value)
+        {
+            for (int i = 0; i < items.Count; i++)
+                if (SameValue(items[i].DataValue, value)) return i;
+            return -1;
+        }
+
+        internal static bool SameValue(object a, object b)
+        {
+            if (a == null || a is DBNull) return b == null || b is DBNull;
+            if (b == null || b is DBNull) return false;
+            return a.Equals(b) || a.ToString() == b.ToString();
+        }
+    }
+
+    public class ValueList : IValueList
+    {
+        public ValueList() { }
+        public ValueList(int id) { Id = id; }
+        internal int Id { get; }
+        internal string Key { get; set; }
+        public ValueListItemsCollection ValueListItems { get; } = new ValueListItemsCollection();
+
+        /// <summary>Display text for a stored value, or null when no item carries it.</summary>
+        internal string TextOf(object value)
+        {
+            int i = ValueListItems.IndexOfValue(value);
+            return i < 0 ? null : ValueListItems[i].ToString();
+        }
+    }
+
+    public class ValueListsCollection : IEnumerable
+    {
+        readonly List<ValueList> lists = new List<ValueList>();
+        internal event EventHandler Changed;
+
+        public ValueList this[string key] => lists.Find(l => l.Key == key);
+        public bool Exists(string key) => this[key] != null;
+        public ValueList Add(string key)
+        {
+            var list = new ValueList { Key = key };
+            lists.Add(list);
+            list.ValueListItems.Changed += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
+            return list;
+        }
+        public void AddRange(ValueList[] values)
+        {
+            foreach (var v in values)
+            {
+                lists.Add(v);
+                v.ValueListItems.Changed += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
+            }
+        }
+        internal ValueList ById(int id) => lists.Find(l => l.Id == id);
+        public IEnumerator GetEnumerator() => lists.GetEnumerator();
+    }
+}
