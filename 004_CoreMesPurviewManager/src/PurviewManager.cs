@@ -4,7 +4,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Data;
 using Core.Mes.ServerFrameWork;
 using Core.Mes.IBaseInterface;
-using DBManager;
 using System.IO;
 using System.Xml;
 

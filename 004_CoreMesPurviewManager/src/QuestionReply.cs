@@ -156,7 +156,7 @@ namespace Core.Mes.PurviewManager
                     oParams[i] = Args[i];
                 }
 
-                int iRecord = DBManager.ExecuteNonQuery(sProcName, CommandType.StoredProcedure, pParams, oParams, out alValue, out strErr);
+                int iRecord = DBManager.ExecuteNonQuery(sProcName, CommandType.StoredProcedure, pParams, oParams, ref alValue, out strErr);
 
                 if (strErr == "")
                     return new ReturnObject(alValue[0], alValue[1].ToString());

@@ -136,23 +136,23 @@ namespace Core.Mes.PurviewManager
         public ReturnObject DeleteUAM_ROLE( string sRoleID )
         {
             string errMsg = "";
-            Guid transId = DBManager.BeginTransaction(ref errMsg);
+            Guid transId = DBManager.BeginTransaction(out errMsg);
 
             try
             {
                 if(errMsg == "")
                 {
                     string sql = "DELETE FROM ELNOTOR.PT_USERMENUINFO WHERE ROLEID='" + SqlValue(sRoleID) + "'";
-                    DBManager.ExecuteNonQuery(sql, transId, ref errMsg);                    
+                    DBManager.ExecuteNonQuery(sql, transId, out errMsg);                    
                     if(errMsg == "")
                     {
                         sql = "DELETE FROM ELNOTOR.UAM_AUTHORIZATION WHERE ROLEID='" + SqlValue(sRoleID) + "'";
-                        DBManager.ExecuteNonQuery(sql, transId, ref errMsg);                        
+                        DBManager.ExecuteNonQuery(sql, transId, out errMsg);                        
                         if(errMsg == "")
                         {
                             sql = "DELETE FROM ELNOTOR.UAM_ROLE WHERE ROLEID='" + SqlValue(sRoleID) + "'";
-                            DBManager.ExecuteNonQuery(sql, transId, ref errMsg);
-                            bool bCommit = DBManager.Commit(transId, ref errMsg);
+                            DBManager.ExecuteNonQuery(sql, transId, out errMsg);
+                            bool bCommit = DBManager.Commit(transId, out errMsg);
                             if(bCommit == true)
                                 return new ReturnObject(1, "");
                             else

@@ -14,8 +14,6 @@ namespace Core.Mes.PurviewManager
 	{      
 		public static Hashtable _htUserInfo;
 
-		private DBManager _dbManager;
-
 		public UserValidate()
 		{
 
@@ -24,12 +22,6 @@ namespace Core.Mes.PurviewManager
 		public string Description
 		{
 			get{return "用户验证服务";}
-		}
-
-		public DBManager DBManager
-		{
-			get {return _dbManager;}
-			set {_dbManager = value;}
 		}
 
 		#region 根据info.LoginID和 info.ValidateGuid
@@ -71,7 +63,7 @@ namespace Core.Mes.PurviewManager
 
 			try
 			{
-				dsTMP = _dbManager.ExecuteQuery(sql,out errMsg);
+				dsTMP = DBManager.ExecuteQuery(sql,out errMsg);
 				if (dsTMP == null || dsTMP.Tables.Count < 1)
 					return;
 

@@ -5,7 +5,6 @@ using System.Xml ;
 using System.Collections ;
 using Core.Mes.IBaseInterface;
 using Core.Mes.ServerFrameWork;
-using DBManager.Base;
 
 namespace Core.Mes.ServerCommon
 {
@@ -68,7 +67,7 @@ namespace Core.Mes.ServerCommon
 
 			err = "";
 
-			DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+			DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 			if(err != "")
 				return null;
 			if(ds.Tables[0].Rows.Count == 0)
@@ -197,7 +196,7 @@ namespace Core.Mes.ServerCommon
 			try
 			{
 				//调用存储过程，进行相关信息的记录
-				base.DBManager.ExecuteNonQuery("pub_useroperatemanager.pPub_Logininfo_Add" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,ref err) ;
+				base.DBManager.ExecuteNonQuery("pub_useroperatemanager.pPub_Logininfo_Add" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,out err) ;
 			}
 			catch
 			{
@@ -266,7 +265,7 @@ namespace Core.Mes.ServerCommon
 			try
 			{
 				//调用存储过程，进行相关信息的记录
-				base.DBManager.ExecuteNonQuery("pub_useroperatemanager.pPub_UserOperate_Add" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,ref err) ;
+				base.DBManager.ExecuteNonQuery("pub_useroperatemanager.pPub_UserOperate_Add" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,out err) ;
 			}
 			catch
 			{
@@ -313,7 +312,7 @@ namespace Core.Mes.ServerCommon
 			string err = "";
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -332,7 +331,7 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			try
 			{
-				int iii = base.DBManager.ExecuteNonQuery (strSql,ref err);
+				int iii = base.DBManager.ExecuteNonQuery (strSql,out err);
 				return new ReturnObject(iii,err);
 
 			}
@@ -374,7 +373,7 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			try
 			{
-				int iii = base.DBManager.ExecuteNonQuery (strSql,ref err);
+				int iii = base.DBManager.ExecuteNonQuery (strSql,out err);
 				return new ReturnObject(iii,err);
 
 			}
@@ -392,7 +391,7 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -412,7 +411,7 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -484,7 +483,7 @@ namespace Core.Mes.ServerCommon
 			try
 			{
 				//调用存储过程，
-				base.DBManager.ExecuteNonQuery("pub_MessageManager.pPub_Message_Send" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,ref err) ;
+				base.DBManager.ExecuteNonQuery("pub_MessageManager.pPub_Message_Send" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,out err) ;
 				return new ReturnObject(al,err); 
 			}
 			catch (Exception ex)
@@ -529,7 +528,7 @@ namespace Core.Mes.ServerCommon
 			try
 			{
 				//调用存储过程，
-				base.DBManager.ExecuteNonQuery("pub_MessageManager.pPub_Message_Affirm" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,ref err) ;
+				base.DBManager.ExecuteNonQuery("pub_MessageManager.pPub_Message_Affirm" ,CommandType.StoredProcedure,objparam,objValueparam,ref al,out err) ;
 				return new ReturnObject(al,err); 
 			}
 			catch (Exception ex)
@@ -573,7 +572,7 @@ namespace Core.Mes.ServerCommon
 			string strSql = "SELECT ID_,CAPTION,PARENTID,XH FROM CXUSER.PT_MENUINFO ORDER BY PARENTID,XH,REMARK" ;
 			string err ="";
 
-			DataSet ds= base.DBManager.ExecuteQuery (strSql,ref err);
+			DataSet ds= base.DBManager.ExecuteQuery (strSql,out err);
 
 			return new ReturnObject(ds,err);
 		}
@@ -587,7 +586,7 @@ namespace Core.Mes.ServerCommon
 			try
 			{
 				string err="";
-				bool yyy = base.DBManager.UpdateTable ( dt , "SELECT ID_,CAPTION,PARENTID,XH FROM CXUSER.PT_MENUINFO WHERE XH IS NOT NULL",ref err);
+				bool yyy = base.DBManager.UpdateTable ( dt , "SELECT ID_,CAPTION,PARENTID,XH FROM CXUSER.PT_MENUINFO WHERE XH IS NOT NULL",out err);
 				return new ReturnObject(null,err);
 
 			}
@@ -609,7 +608,7 @@ namespace Core.Mes.ServerCommon
 
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -634,7 +633,7 @@ namespace Core.Mes.ServerCommon
 				EscapeSql(vkey) );
 			try
 			{
-				ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				ds = base.DBManager.ExecuteQuery (strSql,out err);
 			}
 			catch(Exception ex)
 			{
@@ -660,7 +659,7 @@ namespace Core.Mes.ServerCommon
 
 			try
 			{
-				ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				ds = base.DBManager.ExecuteQuery (strSql,out err);
 			}
 			catch(Exception ex)
 			{
@@ -683,13 +682,47 @@ namespace Core.Mes.ServerCommon
 			err ="";
 			try
 			{
-				base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+				base.DBManager.ExecuteNonQuery (strSql,out err) ;
 				return new ReturnObject(winID,err);
 			}
 			catch (Exception ex)
 			{
 				return new ReturnObject(null,ex.Message + "\n" + err);
 			}
+		}
+
+		/// <summary>
+		/// 导入工具栏布局中的菜单，已有的键值跳过
+		/// </summary>
+		/// <returns>导入的菜单数</returns>
+		public ReturnObject ImpPt_usermenuinfo(ArrayList keys, ArrayList categories, ArrayList captions)
+		{
+			ArrayList imported = new ArrayList();
+			for(int i = 0; i < keys.Count; i++)
+			{
+				ReturnObject ro = InsertPt_menuinfo(Convert.ToString(keys[i]), Convert.ToString(categories[i]), Convert.ToString(captions[i]), "", "");
+				if(ro.RealObject != null && ro.ErrMessage == "")
+					imported.Add(keys[i]);
+			}
+			return new ReturnObject(imported.Count, string.Format("导入菜单 {0} 个，跳过 {1} 个：{2}",
+				imported.Count, keys.Count - imported.Count, string.Join(", ", (string[])imported.ToArray(typeof(string)))));
+		}
+
+		/// <summary>
+		/// 按键值取菜单ID_
+		/// </summary>
+		/// <returns>ID_，没有时为空串</returns>
+		public ReturnObject FindIdFromKey(string key)
+		{
+			string mark = base.DBManager.GetDbType() == "ORACLE" ? ":" : "@";
+			OracleParameter[] objparam = new OracleParameter[] { new OracleParameter() };
+			objparam[0].ParameterName = "vKey";
+			objparam[0].DbType = System.Data.DbType.String;
+			string err = "";
+			DataSet ds = base.DBManager.ExecuteQuery("SELECT ID_ FROM CXUSER.PT_MENUINFO WHERE KEY_ = " + mark + "vKey", objparam, new object[] { key }, out err);
+			if(err != "" || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+				return new ReturnObject("", err);
+			return new ReturnObject(ds.Tables[0].Rows[0][0].ToString(), err);
 		}
 
 		/// <summary>
@@ -704,7 +737,7 @@ namespace Core.Mes.ServerCommon
 			string err ="";
 			try
 			{
-				base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+				base.DBManager.ExecuteNonQuery (strSql,out err) ;
 				return new ReturnObject(null,err);
 			}
 			catch (Exception ex)
@@ -727,7 +760,7 @@ namespace Core.Mes.ServerCommon
 
 			try
 			{
-				ds= base.DBManager.ExecuteQuery (strSql,ref err);
+				ds= base.DBManager.ExecuteQuery (strSql,out err);
 				if (int.Parse(ds.Tables[0].Rows[0][0].ToString())>0)
 					return new ReturnObject(null,"该菜单已被配置到角色菜单中去，请先在角色菜单中删除！");
 			}
@@ -741,7 +774,7 @@ namespace Core.Mes.ServerCommon
 			err ="";
 			try
 			{
-				ds= base.DBManager.ExecuteQuery (strSql,ref err);
+				ds= base.DBManager.ExecuteQuery (strSql,out err);
 				if (int.Parse(ds.Tables[0].Rows[0][0].ToString())>0)
 					return new ReturnObject(null,"该菜单其下还有子菜单，不可直接删除！");
 			}
@@ -750,24 +783,24 @@ namespace Core.Mes.ServerCommon
 				return new ReturnObject(null,ex.Message + "\n" + err);
 			}
 
-			strSql = string.Format("DELETE CXUSER.PT_MENUINFO WHERE ID_ = '{0}' " ,
+			strSql = string.Format("DELETE FROM CXUSER.PT_MENUINFO WHERE ID_ = '{0}' " ,
 				EscapeSql(vID) );
 			err ="";
 			try
 			{
-				base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+				base.DBManager.ExecuteNonQuery (strSql,out err) ;
 			}
 			catch (Exception ex)
 			{
 				return new ReturnObject(null,ex.Message + "\n" + err);
 			}
 
-			strSql = string.Format("DELETE CXUSER.PT_USERMENUINFO WHERE MENUID = '{0}' " ,
+			strSql = string.Format("DELETE FROM CXUSER.PT_USERMENUINFO WHERE MENUID = '{0}' " ,
 				EscapeSql(vID) );
 			err ="";
 			try
 			{
-				base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+				base.DBManager.ExecuteNonQuery (strSql,out err) ;
 				return new ReturnObject(null,err);
 			}
 			catch (Exception ex)
@@ -782,12 +815,12 @@ namespace Core.Mes.ServerCommon
 		/// <returns>-1异常</returns>
 		public ReturnObject PlastPt_menuinfo(string oldRole,string newRole)
 		{
-			string strSql = string.Format("DELETE CXUSER.PT_USERMENUINFO WHERE ROLEID = '{0}' " ,
+			string strSql = string.Format("DELETE FROM CXUSER.PT_USERMENUINFO WHERE ROLEID = '{0}' " ,
 				EscapeSql(newRole) );
 			string err ="";
 			try
 			{
-				base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+				base.DBManager.ExecuteNonQuery (strSql,out err) ;
 			}
 			catch (Exception ex)
 			{
@@ -799,7 +832,7 @@ namespace Core.Mes.ServerCommon
 			DataSet ds=null;
 			try
 			{
-				ds= base.DBManager.ExecuteQuery (strSql,ref err);
+				ds= base.DBManager.ExecuteQuery (strSql,out err);
 			}
 			catch (Exception ex)
 			{
@@ -820,7 +853,7 @@ namespace Core.Mes.ServerCommon
 				EscapeSql(oldRole)) ;
 			try
 			{
-				ds= base.DBManager.ExecuteQuery (strSql,ref err);
+				ds= base.DBManager.ExecuteQuery (strSql,out err);
 			}
 			catch (Exception ex)
 			{
@@ -837,7 +870,7 @@ namespace Core.Mes.ServerCommon
 				err ="";
 				try
 				{
-					base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+					base.DBManager.ExecuteNonQuery (strSql,out err) ;
 				}
 				catch (Exception ex)
 				{
@@ -854,12 +887,12 @@ namespace Core.Mes.ServerCommon
 		/// <returns>-1异常</returns>
 		public ReturnObject SavePt_usermenuinfo(string vRole,ArrayList arMenu,ArrayList arSet)
 		{
-			string strSql = string.Format("DELETE CXUSER.PT_USERMENUINFO WHERE ROLEID = '{0}' " ,
+			string strSql = string.Format("DELETE FROM CXUSER.PT_USERMENUINFO WHERE ROLEID = '{0}' " ,
 				EscapeSql(vRole) );
 			string err ="";
 			try
 			{
-				base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+				base.DBManager.ExecuteNonQuery (strSql,out err) ;
 			}
 			catch (Exception ex)
 			{
@@ -871,7 +904,7 @@ namespace Core.Mes.ServerCommon
 			DataSet ds=null;
 			try
 			{
-				ds= base.DBManager.ExecuteQuery (strSql,ref err);
+				ds= base.DBManager.ExecuteQuery (strSql,out err);
 			}
 			catch (Exception ex)
 			{
@@ -898,7 +931,7 @@ namespace Core.Mes.ServerCommon
 				err ="";
 				try
 				{
-					base.DBManager.ExecuteNonQuery (strSql,ref err) ;
+					base.DBManager.ExecuteNonQuery (strSql,out err) ;
 				}
 				catch (Exception ex)
 				{
@@ -920,7 +953,7 @@ namespace Core.Mes.ServerCommon
                 string vSql="SELECT ROLEID, ROLENAME FROM CXUSER.UAM_ROLE WHERE DEPARTMENTID IN(" 
                     + DptID +") ORDER BY ROLENAME ";
                  
-				DataSet ds = base.DBManager.ExecuteQuery(vSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery(vSql,out err);
 				if(ds!= null && ds.Tables[0].Rows.Count>0)
 				{
 					return new ReturnObject(ds);
@@ -944,7 +977,7 @@ namespace Core.Mes.ServerCommon
 
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				if(ds != null && ds.Tables[0].Rows.Count>0)
 				{
 					return new ReturnObject(ds,err);
@@ -972,7 +1005,7 @@ namespace Core.Mes.ServerCommon
 			string err = "";
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -992,7 +1025,7 @@ namespace Core.Mes.ServerCommon
 			string err = "";
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,ref err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -1003,6 +1036,16 @@ namespace Core.Mes.ServerCommon
 		}
 
 		#endregion
+
+        /// <summary>
+        /// 压力测试：取所有用户
+        /// </summary>
+        public ReturnObject SelectTestUser()
+        {
+            string err = "";
+            DataSet ds = base.DBManager.ExecuteQuery("SELECT * FROM CXUSER.UAM_USER", out err);
+            return new ReturnObject(ds, err);
+        }
 
         #region 通讯监听
         /// <summary>
@@ -1016,7 +1059,7 @@ namespace Core.Mes.ServerCommon
 
             try
             {
-                base.DBManager.ExecuteNonQuery(strSql, ref err);
+                base.DBManager.ExecuteNonQuery(strSql, out err);
                 return new ReturnObject(null, err);
             }
             catch (Exception ex)
@@ -1038,7 +1081,7 @@ namespace Core.Mes.ServerCommon
 
             try
             {
-                DataSet dsSvrDate = this.DBManager.ExecuteQuery("SELECT SYSDATE FROM DUAL",ref errText);
+                DataSet dsSvrDate = this.DBManager.ExecuteQuery("SELECT SYSDATE FROM DUAL",out errText);
                 return new ReturnObject(dsSvrDate.Tables[0].Rows[0][0],errText);
             }
             catch (Exception ex)
