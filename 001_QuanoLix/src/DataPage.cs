@@ -41,7 +41,7 @@ namespace QuanoLix
 				int start = (pageIndex - 1) * pageSize;
 				string pageSql = _proxy.GetDbType(_dbName, ref _errMsg) == "ORACLE"
 					? "SELECT * FROM (SELECT T.*, ROWNUM RN_ FROM (" + sql + ") T WHERE ROWNUM <= " + (start + pageSize) + ") WHERE RN_ > " + start
-					: "SELECT * FROM (" + sql + ") T LIMIT " + pageSize + " OFFSET " + start;
+					: sql + " LIMIT " + pageSize + " OFFSET " + start;
 				Result = Query(pageSql, Params, Values);
 				return Result != null;
 			}
