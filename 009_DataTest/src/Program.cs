@@ -1,5 +1,5 @@
 using System;
-using Core.Mes.ClientFrameWork.ClientCommon;
+using static Core.Mes.ClientFrameWork.ClientCommon;
 using System.Data;
 using System.Configuration;
 namespace DataTest
