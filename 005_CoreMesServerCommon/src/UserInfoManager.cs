@@ -72,8 +72,6 @@ namespace Core.Mes.ServerCommon
 				return null;
 			if(ds.Tables[0].Rows.Count == 0)
 			{
-				err = "用户名或密码错误！";
-
 				return null;
 			}
 			DataRow dr = ds.Tables[0].Rows[0];
