@@ -23,7 +23,7 @@ public class ServerFixture : IDisposable
     public const string Url = "tcp://127.0.0.1:8085/MesServer";
     public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
     private readonly Process _main;
-    private readonly int _childId;
+    private int _childId;
 
     public ServerFixture()
     {
@@ -104,6 +104,24 @@ public class ServerFixture : IDisposable
     public static string NewKey(string prefix)
     {
         return prefix + DateTime.Now.Ticks.ToString().Substring(8);
+    }
+
+    /// <summary>Kills the child process (the listener then finds it gone).</summary>
+    public void KillChild()
+    {
+        Process p = Process.GetProcessById(_childId);
+        p.Kill();
+        p.WaitForExit(10000);
+    }
+
+    /// <summary>Starts a new child process in place of the killed one, as the main process starts it.</summary>
+    public void StartChild()
+    {
+        ProcessStartInfo psi = new ProcessStartInfo("mono", "Core.Mes.ServerManager.exe child") { WorkingDirectory = Bin, UseShellExecute = false };
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        _childId = Process.Start(psi).Id;
+        for (int i = 0; i < 120 && !ClientCommon._RemotingHelp.ReConChildServer(Listener()); i++)
+            Thread.Sleep(500);
     }
 
     public void Dispose()
