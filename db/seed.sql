@@ -14,7 +14,7 @@ INSERT INTO uam_function (FUNCTIONID, FUNCTIONNAME, CLASSNAME, ASSEMBLYNAME) VAL
   ('FrmRole', '角色管理', 'Core.Mes.ClientPurviewManager.FrmRole', 'Core.Mes.ClientPurviewManager.dll'),
   ('FrmAuthorization', '授权管理', 'Core.Mes.ClientPurviewManager.FrmAuthorization', 'Core.Mes.ClientPurviewManager.dll'),
   ('FrmPurviewSet', '菜单权限设置', 'Core.Mes.PurviewManager.FrmPurviewSet', 'Core.Mes.PurviewManager.dll'),
-  ('frmQuestionFeedback', '问题反馈', 'frmQuestionFeedback', 'Core.Mes.ClientPurviewManager.dll');
+  ('frmQuestionFeedback', '问题反馈', 'Core.Mes.ClientPurviewManager.frmQuestionFeedback', 'Core.Mes.ClientPurviewManager.dll');
 
 INSERT INTO pt_menuinfo (ID_, KEY_, CATEGORY, CAPTION, REMARK, TYPE) VALUES
   ('1', 'FrmDepartment', '系统管理', '部门管理', '', ''),

@@ -46,6 +46,7 @@ namespace Core.Mes.ClientManager
         private System.Windows.Forms.Button btnLoad;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Button btnExit;
+        private System.Windows.Forms.Button button1;
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.ComponentModel.IContainer components;
         private Infragistics.Win.UltraWinProgressBar.UltraProgressBar ultraProgressBar1;
@@ -106,6 +107,7 @@ namespace Core.Mes.ClientManager
             this.textBox2 = new System.Windows.Forms.TextBox();
             this.btnLoad = new System.Windows.Forms.Button();
             this.btnExit = new System.Windows.Forms.Button();
+            this.button1 = new System.Windows.Forms.Button();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.ultraProgressBar1 = new Infragistics.Win.UltraWinProgressBar.UltraProgressBar();
@@ -159,6 +161,16 @@ namespace Core.Mes.ClientManager
             this.btnExit.TabIndex = 3;
             this.btnExit.Text = "退出";
             this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
+            // 
+            // button1
+            // 
+            this.button1.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.button1.Location = new System.Drawing.Point(343, 160);
+            this.button1.Name = "button1";
+            this.button1.Size = new System.Drawing.Size(64, 23);
+            this.button1.TabIndex = 4;
+            this.button1.Text = "修改密码";
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // pictureBox1
             // 
@@ -222,6 +234,7 @@ namespace Core.Mes.ClientManager
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.ultraProgressBar1);
             this.Controls.Add(this.btnExit);
+            this.Controls.Add(this.button1);
             this.Controls.Add(this.btnLoad);
             this.Controls.Add(this.pictureBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
