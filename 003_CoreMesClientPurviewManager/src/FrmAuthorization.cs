@@ -703,7 +703,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{""};
 				pHas_Error	= "";
 				
-				_userData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_userData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 				return _userData ;
 			}
 			catch(Exception ex)
@@ -730,7 +730,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{selectStr};
 				pHas_Error	= "";
 				
-				_validUserData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_validUserData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 				return _validUserData ;
 			}
 			catch(Exception ex)
@@ -752,7 +752,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{""};
 				pHas_Error	= "";
 				
-				_departmentData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_departmentData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 				_selectPartSQL = pHas_Error;
 			}
 			catch(Exception ex)
@@ -773,7 +773,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{" order by roleid"};
 				pHas_Error	= "";
 				
-				_roleData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_roleData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 				_selectRoleSQL = pHas_Error;
 			}
 			catch(Exception ex)
@@ -825,7 +825,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{selectStr};
 				pHas_Error	= "";
 				
-				_fitRole = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_fitRole = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 			}
 			catch(Exception ex)
 			{
@@ -940,7 +940,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{" order by loginID"};
 				pHas_Error	= "";
 				
-				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 				_selectAuSQL = pHas_Error;
 			}
 			catch(Exception ex)
@@ -1170,7 +1170,7 @@ namespace Core.Mes.ClientPurviewManager
             sendMessage.args = new object[1] { sUpdatStr };
 
             pHas_Error = "";
-            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, out pHas_Error);
+            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, ref pHas_Error);
             if (pHas_Error != "")
             {
                 MessageBox.Show("注销失败! \n" + pHas_Error);
@@ -1212,7 +1212,7 @@ namespace Core.Mes.ClientPurviewManager
             sendMessage.args = new object[1] { sUpdatStr };
 
             pHas_Error = "";
-            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, out pHas_Error);
+            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, ref pHas_Error);
             if (pHas_Error != "")
             {
                 MessageBox.Show("启用失败! \n" + pHas_Error);
@@ -1282,7 +1282,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.ServerType=MesServerType.ClientServer;
 				String pHas_Error	= "";
 
-				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error);
+				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error);
 				if(pHas_Error != "")
 				{
 					MessageBox.Show("新增失败! \n" + pHas_Error);
@@ -1364,7 +1364,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[] {toDeleteKey}; 
 				String pHas_Error	= "";
 
-				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error);
+				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error);
 				if(pHas_Error != "")
 				{
 					MessageBox.Show("删除失败! \n" + pHas_Error);
@@ -1451,7 +1451,7 @@ namespace Core.Mes.ClientPurviewManager
 						oCallingMessage.args = new object[] {args}; 
 						String pHas_Error = "";
 
-						object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error);
+						object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error);
 						if(pHas_Error != "")
 						{
 							MessageBox.Show("修改失败 \n" + pHas_Error);
@@ -1550,7 +1550,7 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.args = new object[]{selectStr};
 				pHas_Error	= "";
 				
-				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, out pHas_Error) as DataSet ; //创建对象
+				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
 				_selectAuSQL = pHas_Error;
 			}
 			catch(Exception ex)
@@ -1757,7 +1757,7 @@ namespace Core.Mes.ClientPurviewManager
                 //通过该部门获取该部门下的子部门及该部门本身
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager",
 					"Core.Mes.PurviewManager.UAM_USER","SelectChildDept", new object[]{operDepart},
-					out pHas_Error) as DataSet; 
+					ref pHas_Error) as DataSet; 
                 if (ds.Tables[0].Rows[0][0].ToString() != "")
                 {
                     allDept = "'" + ds.Tables[0].Rows[0][0].ToString() + "'" + operDepart + "'";

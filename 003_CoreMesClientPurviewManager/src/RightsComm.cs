@@ -16,7 +16,7 @@ namespace Core.Mes.ClientPurviewManager
             object objDpt = ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager",
                 "Core.Mes.PurviewManager.UAM_DEPARTMENT", "GetAllChildDpt",
                 new object[] { ClientFrameWork.ClientCommon._UserInfo.UserDepID },
-                out ErrText);
+                ref ErrText);
             _ChildDpt = CheckNullStr(objDpt);
 
             return _ChildDpt;
