@@ -41,7 +41,7 @@ namespace Core.Mes.PurviewManager
 
                 String authFilename = PassportRow["MEMO"].ToString().Trim();
 
-                if (File.Exists("CA\\" + authFilename))
+                if (File.Exists(Path.Combine("CA", authFilename)))
                 {
                     System.Xml.XmlDocument doc = ReadXmlDoc(authFilename);
                     if (doc != null)
@@ -107,7 +107,7 @@ namespace Core.Mes.PurviewManager
 			XmlDocument doc = new XmlDocument ();
 			try
 			{
-				doc.Load("CA\\" + fileName);
+				doc.Load(Path.Combine("CA", fileName));
 				XmlNodeList xnl = doc.ChildNodes [1].ChildNodes;
 				DataTable dt = GetFormInfoFromDB ();	
                 recursionGetNodes(xnl, doc, dt);
@@ -347,7 +347,7 @@ namespace Core.Mes.PurviewManager
         {
             try
             {
-                string[] files= Directory.GetFiles("CA\\","*.xml");
+                string[] files= Array.ConvertAll(Directory.GetFiles("CA","*.xml"), f => "CA\\" + Path.GetFileName(f));
                 return new ReturnObject(files);
             }
             catch (Exception err)
