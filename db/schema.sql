@@ -295,11 +295,16 @@ CREATE PACKAGE BODY pt_k AS
     iRet := 1;
     sRet := n;
   END;
-  -- v0 question ID, v1 reply number
+  -- v0 question ID, v1 reply number; the question's last answer becomes that of the latest reply left
   PROCEDURE delReply(v0 VARCHAR, v1 VARCHAR, iRet OUT INT, sRet OUT VARCHAR) AS
   BEGIN
     DELETE FROM pt_question_reply WHERE ID_ = v0 AND XH = v1;
     iRet := SQL%ROWCOUNT;
+    UPDATE pt_question SET
+      LASTANSWERER = (SELECT ANSWERER FROM pt_question_reply WHERE ID_ = v0 ORDER BY XH DESC LIMIT 1),
+      LASTTIME = (SELECT TIME_ FROM pt_question_reply WHERE ID_ = v0 ORDER BY XH DESC LIMIT 1),
+      FLAG = NVL((SELECT ISCOMPLETE FROM pt_question_reply WHERE ID_ = v0 ORDER BY XH DESC LIMIT 1), '0')
+    WHERE ID_ = v0;
     sRet := '';
   END;
 END$$
