@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Core.Mes.ClientFrameWork;
+using Core.Mes.ClientManager;
+using Xunit;
+
+// Issue 9: the client (002) through its own forms under Xvfb, against the started server manager
+[Collection("Server")]
+public class ClientTests : IDisposable
+{
+    private readonly List<string> _boxes = new List<string>();
+    private readonly System.Threading.Timer _boxCloser;
+
+    public ClientTests(ServerFixture f)
+    {
+        FrmCover.url = ServerFixture.Url;
+        // a message box the client shows (on any thread) is recorded by its caption and closed
+        _boxCloser = new System.Threading.Timer(delegate
+        {
+            try
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    lock (_boxes) _boxes.Add(box.Text);
+                    box.BeginInvoke(new MethodInvoker(box.Close));
+                }
+            }
+            catch (InvalidOperationException) { }
+        }, null, 500, 500);
+    }
+
+    public void Dispose() { _boxCloser.Dispose(); }
+
+    private static object Get(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    }
+
+    private static void Click(object o, string handler)
+    {
+        o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
+    }
+
+    private static void Pump(Func<bool> done)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!done() && sw.ElapsedMilliseconds < 30000) { Application.DoEvents(); Thread.Sleep(10); }
+        Assert.True(done(), "timed out");
+    }
+
+    /// <summary>Logs in through the login form's own button; returns its _loginFlag.</summary>
+    private int Login(string user, string passwd)
+    {
+        FrmCover frm = new FrmCover();
+        frm.Show();
+        ((TextBox)Get(frm, "textBox1")).Text = user;
+        ((TextBox)Get(frm, "textBox2")).Text = passwd;
+        int boxes = _boxes.Count;
+        Click(frm, "btnLoad_Click");
+        Pump(() => frm.IsDisposed || (bool)Get(frm, "IsException") && _boxes.Count > boxes);
+        frm.Dispose();
+        return frm._loginFlag;
+    }
+
+    private string ChangePasswd(string oldPasswd, string newPasswd)
+    {
+        using (FrmPasswd fp = new FrmPasswd())
+        {
+            fp.strUserID = "admin";
+            fp.Show();
+            ((TextBox)Get(fp, "txtOld")).Text = oldPasswd;
+            ((TextBox)Get(fp, "txtNew")).Text = newPasswd;
+            Click(fp, "btnOK_Click");
+            return fp.DialogResult == DialogResult.OK ? "OK" : ((Label)Get(fp, "lblMsg")).Text;
+        }
+    }
+
+    [Fact]
+    public void LoginSetsTheUserAndRemembersTheLoginIdAndAWrongPasswordFails()
+    {
+        File.Delete("LoginUrl.txt");
+        ClientCommon._UserInfo = default(Core.Mes.IBaseInterface.UserInfo);
+        Assert.Equal(1, Login("admin", "admin"));
+        Assert.Equal("ROOT", ClientCommon._UserInfo.UserID);
+        Assert.Contains("<LogID>admin</LogID>", File.ReadAllText("LoginUrl.txt"));
+        Assert.Empty(_boxes);
+
+        Assert.Equal(0, Login("admin", "wrong"));
+        Assert.Equal(new[] { "错误" }, _boxes);
+    }
+
+    [Fact]
+    public void MainWindowBuildsTheAdministratorsMenuAndOpensAFormAsMdiChild()
+    {
+        Assert.Equal(1, Login("admin", "admin"));
+        using (MainForm main = new MainForm())
+        {
+            main.Show();
+            ToolStripMenuItem group = main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "系统管理");
+            Assert.Equal(new[] { "部门管理", "用户管理", "角色管理", "授权管理", "菜单权限设置", "问题反馈" },
+                group.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            foreach (ToolStripItem item in group.DropDownItems)
+            {
+                item.PerformClick();
+                Pump(() => main.MdiChildren.Length > 0 || _boxes.Count > 0);
+                Assert.Empty(_boxes);
+                Assert.Equal(item.Tag, main.MdiChildren.Single().GetType().Name);
+                main.MdiChildren.Single().Close();
+                Pump(() => main.MdiChildren.Length == 0);
+            }
+        }
+    }
+
+    [Fact]
+    public void FrmPasswdChangesThePasswordOnlyWithTheRightOldOne()
+    {
+        Assert.Equal("原密码错误，密码未修改！", ChangePasswd("wrong", "new1"));
+        Assert.Equal("admin", ServerFixture.Db("SELECT PASSWD FROM UAM_AUTHORIZATION WHERE LOGINID = 'admin'").Rows[0][0]);
+        try
+        {
+            Assert.Equal("OK", ChangePasswd("admin", "new1"));
+            Assert.Equal(1, Login("admin", "new1"));
+            Assert.Equal(0, Login("admin", "admin"));
+        }
+        finally
+        {
+            ServerFixture.Exec("UPDATE UAM_AUTHORIZATION SET PASSWD = 'admin' WHERE LOGINID = 'admin'");
+        }
+    }
+
+    [Fact]
+    public void MainWindowLogsTheSameUserInAgain()
+    {
+        Assert.Equal(1, Login("admin", "admin"));
+        using (MainForm main = new MainForm())
+        {
+            main.Show();
+            FrmCover relogin = null;
+            bool userFixed = false;
+            int ticks = 0;
+            // while the re-login dialog is open: its user is fixed, the password is typed, login
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 200 };
+            t.Tick += delegate
+            {
+                relogin = Application.OpenForms.OfType<FrmCover>().FirstOrDefault();
+                if (relogin == null) return;
+                if (ticks++ == 0)
+                {
+                    TextBox user = (TextBox)Get(relogin, "textBox1");
+                    userFixed = user.Text == "admin" && !user.Enabled;
+                    ((TextBox)Get(relogin, "textBox2")).Text = "admin";
+                    Click(relogin, "btnLoad_Click");
+                }
+                else if (ticks > 100) relogin.Close();
+            };
+            t.Start();
+            ClientCommon._UserInfo.UserID = null;
+            ((ToolStripMenuItem)main.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "重新登录").PerformClick();
+            t.Stop();
+            Assert.True(userFixed);
+            Assert.Equal(1, relogin._loginFlag);
+            Assert.Equal("ROOT", ClientCommon._UserInfo.UserID);
+            Assert.Empty(_boxes);
+        }
+    }
+}
