@@ -19,7 +19,6 @@ public class ClientTests : IDisposable
 
     public ClientTests(ServerFixture f)
     {
-        FrmCover.url = ServerFixture.Url;
         // a message box the client shows (on any thread) is recorded by its caption and closed
         _boxCloser = new System.Threading.Timer(delegate
         {

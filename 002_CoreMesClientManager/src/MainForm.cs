@@ -27,6 +27,7 @@ namespace Core.Mes.ClientManager
             this.MainMenuStrip = this.menuStrip1;
             this.Controls.Add(this.menuStrip1);
             this.Text = "制造执行系统";
+            this.Size = new System.Drawing.Size(1024, 700);
             this.WindowState = FormWindowState.Maximized;
             this.Load += new EventHandler(this.MainForm_Load);
             // 窗口句柄在UI线程创建，登录线程调用ShowPopUpMsg时可转到UI线程
