@@ -77,7 +77,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation CellActivation { get => activation; set { activation = value; Apply(); } }
         public Appearance CellAppearance
         {
-            get { if (cellAppearance == null) CellAppearance = new Appearance(); return cellAppearance; }
+            get { if (cellAppearance == null) { cellAppearance = new Appearance(); cellAppearance.Changed += (s, e) => band?.grid?.Repaint(); } return cellAppearance; }
             set { cellAppearance = value; if (value != null) value.Changed += (s, e) => band?.grid?.Repaint(); band?.grid?.Repaint(); }
         }
         public IValueList ValueList { get => valueList; set { valueList = value; band?.grid?.Repaint(); } }
@@ -140,16 +140,18 @@ namespace Infragistics.Win.UltraWinGrid
         int minRowHeight;
         Appearance headerAppearance, rowAppearance, rowSelectorAppearance, cellAppearance;
 
-        Appearance Hook(Appearance a) { if (a != null) a.Changed += (s, e) => grid?.ApplyLayout(); grid?.ApplyLayout(); return a; }
+        Appearance Hook(Appearance a) { if (a != null) a.Changed += (s, e) => grid?.ApplyLayout(); return a; }
+        Appearance Lazy(ref Appearance a) => a ?? (a = Hook(new Appearance()));
+        void Set(ref Appearance field, Appearance value) { field = Hook(value); grid?.ApplyLayout(); }
 
         public DefaultableBoolean AllowRowFiltering { get => allowRowFiltering; set { allowRowFiltering = value; grid?.ApplyLayout(); } }
         public DefaultableBoolean AllowUpdate { get => allowUpdate; set { allowUpdate = value; grid?.ApplyLayout(); } }
         public DefaultableBoolean RowSelectors { get => rowSelectors; set { rowSelectors = value; grid?.ApplyLayout(); } }
         public int MinRowHeight { get => minRowHeight; set { minRowHeight = value; grid?.ApplyLayout(); } }
-        public Appearance HeaderAppearance { get => headerAppearance ?? (HeaderAppearance = new Appearance()); set => headerAppearance = Hook(value); }
-        public Appearance RowAppearance { get => rowAppearance ?? (RowAppearance = new Appearance()); set => rowAppearance = Hook(value); }
-        public Appearance RowSelectorAppearance { get => rowSelectorAppearance ?? (RowSelectorAppearance = new Appearance()); set => rowSelectorAppearance = Hook(value); }
-        public Appearance CellAppearance { get => cellAppearance ?? (CellAppearance = new Appearance()); set => cellAppearance = Hook(value); }
+        public Appearance HeaderAppearance { get => Lazy(ref headerAppearance); set => Set(ref headerAppearance, value); }
+        public Appearance RowAppearance { get => Lazy(ref rowAppearance); set => Set(ref rowAppearance, value); }
+        public Appearance RowSelectorAppearance { get => Lazy(ref rowSelectorAppearance); set => Set(ref rowSelectorAppearance, value); }
+        public Appearance CellAppearance { get => Lazy(ref cellAppearance); set => Set(ref cellAppearance, value); }
         public Appearance ActiveCellAppearance { get; set; }
         public Appearance ActiveRowAppearance { get; set; }
         public Appearance CardAreaAppearance { get; set; }
@@ -418,7 +420,7 @@ namespace Infragistics.Win.UltraWinGrid
         bool initializing;
         int quiet;
         string baseFilter;
-        bool filtering, clearing;
+        bool filtering, clearing, applying;
 
         public UltraGrid()
         {
@@ -467,12 +469,28 @@ namespace Infragistics.Win.UltraWinGrid
         public object DataSource
         {
             get => dataSource;
-            set { dataSource = value; if (!initializing) Bind(); }
+            set
+            {
+                if (dataSource is DataSet old) old.Tables.CollectionChanged -= OnTablesChanged;
+                dataSource = value;
+                // a DataSet still being initialized adds its tables later
+                if (value is DataSet ds) ds.Tables.CollectionChanged += OnTablesChanged;
+                if (!initializing) Bind();
+            }
         }
 
         public UltraGridRow ActiveRow => active != null && active.Alive ? active : null;
 
         internal DataView TopView => topView;
+
+        // a DataTable still being initialized adds its columns later
+        void OnColumnsChanged(object sender, CollectionChangeEventArgs e) { if (!initializing) Bind(); }
+
+        void OnTablesChanged(object sender, CollectionChangeEventArgs e)
+        {
+            var ds = dataSource as DataSet;
+            if (!initializing && ds != null && (topView == null || ds.Tables.Count == 0 || topView.Table != ds.Tables[0])) Bind();
+        }
 
         /// <summary>Ends pending edits and commits them to the bound rows.</summary>
         public void UpdateData()
@@ -490,7 +508,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         void Bind()
         {
-            if (topView != null) topView.ListChanged -= OnListChanged;
+            if (topView != null) { topView.ListChanged -= OnListChanged; topView.Table.Columns.CollectionChanged -= OnColumnsChanged; }
             rows.Clear();
             selectedRows.Clear();
             selectedCells.Clear();
@@ -519,6 +537,7 @@ namespace Infragistics.Win.UltraWinGrid
                 view.DataSource = topView;
                 if (relation != null) BuildColumns(childView, bands[1]);
                 topView.ListChanged += OnListChanged;
+                table.Columns.CollectionChanged += OnColumnsChanged;
                 ApplyLayout();
                 ShowChildren();
                 SyncSelection();
@@ -539,7 +558,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             foreach (UltraGridColumn c in band.Columns) c.gridColumn = null;
             dgv.Columns.Clear();
-            var shown = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData).ToList();
+            // added in shown order (VisiblePosition, then index), so display order needs no DisplayIndex
+            var shown = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData)
+                .OrderBy(c => c.Header.VisiblePosition < 0 ? int.MaxValue : c.Header.VisiblePosition).ThenBy(c => c.Index).ToList();
             foreach (var c in shown)
             {
                 var gc = new DataGridViewTextBoxColumn { Name = c.Key, DataPropertyName = c.Key, SortMode = DataGridViewColumnSortMode.Automatic };
@@ -547,9 +568,6 @@ namespace Infragistics.Win.UltraWinGrid
                 dgv.Columns.Add(gc);
                 c.Apply();
             }
-            int pos = 0;
-            foreach (var c in shown.OrderBy(c => c.Header.VisiblePosition < 0 ? int.MaxValue : c.Header.VisiblePosition).ThenBy(c => c.Index))
-                c.gridColumn.DisplayIndex = pos++;
         }
 
         void OnListChanged(object sender, ListChangedEventArgs e)
@@ -653,7 +671,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (row != null)
                 for (int k = 0; k < dgv.Rows.Count; k++)
                     if ((dgv.Rows[k].DataBoundItem as DataRowView)?.Row == row.DataRow) { i = k; break; }
-            if (i < 0) { dgv.ClearSelection(); return; }
+            if (i < 0) { try { dgv.CurrentCell = null; } catch { } dgv.ClearSelection(); return; }
             var col = dgv.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
             if (col != null && (dgv.CurrentCell == null || dgv.CurrentCell.RowIndex != i)) dgv.CurrentCell = dgv.Rows[i].Cells[col.Index];
             dgv.ClearSelection();
@@ -741,6 +759,13 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>Applies the override settings that change behaviour or are simple to show.</summary>
         internal void ApplyLayout()
+        {
+            if (initializing || applying) return;
+            applying = true;
+            try { ApplyLayoutCore(); } finally { applying = false; }
+        }
+
+        void ApplyLayoutCore()
         {
             var lo = DisplayLayout.Override;
             var bo = DisplayLayout.Bands.Count > 0 ? DisplayLayout.Bands[0].Override : lo;
@@ -832,7 +857,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
         {
             var band = grid.DisplayLayout.Bands[0];
             var cols = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData && !c.Hidden)
-                .OrderBy(c => c.gridColumn?.DisplayIndex ?? c.Index).ToList();
+                .OrderBy(c => c.gridColumn == null ? int.MaxValue : c.gridColumn.Index).ToList();
             var sb = new StringBuilder();
             sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<?mso-application progid=\"Excel.Sheet\"?>\n");
             sb.Append("<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">\n");

@@ -120,7 +120,14 @@ namespace Infragistics.Win.UltraWinTree
         public UltraTree()
         {
             Controls.Add(view);
-            view.AfterSelect += (s, e) => { if (quiet == 0) SelectNode(UltraTreeNode.Of(e.Node)); };
+            // user selection: a click on a node or a keyboard move (the TreeView's own
+            // selection changes, e.g. on first focus, are not selections of this tree)
+            view.NodeMouseClick += (s, e) => { if (e.Node != null && e.Button == MouseButtons.Left) SelectNode(UltraTreeNode.Of(e.Node)); };
+            view.KeyUp += (s, e) =>
+            {
+                if ((e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Home || e.KeyCode == Keys.End) && view.SelectedNode != null)
+                    SelectNode(UltraTreeNode.Of(view.SelectedNode));
+            };
             view.DoubleClick += (s, e) => OnDoubleClick(e);
             view.Click += (s, e) => OnClick(e);
             Size = new System.Drawing.Size(150, 150);
