@@ -33,10 +33,10 @@ namespace Core.Mes.ClientManager
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.label1.Location = new System.Drawing.Point(20, 23);
-            this.label1.Size = new System.Drawing.Size(60, 14);
+            this.label1.AutoSize = true;
             this.label1.Text = "原密码";
             this.label2.Location = new System.Drawing.Point(20, 53);
-            this.label2.Size = new System.Drawing.Size(60, 14);
+            this.label2.AutoSize = true;
             this.label2.Text = "新密码";
             this.txtOld.Location = new System.Drawing.Point(85, 20);
             this.txtOld.PasswordChar = '*';
@@ -46,7 +46,7 @@ namespace Core.Mes.ClientManager
             this.txtNew.Size = new System.Drawing.Size(150, 21);
             this.lblMsg.ForeColor = System.Drawing.Color.Red;
             this.lblMsg.Location = new System.Drawing.Point(20, 80);
-            this.lblMsg.Size = new System.Drawing.Size(220, 14);
+            this.lblMsg.AutoSize = true;
             this.btnOK.Location = new System.Drawing.Point(85, 102);
             this.btnOK.Size = new System.Drawing.Size(70, 23);
             this.btnOK.Text = "确定";
