@@ -415,6 +415,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal readonly List<UltraGridCell> selectedCells = new List<UltraGridCell>();
         object dataSource;
         DataView topView, childRowsView;
+        DataRow childParent;
         DataRelation relation;
         UltraGridRow active;
         bool initializing;
@@ -515,6 +516,8 @@ namespace Infragistics.Win.UltraWinGrid
             active = null;
             filtering = false;
             relation = null;
+            childParent = null;
+            childRowsView = null;
             DataTable table = dataSource as DataTable ?? ((dataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)dataSource).Tables[0] : null);
             topView = table?.DefaultView;
             quiet++;
@@ -687,15 +690,12 @@ namespace Infragistics.Win.UltraWinGrid
             if (childView.Height < 40) childView.Height = Math.Max(80, Height * 2 / 5);
             var act = ActiveRow;
             var top = act == null ? null : act.Band.Index == 0 ? act : act.ParentRow;
-            DataView dv = null;
-            if (top != null)
-            {
-                int i = top.Index;
-                if (i >= 0) dv = topView[i].CreateChildView(relation);
-            }
-            if (childRowsView?.Table == dv?.Table && childRowsView != null && dv != null && childRowsView.RowFilter == dv.RowFilter) return;
-            childRowsView = dv;
-            childView.DataSource = dv;
+            var parent = top?.DataRow;
+            if (parent == childParent && childRowsView != null) return;
+            childParent = parent;
+            int i = top == null ? -1 : top.Index;
+            childRowsView = i >= 0 ? topView[i].CreateChildView(relation) : null;
+            childView.DataSource = childRowsView;
         }
 
         // ---- user input ----
@@ -840,13 +840,12 @@ namespace Infragistics.Win.UltraWinGrid
 namespace Infragistics.Win.UltraWinGrid.ExcelExport
 {
     using System.IO;
-    using System.Security;
-    using System.Text;
+    using NPOI.HSSF.UserModel;
 
     /// <summary>
-    /// Writes the grid's band-0 rows to a spreadsheet file: SpreadsheetML (the XML workbook
-    /// format that spreadsheet programs open under an .xls name), with the visible columns in
-    /// their shown order, header captions, and each cell's display text.
+    /// Writes the grid's band-0 rows to an Excel (.xls, BIFF8) workbook through NPOI: the
+    /// visible columns in their shown order, header captions, and each cell's display text
+    /// (numbers stay numbers).
     /// </summary>
     public class UltraGridExcelExporter : Component
     {
@@ -858,29 +857,38 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
             var band = grid.DisplayLayout.Bands[0];
             var cols = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData && !c.Hidden)
                 .OrderBy(c => c.gridColumn == null ? int.MaxValue : c.gridColumn.Index).ToList();
-            var sb = new StringBuilder();
-            sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<?mso-application progid=\"Excel.Sheet\"?>\n");
-            sb.Append("<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">\n");
-            sb.Append("<Styles><Style ss:ID=\"h\"><Font ss:Bold=\"1\"/></Style></Styles>\n");
-            sb.Append("<Worksheet ss:Name=\"Sheet1\"><Table>\n<Row>");
-            foreach (var c in cols) sb.Append("<Cell ss:StyleID=\"h\"><Data ss:Type=\"String\">").Append(SecurityElement.Escape(c.Caption)).Append("</Data></Cell>");
-            sb.Append("</Row>\n");
-            foreach (UltraGridRow r in grid.Rows)
+            var book = new HSSFWorkbook();
+            var sheet = book.CreateSheet("Sheet1");
+            var bold = book.CreateCellStyle();
+            var font = book.CreateFont();
+            font.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.Bold;
+            bold.SetFont(font);
+            var head = sheet.CreateRow(0);
+            for (int i = 0; i < cols.Count; i++)
             {
-                sb.Append("<Row>");
-                foreach (var c in cols)
-                {
-                    var v = r.Cells[c.Key].Value;
-                    bool number = c.List == null && (v is int || v is long || v is short || v is decimal || v is double || v is float);
-                    string text = number ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : c.TextOf(v);
-                    if (c.Format == "*" && text.Length > 0) text = new string('*', text.Length);
-                    sb.Append("<Cell><Data ss:Type=\"").Append(number ? "Number" : "String").Append("\">")
-                      .Append(SecurityElement.Escape(text)).Append("</Data></Cell>");
-                }
-                sb.Append("</Row>\n");
+                var cell = head.CreateCell(i);
+                cell.SetCellValue(cols[i].Caption);
+                cell.CellStyle = bold;
             }
-            sb.Append("</Table></Worksheet>\n</Workbook>\n");
-            File.WriteAllText(fileName, sb.ToString(), new UTF8Encoding(false));
+            int r = 1;
+            foreach (UltraGridRow row in grid.Rows)
+            {
+                var line = sheet.CreateRow(r++);
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    var v = row.Cells[cols[i].Key].Value;
+                    var cell = line.CreateCell(i);
+                    if (cols[i].List == null && (v is int || v is long || v is short || v is decimal || v is double || v is float))
+                        cell.SetCellValue(Convert.ToDouble(v));
+                    else
+                    {
+                        var text = cols[i].TextOf(v);
+                        cell.SetCellValue(cols[i].Format == "*" && text.Length > 0 ? new string('*', text.Length) : text);
+                    }
+                }
+            }
+            for (int i = 0; i < cols.Count; i++) sheet.SetColumnWidth(i, Math.Min(255, Math.Max(8, (cols[i].gridColumn?.Width ?? 80) / 7)) * 256);
+            using (var fs = File.Create(fileName)) book.Write(fs);
         }
     }
 }
