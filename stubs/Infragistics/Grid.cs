@@ -94,7 +94,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (gridColumn == null) return;
             gridColumn.HeaderText = Caption;
-            gridColumn.Visible = !hidden;
+            try { gridColumn.Visible = !hidden; } catch (InvalidOperationException) { }
             if (width > 0) gridColumn.Width = width;
             gridColumn.ReadOnly = activation == Activation.NoEdit;
         }

@@ -306,7 +306,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
         void HookShortcuts(Form form)
         {
-            if (form == null || form == hookedForm) return;
+            if (form == null || form == hookedForm || !Tools.tools.Any(t => t.ownShared.Shortcut != Shortcut.None)) return;
             hookedForm = form;
             form.KeyPreview = true;
             form.KeyDown += (s, e) =>
