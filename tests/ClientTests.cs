@@ -108,8 +108,8 @@ public class ClientTests : IDisposable
             {
                 item.PerformClick();
                 Pump(() => main.MdiChildren.Length > 0 || _boxes.Count > 0);
+                Assert.Equal(item.Tag, main.MdiChildren.Select(c => c.GetType().Name).SingleOrDefault());
                 Assert.Empty(_boxes);
-                Assert.Equal(item.Tag, main.MdiChildren.Single().GetType().Name);
                 main.MdiChildren.Single().Close();
                 Pump(() => main.MdiChildren.Length == 0);
             }

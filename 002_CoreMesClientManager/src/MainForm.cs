@@ -93,7 +93,8 @@ namespace Core.Mes.ClientManager
             {
                 string err = "";
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.PurviewManager", "SelectUAM_FUNCTION", new object[] { "" }, ref err) as DataSet;
-                if (err != "" || ds == null) throw new Exception(err);
+                // 成功时服务端在err中放回查询语句，只凭结果判断
+                if (ds == null) throw new Exception(err);
                 this.dtblFunction = ds.Tables[0];
             }
             foreach (DataRow dr in this.dtblFunction.Rows)
