@@ -4,12 +4,16 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
 using System.ServiceProcess;
 using System.Text;
 using System.Threading;
 using System.Timers;
-using Core.Mes.ClientFrameWork.ClientCommon;
+using static Core.Mes.ClientFrameWork.ClientCommon;
 using Core.Mes.IBaseInterface;
+using Core.Mes.ServerFrameWork;
 
 namespace Core.Mes.ServerListener
 {
@@ -39,6 +43,16 @@ namespace Core.Mes.ServerListener
         }
 
         /// <summary>
+        /// 监听程序状态(同步文件时为 SyncFiles，此时不检测服务端)
+        /// </summary>
+        public ServerListenerStatus Status { get; set; }
+
+        /// <summary>
+        /// 服务端管理程序(配置 ServerManager)
+        /// </summary>
+        public string ServerManager { get { return ConfigurationManager.AppSettings["ServerManager"]; } }
+
+        /// <summary>
         /// 监听程序启动
         /// </summary>
         /// <param name="args"></param>
@@ -46,6 +60,11 @@ namespace Core.Mes.ServerListener
         {
             InitServer();//初始化远程服务连接
             CreateLogDirectory();//创建监控日志目录
+            Util.Listener = this;
+            Status = ServerListenerStatus.Start;
+            //在本程序端口(ServerPort)上发布监控组件ServerListener，OwnObjects[0]为本监听程序
+            ChannelServices.RegisterChannel(new TcpChannel(new ServerConfigure().ServerPort), false);
+            RemotingServices.Marshal(new MesServer { OwnObjects = new object[] { this } }, "MesServer");
             //开启定时检测
             aTimer = new System.Timers.Timer();
             aTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);
@@ -65,7 +84,7 @@ namespace Core.Mes.ServerListener
         /// <param name="e"></param>
         private void OnTimedEvent(object source, ElapsedEventArgs e)
         {
-            if (!Checking)
+            if (!Checking && Status != ServerListenerStatus.SyncFiles)
             {
                 CheckServer();//检查服务端
             }
@@ -128,6 +147,7 @@ namespace Core.Mes.ServerListener
                 AppListenerLog("检测主进程应用服务失败，监听程序将重新开启主进程服务...");
                 try
                 {
+                    Util.ExistCoreMesServer(serverManagerPath, true);//停止服务端管理程序的两个进程
                     Configuration config = ConfigurationManager.OpenExeConfiguration(serverManagerPath);
                     // Throws NullReferenceException, not ConfigurationErrorsException, when the
                     // key is absent, and that escapes the handler at 176.
@@ -191,6 +211,7 @@ namespace Core.Mes.ServerListener
                 AppListenerLog("检测子进程应用服务失败，监听程序将重新开启子进程服务...");
                 try
                 {
+                    Util.ExistCoreMesServer(serverManagerPath, true);//停止服务端管理程序的两个进程
                     Configuration config = ConfigurationManager.OpenExeConfiguration(serverManagerPath);
                     string childProcessId = config.AppSettings.Settings["ChildProcessId"].Value;
                     try
