@@ -23,10 +23,11 @@ namespace Core.Mes.ServerManager
             //Tcp채널
             IDictionary props = new Hashtable();
             props["port"] = _servConf.ServerPort;
+            props["bindTo"] = _servConf.BindTo;
 
             RemotingConfiguration.CustomErrorsMode = System.Runtime.Remoting.CustomErrorsModes.Off;
 
-            ChannelServices.RegisterChannel(new TcpChannel(Convert.ToInt32(props["port"])), false);
+            ChannelServices.RegisterChannel(new TcpChannel(props, null, null), false);
         }
     }
 }

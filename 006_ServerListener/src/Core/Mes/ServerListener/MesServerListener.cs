@@ -63,7 +63,8 @@ namespace Core.Mes.ServerListener
             Util.Listener = this;
             Status = ServerListenerStatus.Start;
             //在本程序端口(ServerPort)上发布监控组件ServerListener，OwnObjects[0]为本监听程序
-            ChannelServices.RegisterChannel(new TcpChannel(new ServerConfigure().ServerPort), false);
+            ServerConfigure conf = new ServerConfigure();
+            ChannelServices.RegisterChannel(new TcpChannel(new System.Collections.Hashtable { { "port", conf.ServerPort }, { "bindTo", conf.BindTo } }, null, null), false);
             RemotingServices.Marshal(new MesServer { OwnObjects = new object[] { this } }, "MesServer");
             //开启定时检测
             aTimer = new System.Timers.Timer();
