@@ -36,7 +36,13 @@ public class frmReply : System.Windows.Forms.Form
 		string sErr = "";
 		DataSet ds = (DataSet)ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.QuestionReply", "getReplyData", new object[] { id }, ref sErr);
 		if(ds != null)
+		{
 			ultraGrid1.DataSource = ds;
+			string[] captions = { "", "序号", "答复人", "答复内容", "答复时间", "IP", "完成关闭", "部门" };
+			for(int i = 0; i < captions.Length; i++)
+				ultraGrid1.DisplayLayout.Bands[0].Columns[i].Header.Caption = captions[i];
+			ultraGrid1.DisplayLayout.Bands[0].Columns["ID_"].Hidden = true;
+		}
 		ultraGrid1_AfterRowActivate(ultraGrid1, EventArgs.Empty);
 	}
 
