@@ -1040,7 +1040,7 @@ namespace Core.Mes.PurviewManager
 				System.Windows.Forms.MessageBox.Show(strErr);
 			else
 			{
-				object objID = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","InsertPt_menuinfo",new object[]{strKey,strCategory,strCaption,strRemark},ref strErr);
+				object objID = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","InsertPt_menuinfo",new object[]{strKey,strCategory,strCaption,strRemark,""},ref strErr);
 				if(strErr != "")
 					System.Windows.Forms.MessageBox.Show(strErr);
 				else
@@ -1127,7 +1127,7 @@ namespace Core.Mes.PurviewManager
 				{
 					if(System.Windows.Forms.MessageBox.Show("是否确认修改选择的菜单信息？","提示",System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
 						return;
-					object objReturn = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","UpdatePt_menuinfo",new object[]{strID,strKey,strCategory,strCaption,strRemark},ref strErr);
+					object objReturn = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","UpdatePt_menuinfo",new object[]{strID,strKey,strCategory,strCaption,strRemark,""},ref strErr);
 					if(strErr != "")
 						System.Windows.Forms.MessageBox.Show(strErr);
 					else
