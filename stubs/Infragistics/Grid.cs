@@ -77,7 +77,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation CellActivation { get => activation; set { activation = value; Apply(); } }
         public Appearance CellAppearance
         {
-            get { if (cellAppearance == null) CellAppearance = new Appearance(); return cellAppearance; }
+            get { if (cellAppearance == null) { cellAppearance = new Appearance(); cellAppearance.Changed += (s, e) => band?.grid?.Repaint(); } return cellAppearance; }
             set { cellAppearance = value; if (value != null) value.Changed += (s, e) => band?.grid?.Repaint(); band?.grid?.Repaint(); }
         }
         public IValueList ValueList { get => valueList; set { valueList = value; band?.grid?.Repaint(); } }
@@ -94,7 +94,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (gridColumn == null) return;
             gridColumn.HeaderText = Caption;
-            gridColumn.Visible = !hidden;
+            try { gridColumn.Visible = !hidden; } catch (InvalidOperationException) { }
             if (width > 0) gridColumn.Width = width;
             gridColumn.ReadOnly = activation == Activation.NoEdit;
         }
@@ -140,16 +140,18 @@ namespace Infragistics.Win.UltraWinGrid
         int minRowHeight;
         Appearance headerAppearance, rowAppearance, rowSelectorAppearance, cellAppearance;
 
-        Appearance Hook(Appearance a) { if (a != null) a.Changed += (s, e) => grid?.ApplyLayout(); grid?.ApplyLayout(); return a; }
+        Appearance Hook(Appearance a) { if (a != null) a.Changed += (s, e) => grid?.ApplyLayout(); return a; }
+        Appearance Lazy(ref Appearance a) => a ?? (a = Hook(new Appearance()));
+        void Set(ref Appearance field, Appearance value) { field = Hook(value); grid?.ApplyLayout(); }
 
         public DefaultableBoolean AllowRowFiltering { get => allowRowFiltering; set { allowRowFiltering = value; grid?.ApplyLayout(); } }
         public DefaultableBoolean AllowUpdate { get => allowUpdate; set { allowUpdate = value; grid?.ApplyLayout(); } }
         public DefaultableBoolean RowSelectors { get => rowSelectors; set { rowSelectors = value; grid?.ApplyLayout(); } }
         public int MinRowHeight { get => minRowHeight; set { minRowHeight = value; grid?.ApplyLayout(); } }
-        public Appearance HeaderAppearance { get => headerAppearance ?? (HeaderAppearance = new Appearance()); set => headerAppearance = Hook(value); }
-        public Appearance RowAppearance { get => rowAppearance ?? (RowAppearance = new Appearance()); set => rowAppearance = Hook(value); }
-        public Appearance RowSelectorAppearance { get => rowSelectorAppearance ?? (RowSelectorAppearance = new Appearance()); set => rowSelectorAppearance = Hook(value); }
-        public Appearance CellAppearance { get => cellAppearance ?? (CellAppearance = new Appearance()); set => cellAppearance = Hook(value); }
+        public Appearance HeaderAppearance { get => Lazy(ref headerAppearance); set => Set(ref headerAppearance, value); }
+        public Appearance RowAppearance { get => Lazy(ref rowAppearance); set => Set(ref rowAppearance, value); }
+        public Appearance RowSelectorAppearance { get => Lazy(ref rowSelectorAppearance); set => Set(ref rowSelectorAppearance, value); }
+        public Appearance CellAppearance { get => Lazy(ref cellAppearance); set => Set(ref cellAppearance, value); }
         public Appearance ActiveCellAppearance { get; set; }
         public Appearance ActiveRowAppearance { get; set; }
         public Appearance CardAreaAppearance { get; set; }
@@ -413,12 +415,13 @@ namespace Infragistics.Win.UltraWinGrid
         internal readonly List<UltraGridCell> selectedCells = new List<UltraGridCell>();
         object dataSource;
         DataView topView, childRowsView;
+        DataRow childParent;
         DataRelation relation;
         UltraGridRow active;
         bool initializing;
         int quiet;
         string baseFilter;
-        bool filtering, clearing;
+        bool filtering, clearing, applying;
 
         public UltraGrid()
         {
@@ -467,12 +470,28 @@ namespace Infragistics.Win.UltraWinGrid
         public object DataSource
         {
             get => dataSource;
-            set { dataSource = value; if (!initializing) Bind(); }
+            set
+            {
+                if (dataSource is DataSet old) old.Tables.CollectionChanged -= OnTablesChanged;
+                dataSource = value;
+                // a DataSet still being initialized adds its tables later
+                if (value is DataSet ds) ds.Tables.CollectionChanged += OnTablesChanged;
+                if (!initializing) Bind();
+            }
         }
 
         public UltraGridRow ActiveRow => active != null && active.Alive ? active : null;
 
         internal DataView TopView => topView;
+
+        // a DataTable still being initialized adds its columns later
+        void OnColumnsChanged(object sender, CollectionChangeEventArgs e) { if (!initializing) Bind(); }
+
+        void OnTablesChanged(object sender, CollectionChangeEventArgs e)
+        {
+            var ds = dataSource as DataSet;
+            if (!initializing && ds != null && (topView == null || ds.Tables.Count == 0 || topView.Table != ds.Tables[0])) Bind();
+        }
 
         /// <summary>Ends pending edits and commits them to the bound rows.</summary>
         public void UpdateData()
@@ -490,13 +509,15 @@ namespace Infragistics.Win.UltraWinGrid
 
         void Bind()
         {
-            if (topView != null) topView.ListChanged -= OnListChanged;
+            if (topView != null) { topView.ListChanged -= OnListChanged; topView.Table.Columns.CollectionChanged -= OnColumnsChanged; }
             rows.Clear();
             selectedRows.Clear();
             selectedCells.Clear();
             active = null;
             filtering = false;
             relation = null;
+            childParent = null;
+            childRowsView = null;
             DataTable table = dataSource as DataTable ?? ((dataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)dataSource).Tables[0] : null);
             topView = table?.DefaultView;
             quiet++;
@@ -519,6 +540,7 @@ namespace Infragistics.Win.UltraWinGrid
                 view.DataSource = topView;
                 if (relation != null) BuildColumns(childView, bands[1]);
                 topView.ListChanged += OnListChanged;
+                table.Columns.CollectionChanged += OnColumnsChanged;
                 ApplyLayout();
                 ShowChildren();
                 SyncSelection();
@@ -539,7 +561,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             foreach (UltraGridColumn c in band.Columns) c.gridColumn = null;
             dgv.Columns.Clear();
-            var shown = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData).ToList();
+            // added in shown order (VisiblePosition, then index), so display order needs no DisplayIndex
+            var shown = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData)
+                .OrderBy(c => c.Header.VisiblePosition < 0 ? int.MaxValue : c.Header.VisiblePosition).ThenBy(c => c.Index).ToList();
             foreach (var c in shown)
             {
                 var gc = new DataGridViewTextBoxColumn { Name = c.Key, DataPropertyName = c.Key, SortMode = DataGridViewColumnSortMode.Automatic };
@@ -547,9 +571,6 @@ namespace Infragistics.Win.UltraWinGrid
                 dgv.Columns.Add(gc);
                 c.Apply();
             }
-            int pos = 0;
-            foreach (var c in shown.OrderBy(c => c.Header.VisiblePosition < 0 ? int.MaxValue : c.Header.VisiblePosition).ThenBy(c => c.Index))
-                c.gridColumn.DisplayIndex = pos++;
         }
 
         void OnListChanged(object sender, ListChangedEventArgs e)
@@ -653,7 +674,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (row != null)
                 for (int k = 0; k < dgv.Rows.Count; k++)
                     if ((dgv.Rows[k].DataBoundItem as DataRowView)?.Row == row.DataRow) { i = k; break; }
-            if (i < 0) { dgv.ClearSelection(); return; }
+            if (i < 0) { try { dgv.CurrentCell = null; } catch { } dgv.ClearSelection(); return; }
             var col = dgv.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
             if (col != null && (dgv.CurrentCell == null || dgv.CurrentCell.RowIndex != i)) dgv.CurrentCell = dgv.Rows[i].Cells[col.Index];
             dgv.ClearSelection();
@@ -669,15 +690,12 @@ namespace Infragistics.Win.UltraWinGrid
             if (childView.Height < 40) childView.Height = Math.Max(80, Height * 2 / 5);
             var act = ActiveRow;
             var top = act == null ? null : act.Band.Index == 0 ? act : act.ParentRow;
-            DataView dv = null;
-            if (top != null)
-            {
-                int i = top.Index;
-                if (i >= 0) dv = topView[i].CreateChildView(relation);
-            }
-            if (childRowsView?.Table == dv?.Table && childRowsView != null && dv != null && childRowsView.RowFilter == dv.RowFilter) return;
-            childRowsView = dv;
-            childView.DataSource = dv;
+            var parent = top?.DataRow;
+            if (parent == childParent && childRowsView != null) return;
+            childParent = parent;
+            int i = top == null ? -1 : top.Index;
+            childRowsView = i >= 0 ? topView[i].CreateChildView(relation) : null;
+            childView.DataSource = childRowsView;
         }
 
         // ---- user input ----
@@ -741,6 +759,13 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>Applies the override settings that change behaviour or are simple to show.</summary>
         internal void ApplyLayout()
+        {
+            if (initializing || applying) return;
+            applying = true;
+            try { ApplyLayoutCore(); } finally { applying = false; }
+        }
+
+        void ApplyLayoutCore()
         {
             var lo = DisplayLayout.Override;
             var bo = DisplayLayout.Bands.Count > 0 ? DisplayLayout.Bands[0].Override : lo;
@@ -815,13 +840,12 @@ namespace Infragistics.Win.UltraWinGrid
 namespace Infragistics.Win.UltraWinGrid.ExcelExport
 {
     using System.IO;
-    using System.Security;
-    using System.Text;
+    using NPOI.HSSF.UserModel;
 
     /// <summary>
-    /// Writes the grid's band-0 rows to a spreadsheet file: SpreadsheetML (the XML workbook
-    /// format that spreadsheet programs open under an .xls name), with the visible columns in
-    /// their shown order, header captions, and each cell's display text.
+    /// Writes the grid's band-0 rows to an Excel (.xls, BIFF8) workbook through NPOI: the
+    /// visible columns in their shown order, header captions, and each cell's display text
+    /// (numbers stay numbers).
     /// </summary>
     public class UltraGridExcelExporter : Component
     {
@@ -832,30 +856,39 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
         {
             var band = grid.DisplayLayout.Bands[0];
             var cols = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData && !c.Hidden)
-                .OrderBy(c => c.gridColumn?.DisplayIndex ?? c.Index).ToList();
-            var sb = new StringBuilder();
-            sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<?mso-application progid=\"Excel.Sheet\"?>\n");
-            sb.Append("<Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\">\n");
-            sb.Append("<Styles><Style ss:ID=\"h\"><Font ss:Bold=\"1\"/></Style></Styles>\n");
-            sb.Append("<Worksheet ss:Name=\"Sheet1\"><Table>\n<Row>");
-            foreach (var c in cols) sb.Append("<Cell ss:StyleID=\"h\"><Data ss:Type=\"String\">").Append(SecurityElement.Escape(c.Caption)).Append("</Data></Cell>");
-            sb.Append("</Row>\n");
-            foreach (UltraGridRow r in grid.Rows)
+                .OrderBy(c => c.gridColumn == null ? int.MaxValue : c.gridColumn.Index).ToList();
+            var book = new HSSFWorkbook();
+            var sheet = book.CreateSheet("Sheet1");
+            var bold = book.CreateCellStyle();
+            var font = book.CreateFont();
+            font.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.Bold;
+            bold.SetFont(font);
+            var head = sheet.CreateRow(0);
+            for (int i = 0; i < cols.Count; i++)
             {
-                sb.Append("<Row>");
-                foreach (var c in cols)
-                {
-                    var v = r.Cells[c.Key].Value;
-                    bool number = c.List == null && (v is int || v is long || v is short || v is decimal || v is double || v is float);
-                    string text = number ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : c.TextOf(v);
-                    if (c.Format == "*" && text.Length > 0) text = new string('*', text.Length);
-                    sb.Append("<Cell><Data ss:Type=\"").Append(number ? "Number" : "String").Append("\">")
-                      .Append(SecurityElement.Escape(text)).Append("</Data></Cell>");
-                }
-                sb.Append("</Row>\n");
+                var cell = head.CreateCell(i);
+                cell.SetCellValue(cols[i].Caption);
+                cell.CellStyle = bold;
             }
-            sb.Append("</Table></Worksheet>\n</Workbook>\n");
-            File.WriteAllText(fileName, sb.ToString(), new UTF8Encoding(false));
+            int r = 1;
+            foreach (UltraGridRow row in grid.Rows)
+            {
+                var line = sheet.CreateRow(r++);
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    var v = row.Cells[cols[i].Key].Value;
+                    var cell = line.CreateCell(i);
+                    if (cols[i].List == null && (v is int || v is long || v is short || v is decimal || v is double || v is float))
+                        cell.SetCellValue(Convert.ToDouble(v));
+                    else
+                    {
+                        var text = cols[i].TextOf(v);
+                        cell.SetCellValue(cols[i].Format == "*" && text.Length > 0 ? new string('*', text.Length) : text);
+                    }
+                }
+            }
+            for (int i = 0; i < cols.Count; i++) sheet.SetColumnWidth(i, Math.Min(255, Math.Max(8, (cols[i].gridColumn?.Width ?? 80) / 7)) * 256);
+            using (var fs = File.Create(fileName)) book.Write(fs);
         }
     }
 }
