@@ -19,7 +19,6 @@ public class ClientTests : IDisposable
 
     public ClientTests(ServerFixture f)
     {
-        FrmCover.url = ServerFixture.Url;
         // a message box the client shows (on any thread) is recorded by its caption and closed
         _boxCloser = new System.Threading.Timer(delegate
         {
@@ -109,8 +108,8 @@ public class ClientTests : IDisposable
             {
                 item.PerformClick();
                 Pump(() => main.MdiChildren.Length > 0 || _boxes.Count > 0);
+                Assert.Equal(item.Tag, main.MdiChildren.Select(c => c.GetType().Name).SingleOrDefault());
                 Assert.Empty(_boxes);
-                Assert.Equal(item.Tag, main.MdiChildren.Single().GetType().Name);
                 main.MdiChildren.Single().Close();
                 Pump(() => main.MdiChildren.Length == 0);
             }

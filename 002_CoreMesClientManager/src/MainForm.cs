@@ -27,6 +27,7 @@ namespace Core.Mes.ClientManager
             this.MainMenuStrip = this.menuStrip1;
             this.Controls.Add(this.menuStrip1);
             this.Text = "制造执行系统";
+            this.Size = new System.Drawing.Size(1024, 700);
             this.WindowState = FormWindowState.Maximized;
             this.Load += new EventHandler(this.MainForm_Load);
             // 窗口句柄在UI线程创建，登录线程调用ShowPopUpMsg时可转到UI线程
@@ -92,7 +93,8 @@ namespace Core.Mes.ClientManager
             {
                 string err = "";
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.PurviewManager", "SelectUAM_FUNCTION", new object[] { "" }, ref err) as DataSet;
-                if (err != "" || ds == null) throw new Exception(err);
+                // 成功时服务端在err中放回查询语句，只凭结果判断
+                if (ds == null) throw new Exception(err);
                 this.dtblFunction = ds.Tables[0];
             }
             foreach (DataRow dr in this.dtblFunction.Rows)
