@@ -1,12 +1,12 @@
--- Seed rows: the ROOT department, the administrator (login admin / admin, role ADMIN001 whose
+-- Seed rows: the ROOT department, the administrator (login admin / admin, role 001 whose
 -- MEMO names the authorization file CA\admin.xml) and the menu of the administration forms.
 SET sql_mode = ORACLE;
 USE cxuser;
 
 INSERT INTO uam_department (DEPARTMENTID, DEPARTMENTNAME, DESCRIPTION, DEPARTMENTPID) VALUES ('ROOT', '公司', '全公司', NULL);
-INSERT INTO uam_role (ROLEID, ROLENAME, MEMO, DEPARTMENTID) VALUES ('ADMIN001', '系统管理员', 'admin.xml', 'ROOT');
+INSERT INTO uam_role (ROLEID, ROLENAME, MEMO, DEPARTMENTID) VALUES ('001', '系统管理员', 'admin.xml', 'ROOT');
 INSERT INTO uam_user (USERID, DEPARTMENTID, NAME, SEX, AGE) VALUES ('ROOT', 'ROOT', '管理员', '男', 0);
-INSERT INTO uam_authorization (LOGINID, ROLEID, USERID, PASSWD, RECORDTIME, LOCKSTATUS) VALUES ('admin', 'ADMIN001', 'ROOT', 'admin', SYSDATE, '0');
+INSERT INTO uam_authorization (LOGINID, ROLEID, USERID, PASSWD, RECORDTIME, LOCKSTATUS) VALUES ('admin', '001', 'ROOT', 'admin', SYSDATE, '0');
 
 INSERT INTO uam_function (FUNCTIONID, FUNCTIONNAME, CLASSNAME, ASSEMBLYNAME) VALUES
   ('FrmDepartment', '部门管理', 'Core.Mes.ClientPurviewManager.FrmDepartment', 'Core.Mes.ClientPurviewManager.dll'),
@@ -25,9 +25,9 @@ INSERT INTO pt_menuinfo (ID_, KEY_, CATEGORY, CAPTION, REMARK, TYPE) VALUES
   ('6', 'frmQuestionFeedback', '系统管理', '问题反馈', '', '');
 
 INSERT INTO pt_usermenuinfo (ID_, ROLEID, MENUID, SETINFO) VALUES
-  ('1', 'ADMIN001', '1', '000'),
-  ('2', 'ADMIN001', '2', '001'),
-  ('3', 'ADMIN001', '3', '002'),
-  ('4', 'ADMIN001', '4', '003'),
-  ('5', 'ADMIN001', '5', '004'),
-  ('6', 'ADMIN001', '6', '005');
+  ('1', '001', '1', '000'),
+  ('2', '001', '2', '001'),
+  ('3', '001', '3', '002'),
+  ('4', '001', '4', '003'),
+  ('5', '001', '5', '004'),
+  ('6', '001', '6', '005');

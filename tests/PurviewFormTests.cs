@@ -177,7 +177,7 @@ public class PurviewFormTests : IDisposable
     {
         string dept = Dept(), id = NewKey("R");
         FrmRole f = Open<FrmRole>();
-        Assert.NotNull(Row(f, "ROLEID", "ADMIN001"));
+        Assert.NotNull(Row(f, "ROLEID", "001"));
         Assert.Contains("CA\\admin.xml", Get<string[]>(f, "_fileNames"));
 
         Get<UltraTextEditor>(f, "ultraTextEditor1").Text = id;
@@ -228,25 +228,25 @@ public class PurviewFormTests : IDisposable
 
         // add: the user through FrmSelUserID
         Get<UltraTextEditor>(f, "ultraTextEditor2").Text = login;
-        Get<UltraComboEditor>(f, "ultraComboEditor2").Value = "ADMIN001";
+        Get<UltraComboEditor>(f, "ultraComboEditor2").Value = "001";
         Get<UltraTextEditor>(f, "ultraTextEditor4").Text = "pw";
         _dialog = Pick(dept, user);
         Do(f, "ultraComboEditor3_EditorButtonClick_1", null, null);
         Tool(f, "add");
         string sql = "SELECT ROLEID, USERID, PASSWD, LOCKSTATUS FROM uam_authorization WHERE LOGINID = '" + login + "'";
-        Assert.Equal("ADMIN001|" + user + "|pw|0", One(sql));
+        Assert.Equal("001|" + user + "|pw|0", One(sql));
 
         Tool(f, "query");
         Row(f, "LOGINID", login).Activate();
         Get<UltraTextEditor>(f, "ultraTextEditor4").Text = "pw2";
         Tool(f, "edit");
-        Assert.Equal("ADMIN001|" + user + "|pw2|0", One(sql));
+        Assert.Equal("001|" + user + "|pw2|0", One(sql));
 
         _boxes.Clear();
         Tool(f, "LOCK");
-        Assert.Equal("ADMIN001|" + user + "|XXXXXX|1", One(sql));
+        Assert.Equal("001|" + user + "|XXXXXX|1", One(sql));
         Tool(f, "UNLOCK");
-        Assert.Equal("ADMIN001|" + user + "|1|0", One(sql));
+        Assert.Equal("001|" + user + "|1|0", One(sql));
         Assert.Equal(new[] { "注销成功!", "启用成功!" }, _boxes);
 
         string file = string.Format("c:\\{0}.xls", f.Text);

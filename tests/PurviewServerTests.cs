@@ -59,7 +59,7 @@ public class PurviewServerTests
         user[2] = "李四";
         Assert.Equal(1, P("UpdateUAM_USER", user));
         Assert.Equal("李四", T(P("GetUAM_USER", "WHERE USERID = '" + u + "'")).Rows[0]["NAME"]);
-        Login(u + "L", "ADMIN001", u, "x");
+        Login(u + "L", "001", u, "x");
         Assert.Equal(1, P("DeleteUAM_USER", u));
         Assert.Equal(0, Count("SELECT COUNT(1) FROM CXUSER.UAM_USER WHERE USERID = '" + u + "'") + Count("SELECT COUNT(1) FROM CXUSER.UAM_AUTHORIZATION WHERE USERID = '" + u + "'"));
     }
@@ -82,8 +82,8 @@ public class PurviewServerTests
     public void Authorizations()
     {
         string l = NewKey("A");
-        Assert.Equal(1, P("InsertUAM_AUTHORIZATION", new ArrayList { l, "ADMIN001", "ROOT", "p1" }));
-        Assert.Equal(1, P("UpdateUAM_AUTHORIZATION", new ArrayList { l, "ADMIN001", "ROOT", "p2" }));
+        Assert.Equal(1, P("InsertUAM_AUTHORIZATION", new ArrayList { l, "001", "ROOT", "p1" }));
+        Assert.Equal(1, P("UpdateUAM_AUTHORIZATION", new ArrayList { l, "001", "ROOT", "p2" }));
         DataRow row = T(P("GetUAM_AUTHORIZATION", " AND A.LOGINID = '" + l + "'")).Rows[0];
         Assert.Equal(new object[] { "p2", "ROOT", "admin.xml", "已启用" }, new[] { row["PASSWD"], row["DEPARTMENTID"], row["ROLEMEMO"], row["STATUS"] });
         Assert.Equal(1, P("DeleteUAM_AUTHORIZATION", "WHERE LOGINID = '" + l + "'"));
@@ -125,7 +125,7 @@ public class PurviewServerTests
     public void ChangePasswdAndGetFiles()
     {
         string l = NewKey("C");
-        Login(l, "ADMIN001", "ROOT", "old");
+        Login(l, "001", "ROOT", "old");
         Assert.Null(P("ChangePasswd", l, "bad", "x"));
         Assert.Equal("用户名或密码错误!", F.Err);
         Assert.Equal(1, P("ChangePasswd", l, "old", "new"));
@@ -169,15 +169,15 @@ public class PurviewServerTests
         Assert.Equal(0, Count("SELECT COUNT(1) FROM ELNOTOR.PT_MENUINFO_IMP"));
         Exec("DELETE FROM CXUSER.PT_USERMENUINFO WHERE ROLEID = '" + r + "'");
 
-        Assert.Contains(T(F.Call("PurviewManager", NS + "UAM_ROLE", "GetRoleData")).Rows.Cast<DataRow>(), row => (string)row["ROLEID"] == "ADMIN001");
-        Assert.Equal("ROOT", F.Call("PurviewManager", NS + "UAM_ROLE", "GetRoleDepteID", "ADMIN001"));
+        Assert.Contains(T(F.Call("PurviewManager", NS + "UAM_ROLE", "GetRoleData")).Rows.Cast<DataRow>(), row => (string)row["ROLEID"] == "001");
+        Assert.Equal("ROOT", F.Call("PurviewManager", NS + "UAM_ROLE", "GetRoleDepteID", "001"));
     }
 
     [Fact]
     public void TurnoffReportLocksAnAccountAndCountsRows()
     {
         string l = NewKey("T");
-        Login(l, "ADMIN001", "ROOT", "1");
+        Login(l, "001", "ROOT", "1");
         const string sql = "update UAM_AUTHORIZATION t set t.lockstatus = '1',PASSWD = 'XXXXXX' where t.loginid = '{0}'";
         Assert.Equal(1, F.Call("TurnoffReport", "Core.TelreNex.Server.TurnoffReport.TurnoffSCC_ZL", "updateData", string.Format(sql, l)));
         Assert.Equal(new object[] { "1", "XXXXXX" }, Db("SELECT LOCKSTATUS, PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + l + "'").Rows[0].ItemArray);

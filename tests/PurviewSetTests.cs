@@ -232,7 +232,7 @@ public class PurviewSetTests : IDisposable
         Role(k + "A", m1, "000", m2, "001", m3, "001000");
         ActivateRole(k + "A");
         Assert.Equal(Count("SELECT COUNT(1) FROM CXUSER.UAM_ROLE"), Roles.Rows.Count);
-        Assert.Equal("系统管理员", Row(Roles, "ROLEID", "ADMIN001").Cells["ROLENAME"].Text);
+        Assert.Equal("系统管理员", Row(Roles, "ROLEID", "001").Cells["ROLENAME"].Text);
         Assert.Equal(m1 + "," + m2 + "(" + m3 + ")", Shape(Tree.Nodes));
         Assert.Equal(k + "3菜单", Tree.Nodes[1].Nodes[0].Text);
         Assert.Empty(boxes);

@@ -28,7 +28,7 @@ public class ServerTests
         object ui = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", new object[] { "admin", "admin", "host", "127.0.0.1" }, ref ret);
         Assert.Equal(0, ret.ErrCode);
         UserInfo u = (UserInfo)ui;
-        Assert.Equal(new[] { "admin", "ROOT", "管理员", "ADMIN001", "系统管理员", "公司" }, new[] { u.LoginID, u.UserID, u.UserName, u.UserRoleID, u.UserRoleName, u.UserDepName });
+        Assert.Equal(new[] { "admin", "ROOT", "管理员", "001", "系统管理员", "公司" }, new[] { u.LoginID, u.UserID, u.UserName, u.UserRoleID, u.UserRoleName, u.UserDepName });
 
         Assert.Null(ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", new object[] { "admin", "wrong", "host", "127.0.0.1" }, ref ret));
         Assert.Equal(10009, ret.ErrCode);
@@ -81,7 +81,7 @@ public class ServerTests
     public void ChangePasswdNeedsTheOldPassword()
     {
         string login = NewKey("P");
-        Exec("INSERT INTO CXUSER.UAM_AUTHORIZATION (LOGINID, ROLEID, USERID, PASSWD) VALUES ('" + login + "', 'ADMIN001', 'ROOT', 'old')");
+        Exec("INSERT INTO CXUSER.UAM_AUTHORIZATION (LOGINID, ROLEID, USERID, PASSWD) VALUES ('" + login + "', '001', 'ROOT', 'old')");
         Assert.Equal(0, C("ChangePasswd", login, "bad", "x"));
         Assert.Equal(1, C("ChangePasswd", login, "old", "new"));
         Assert.Equal("new", Db("SELECT PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + login + "'").Rows[0][0]);
