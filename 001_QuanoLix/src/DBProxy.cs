@@ -135,7 +135,7 @@ namespace QuanoLix
 		public int ExecuteNonQuery_NoDBSever(string dbName, string priority, Guid guid, string sql, CommandType cmdType, IDataParameter[] ps, ref string err)
 		{
 			ArrayList outValues = null;
-			return NonQuery(dbName, guid, sql, cmdType, Names(ps), DbTypes(ps), Directions(ps), null, Values(ps), ref outValues, ref err);
+			return NonQuery(dbName, guid, sql, cmdType, Map(ps, p => p.ParameterName), Map(ps, p => p.DbType), Map(ps, p => p.Direction), null, Map(ps, p => p.Value), ref outValues, ref err);
 		}
 
 		public int ExecuteNonQuery_NoDBSever(string dbName, string priority, string sql, CommandType cmdType, IDataParameter[] ps, ref string err)
@@ -459,36 +459,9 @@ namespace QuanoLix
 			return ok != null;
 		}
 
-		private static string[] Names(IDataParameter[] ps)
+		internal static T[] Map<T>(IDataParameter[] ps, Converter<IDataParameter, T> part)
 		{
-			if (ps == null) return null;
-			string[] r = new string[ps.Length];
-			for (int i = 0; i < ps.Length; i++) r[i] = ps[i].ParameterName;
-			return r;
-		}
-
-		private static DbType[] DbTypes(IDataParameter[] ps)
-		{
-			if (ps == null) return null;
-			DbType[] r = new DbType[ps.Length];
-			for (int i = 0; i < ps.Length; i++) r[i] = ps[i].DbType;
-			return r;
-		}
-
-		private static ParameterDirection[] Directions(IDataParameter[] ps)
-		{
-			if (ps == null) return null;
-			ParameterDirection[] r = new ParameterDirection[ps.Length];
-			for (int i = 0; i < ps.Length; i++) r[i] = ps[i].Direction;
-			return r;
-		}
-
-		private static object[] Values(IDataParameter[] ps)
-		{
-			if (ps == null) return null;
-			object[] r = new object[ps.Length];
-			for (int i = 0; i < ps.Length; i++) r[i] = ps[i].Value;
-			return r;
+			return ps == null ? null : Array.ConvertAll(ps, part);
 		}
 		#endregion
 	}

@@ -60,17 +60,9 @@ namespace QuanoLix
 				ds = _proxy.ExecuteQuery(_dbName, _priority, sql, CommandType.Text, null, null, ref _errMsg);
 			else
 			{
-				string[] names = new string[ps.Length];
-				DbType[] types = new DbType[ps.Length];
-				ParameterDirection[] dirs = new ParameterDirection[ps.Length];
-				for (int i = 0; i < ps.Length; i++)
-				{
-					names[i] = ps[i].ParameterName;
-					types[i] = ps[i].DbType;
-					dirs[i] = ps[i].Direction;
-				}
 				ArrayList outs = null;
-				ds = _proxy.ExecuteQuery(_dbName, _priority, sql, CommandType.Text, names, types, dirs, null, null, null, values, ref outs, ref _errMsg);
+				ds = _proxy.ExecuteQuery(_dbName, _priority, sql, CommandType.Text, DBProxy.Map(ps, p => p.ParameterName), DBProxy.Map(ps, p => p.DbType),
+					DBProxy.Map(ps, p => p.Direction), null, null, null, values, ref outs, ref _errMsg);
 			}
 			if (_errMsg != "") _valid = false;
 			return _errMsg == "" ? ds : null;

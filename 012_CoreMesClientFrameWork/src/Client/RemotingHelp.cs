@@ -90,27 +90,46 @@ namespace Core.Mes.ClientFrameWork.Client
             return message;
         }
 
-        /// <summary>
-        /// 调用服务端方法，错误号和错误信息放入ret
-        /// </summary>
-        public object ExecuteMethod(string serverName, string className, string methodName, object[] args, ref SimpleReturnObject ret)
+        private static CallingMessage NewMessage(string serverName, string className, string methodName, object[] args)
         {
             CallingMessage msg = new CallingMessage();
             msg.ServerName = serverName;
             msg.ClassName = className;
             msg.MethodName = methodName;
             msg.args = args;
+            return msg;
+        }
+
+        /// <summary>
+        /// 按服务名发送调用消息，返回结果对象；服务端不可达时错误号为-1
+        /// </summary>
+        private object Execute(CallingMessage msg, out int errCode, out string errMessage)
+        {
             try
             {
-                ReturnObjectEx result = Send(GetServerUrl(serverName), ToMessageEx(msg));
-                ret = new SimpleReturnObject(result.ErrCode, result.ErrMessage ?? "");
+                ReturnObjectEx result = Send(GetServerUrl(msg.ServerName), ToMessageEx(msg));
+                errCode = result.ErrCode;
+                errMessage = result.ErrMessage ?? "";
                 return result.RealObject;
             }
             catch (Exception ex)
             {
-                ret = new SimpleReturnObject(-1, ex.Message);
+                errCode = -1;
+                errMessage = ex.Message;
                 return null;
             }
+        }
+
+        /// <summary>
+        /// 调用服务端方法，错误号和错误信息放入ret
+        /// </summary>
+        public object ExecuteMethod(string serverName, string className, string methodName, object[] args, ref SimpleReturnObject ret)
+        {
+            int errCode;
+            string errMessage;
+            object result = Execute(NewMessage(serverName, className, methodName, args), out errCode, out errMessage);
+            ret = new SimpleReturnObject(errCode, errMessage);
+            return result;
         }
 
         /// <summary>
@@ -118,12 +137,7 @@ namespace Core.Mes.ClientFrameWork.Client
         /// </summary>
         public object ExecuteMethod(string serverName, string className, string methodName, object[] args, ref string err)
         {
-            CallingMessage msg = new CallingMessage();
-            msg.ServerName = serverName;
-            msg.ClassName = className;
-            msg.MethodName = methodName;
-            msg.args = args;
-            return ExecuteMethod(msg, ref err);
+            return ExecuteMethod(NewMessage(serverName, className, methodName, args), ref err);
         }
 
         /// <summary>
@@ -131,17 +145,8 @@ namespace Core.Mes.ClientFrameWork.Client
         /// </summary>
         public object ExecuteMethod(CallingMessage msg, ref string err)
         {
-            try
-            {
-                ReturnObjectEx result = Send(GetServerUrl(msg.ServerName), ToMessageEx(msg));
-                err = result.ErrMessage ?? "";
-                return result.RealObject;
-            }
-            catch (Exception ex)
-            {
-                err = ex.Message;
-                return null;
-            }
+            int errCode;
+            return Execute(msg, out errCode, out err);
         }
 
         /// <summary>
