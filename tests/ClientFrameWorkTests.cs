@@ -8,6 +8,7 @@ using Core.Mes.ClientFrameWork;
 using Core.Mes.ClientFrameWork.Client;
 using Core.Mes.IBaseInterface;
 using Xunit;
+using static ServerFixture;
 
 namespace Core.Mes.Tests
 {
@@ -15,8 +16,6 @@ namespace Core.Mes.Tests
     [Collection("Server")]
     public class ClientFrameWorkTests
     {
-        private const string Url = "tcp://127.0.0.1:8085/MesServer";
-        private const string UserInfoManager = "Core.Mes.ServerCommon.UserInfoManager";
         private readonly RemotingHelp _help = new RemotingHelp();
         private readonly ServerFixture _server;
 
@@ -27,7 +26,7 @@ namespace Core.Mes.Tests
         {
             string err = "";
             _help.InitServerUrlList("ServerCommon", Url);
-            DataSet list = (DataSet)_help.ExecuteMethod("ServerCommon", UserInfoManager, "GetServerList", null, ref err);
+            DataSet list = (DataSet)_help.ExecuteMethod("ServerCommon", UIM, "GetServerList", null, ref err);
             Assert.Equal("", err);
 
             // after login: each server name goes to its own URL from the list
@@ -40,7 +39,7 @@ namespace Core.Mes.Tests
             msg.MethodName = "SelectUAM_ROLE";
             msg.args = new object[] { "" };
             Assert.IsType<DataSet>(_help.ExecuteMethod(msg, ref err));
-            Assert.Null(_help.ExecuteMethod("ServerCommon", UserInfoManager, "getDBSrvTime", null, ref err));
+            Assert.Null(_help.ExecuteMethod("ServerCommon", UIM, "getDBSrvTime", null, ref err));
             Assert.NotEqual("", err);
         }
 
@@ -50,15 +49,15 @@ namespace Core.Mes.Tests
             _help.InitServerUrlList("ServerCommon", Url);
             object[] args = { "admin", "wrong", "host", "127.0.0.1" };
             SimpleReturnObject ret = new SimpleReturnObject(0, "");
-            Assert.Null(_help.ExecuteMethod("ServerCommon", UserInfoManager, "GetPurviewInfo", args, ref ret));
+            Assert.Null(_help.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", args, ref ret));
             Assert.Equal(10009, ret.ErrCode);
             Assert.Equal("用户名或密码错误！", ret.ErrMessage);
             string err = "";
-            _help.ExecuteMethod("ServerCommon", UserInfoManager, "GetPurviewInfo", args, ref err);
+            _help.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", args, ref err);
             Assert.Equal("用户名或密码错误！", err);
 
             args[1] = "admin";
-            Assert.Equal("admin", ((UserInfo)_help.ExecuteMethod("ServerCommon", UserInfoManager, "GetPurviewInfo", args, ref ret)).LoginID);
+            Assert.Equal("admin", ((UserInfo)_help.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", args, ref ret)).LoginID);
             Assert.Equal(0, ret.ErrCode);
         }
 
@@ -67,10 +66,10 @@ namespace Core.Mes.Tests
         {
             _help.InitServerUrlList("ServerCommon", "tcp://127.0.0.1:1/MesServer");
             string err = "";
-            Assert.Null(_help.ExecuteMethod("ServerCommon", UserInfoManager, "getDBSrvTime", null, ref err));
+            Assert.Null(_help.ExecuteMethod("ServerCommon", UIM, "getDBSrvTime", null, ref err));
             Assert.NotEqual("", err);
             SimpleReturnObject ret = new SimpleReturnObject(0, "");
-            _help.ExecuteMethod("ServerCommon", UserInfoManager, "getDBSrvTime", null, ref ret);
+            _help.ExecuteMethod("ServerCommon", UIM, "getDBSrvTime", null, ref ret);
             Assert.NotEqual(0, ret.ErrCode);
             Assert.NotEqual("", ret.ErrMessage);
         }
@@ -81,14 +80,14 @@ namespace Core.Mes.Tests
             _server.KillChild();
             try
             {
-                Assert.True(ClientCommon._RemotingHelp.ReConMainServer(ServerFixture.Listener()));
-                Assert.False(ClientCommon._RemotingHelp.ReConChildServer(ServerFixture.Listener()));
+                Assert.True(ClientCommon._RemotingHelp.ReConMainServer(Listener()));
+                Assert.False(ClientCommon._RemotingHelp.ReConChildServer(Listener()));
             }
             finally
             {
                 _server.StartChild();
             }
-            Assert.True(ClientCommon._RemotingHelp.ReConChildServer(ServerFixture.Listener()));
+            Assert.True(ClientCommon._RemotingHelp.ReConChildServer(Listener()));
         }
 
         [Fact]
@@ -98,7 +97,7 @@ namespace Core.Mes.Tests
             File.Delete(record);
             SetTime.SetClientTime();
             string err = "";
-            DateTime server = (DateTime)ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UserInfoManager, "getDBSrvTime", null, ref err);
+            DateTime server = (DateTime)ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UIM, "getDBSrvTime", null, ref err);
             DateTime set = DateTime.Parse(File.ReadAllText(record).Trim());
             Assert.InRange((server - set).TotalSeconds, 0, 5);
         }

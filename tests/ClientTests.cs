@@ -1,49 +1,28 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Core.Mes.ClientFrameWork;
 using Core.Mes.ClientManager;
 using Xunit;
+using static FormHelp;
 
 // Issue 9: the client (002) through its own forms under Xvfb, against the started server manager
 [Collection("Server")]
 public class ClientTests : IDisposable
 {
-    private readonly List<string> _boxes = new List<string>();
-    private readonly System.Threading.Timer _boxCloser;
+    // a message box the client shows (on any thread) is recorded by its caption and answered
+    private readonly Boxes _boxes = new Boxes();
 
-    public ClientTests(ServerFixture f)
-    {
-        // a message box the client shows (on any thread) is recorded by its caption and closed
-        _boxCloser = new System.Threading.Timer(delegate
-        {
-            try
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToArray())
-                {
-                    lock (_boxes) _boxes.Add(box.Text);
-                    box.BeginInvoke(new MethodInvoker(box.Close));
-                }
-            }
-            catch (InvalidOperationException) { }
-        }, null, 500, 500);
-    }
+    public ClientTests(ServerFixture f) { }
 
-    public void Dispose() { _boxCloser.Dispose(); }
-
-    private static object Get(object o, string name)
-    {
-        return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-    }
+    public void Dispose() { _boxes.Dispose(); }
 
     private static void Click(object o, string handler)
     {
-        o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
+        Do(o, handler, o, EventArgs.Empty);
     }
 
     private static void Pump(Func<bool> done)
@@ -58,11 +37,11 @@ public class ClientTests : IDisposable
     {
         FrmCover frm = new FrmCover();
         frm.Show();
-        ((TextBox)Get(frm, "textBox1")).Text = user;
-        ((TextBox)Get(frm, "textBox2")).Text = passwd;
-        int boxes = _boxes.Count;
+        Get<TextBox>(frm, "textBox1").Text = user;
+        Get<TextBox>(frm, "textBox2").Text = passwd;
+        int boxes = _boxes.Captions.Count;
         Click(frm, "btnLoad_Click");
-        Pump(() => frm.IsDisposed || (bool)Get(frm, "IsException") && _boxes.Count > boxes);
+        Pump(() => frm.IsDisposed || Get<bool>(frm, "IsException") && _boxes.Captions.Count > boxes);
         frm.Dispose();
         return frm._loginFlag;
     }
@@ -73,10 +52,10 @@ public class ClientTests : IDisposable
         {
             fp.strUserID = "admin";
             fp.Show();
-            ((TextBox)Get(fp, "txtOld")).Text = oldPasswd;
-            ((TextBox)Get(fp, "txtNew")).Text = newPasswd;
+            Get<TextBox>(fp, "txtOld").Text = oldPasswd;
+            Get<TextBox>(fp, "txtNew").Text = newPasswd;
             Click(fp, "btnOK_Click");
-            return fp.DialogResult == DialogResult.OK ? "OK" : ((Label)Get(fp, "lblMsg")).Text;
+            return fp.DialogResult == DialogResult.OK ? "OK" : Get<Label>(fp, "lblMsg").Text;
         }
     }
 
@@ -88,10 +67,10 @@ public class ClientTests : IDisposable
         Assert.Equal(1, Login("admin", "admin"));
         Assert.Equal("ROOT", ClientCommon._UserInfo.UserID);
         Assert.Contains("<LogID>admin</LogID>", File.ReadAllText("LoginUrl.txt"));
-        Assert.Empty(_boxes);
+        Assert.Empty(_boxes.Captions);
 
         Assert.Equal(0, Login("admin", "wrong"));
-        Assert.Equal(new[] { "错误" }, _boxes);
+        Assert.Equal(new[] { "错误" }, _boxes.Captions);
     }
 
     [Fact]
@@ -107,9 +86,9 @@ public class ClientTests : IDisposable
             foreach (ToolStripItem item in group.DropDownItems)
             {
                 item.PerformClick();
-                Pump(() => main.MdiChildren.Length > 0 || _boxes.Count > 0);
+                Pump(() => main.MdiChildren.Length > 0 || _boxes.Captions.Count > 0);
                 Assert.Equal(item.Tag, main.MdiChildren.Select(c => c.GetType().Name).SingleOrDefault());
-                Assert.Empty(_boxes);
+                Assert.Empty(_boxes.Captions);
                 main.MdiChildren.Single().Close();
                 Pump(() => main.MdiChildren.Length == 0);
             }
@@ -151,9 +130,9 @@ public class ClientTests : IDisposable
                 if (relogin == null) return;
                 if (ticks++ == 0)
                 {
-                    TextBox user = (TextBox)Get(relogin, "textBox1");
+                    TextBox user = Get<TextBox>(relogin, "textBox1");
                     userFixed = user.Text == "admin" && !user.Enabled;
-                    ((TextBox)Get(relogin, "textBox2")).Text = "admin";
+                    Get<TextBox>(relogin, "textBox2").Text = "admin";
                     Click(relogin, "btnLoad_Click");
                 }
                 else if (ticks > 100) relogin.Close();
@@ -165,7 +144,7 @@ public class ClientTests : IDisposable
             Assert.True(userFixed);
             Assert.Equal(1, relogin._loginFlag);
             Assert.Equal("ROOT", ClientCommon._UserInfo.UserID);
-            Assert.Empty(_boxes);
+            Assert.Empty(_boxes.Captions);
         }
     }
 }

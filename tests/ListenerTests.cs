@@ -6,7 +6,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Threading;
-using Core.Mes.ClientFrameWork;
 using Core.Mes.ClientFrameWork.Client;
 using Core.Mes.IBaseInterface;
 using Xunit;
@@ -30,8 +29,7 @@ namespace Core.Mes.Tests
 
         public ListenerFixture()
         {
-            Process db = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(ServerFixture.Bin, "..", "db", "start") + "\"") { UseShellExecute = false });
-            if (!db.WaitForExit(60000) || db.ExitCode != 0) throw new Exception("db/start failed");
+            ServerFixture.StartDb();
             typeof(MesServerListener).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Listener, new object[] { new string[0] });
             ((System.Timers.Timer)typeof(MesServerListener).GetField("aTimer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Stop();
             string[] old = Ids();
@@ -48,7 +46,7 @@ namespace Core.Mes.Tests
         /// <summary>MainProcessId and ChildProcessId from the server manager's config.</summary>
         public static string[] Ids()
         {
-            KeyValueConfigurationCollection s = ConfigurationManager.OpenExeConfiguration(Path.Combine(ServerFixture.Bin, "Core.Mes.ServerManager.exe")).AppSettings.Settings;
+            KeyValueConfigurationCollection s = ServerFixture.Settings();
             return new[] { s["MainProcessId"].Value, s["ChildProcessId"].Value };
         }
 
@@ -60,16 +58,11 @@ namespace Core.Mes.Tests
                 try
                 {
                     string[] ids = Ids();
-                    if (ids[0] != old[0] && ids[1] != old[1] && Answering()) return true;
+                    if (ids[0] != old[0] && ids[1] != old[1] && ServerFixture.Answering()) return true;
                 }
                 catch (ConfigurationErrorsException) { } // read while the server manager writes it
             }
             return false;
-        }
-
-        public static bool Answering()
-        {
-            return ClientCommon._RemotingHelp.ReConMainServer(ServerFixture.Listener()) && ClientCommon._RemotingHelp.ReConChildServer(ServerFixture.Listener());
         }
 
         public void Dispose()
@@ -103,9 +96,7 @@ namespace Core.Mes.Tests
         public void AKilledProcessMakesTheNextCheckRestartTheServerManager(int which)
         {
             string[] old = ListenerFixture.Ids();
-            Process p = Process.GetProcessById(int.Parse(old[which]));
-            p.Kill();
-            p.WaitForExit(10000);
+            ServerFixture.Kill(int.Parse(old[which]));
             F.Check();
             Assert.True(ListenerFixture.Restarted(old));
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Core.Mes.ClientFrameWork;
 using Core.Mes.ClientPurviewManager;
@@ -13,6 +12,7 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Xunit;
 using static ServerFixture;
+using static FormHelp;
 
 // Issue 10: the purview forms of 003 through their own handlers under Xvfb, logged in as the
 // administrator against the started server manager. Message boxes are answered (Yes/OK) and
@@ -20,47 +20,18 @@ using static ServerFixture;
 [Collection("Server")]
 public class PurviewFormTests : IDisposable
 {
-    private readonly List<string> _boxes = new List<string>();
-    private readonly HashSet<Form> _seen = new HashSet<Form>();
-    private readonly System.Threading.Timer _watcher;
-    private Action<Form> _dialog;
+    private readonly Boxes _boxes = new Boxes();
     private readonly List<Form> _forms = new List<Form>();
 
     public PurviewFormTests(ServerFixture server)
     {
-        ClientCommon._UserInfo = (UserInfo)server.Call("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", "admin", "admin", "host", "127.0.0.1");
-        _watcher = new System.Threading.Timer(Watch, null, 200, 200);
+        ClientCommon._UserInfo = (UserInfo)server.Call("ServerCommon", UIM, "GetPurviewInfo", "admin", "admin", "host", "127.0.0.1");
     }
 
     public void Dispose()
     {
-        _watcher.Dispose();
+        _boxes.Dispose();
         foreach (Form f in _forms) f.Dispose();
-    }
-
-    private void Watch(object state)
-    {
-        lock (_seen) try
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-            {
-                if (!f.IsHandleCreated || !f.Visible || !f.Modal || _seen.Contains(f)) continue;
-                if (f.GetType().Name == "MessageBoxForm")
-                {
-                    _seen.Add(f);
-                    lock (_boxes) _boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                    f.BeginInvoke(new MethodInvoker(() => f.DialogResult = DialogResult.Yes));
-                }
-                else if (_dialog != null)
-                {
-                    _seen.Add(f);
-                    Action<Form> act = _dialog;
-                    _dialog = null;
-                    f.BeginInvoke(new MethodInvoker(() => { act(f); if (f.Visible) f.Close(); }));
-                }
-            }
-        }
-        catch (InvalidOperationException) { }
     }
 
     private T Open<T>() where T : Form, new()
@@ -70,16 +41,6 @@ public class PurviewFormTests : IDisposable
         f.Show();
         Application.DoEvents();
         return f;
-    }
-
-    private static T Get<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-    }
-
-    private static void Do(object o, string method, params object[] args)
-    {
-        o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
     }
 
     private static void Tool(Form f, string key)
@@ -127,12 +88,6 @@ public class PurviewFormTests : IDisposable
         return id;
     }
 
-    private static string One(string sql)
-    {
-        System.Data.DataTable t = Db(sql);
-        return t.Rows.Count == 0 ? null : string.Join("|", t.Rows[0].ItemArray.Select(v => v.ToString()));
-    }
-
     [Fact]
     public void UserManagerListsFiltersAddsEditsExportsAndDeletesAUser()
     {
@@ -143,14 +98,14 @@ public class PurviewFormTests : IDisposable
         // add: department through FrmSetDepart, one IP rule
         Get<UltraTextEditor>(f, "ultxtUserNo").Text = id;
         Get<UltraTextEditor>(f, "ultxtUserName").Text = "N" + id;
-        _dialog = Pick(dept);
+        _boxes.Dialog = Pick(dept);
         Do(f, "ultraComboEditor2_EditorButtonClick", null, null);
         ((Control)Get<System.Collections.ArrayList>(f, "listIpedt")[0]).Text = "10.1.2.*";
         Tool(f, "add");
         Assert.Equal(dept + "|N" + id + "|10.1.2.*", One("SELECT DEPARTMENTID, NAME, COMPUTERIP FROM uam_user WHERE USERID = '" + id + "'"));
 
         // filter: the query department through FrmSetDepart
-        _dialog = Pick(dept);
+        _boxes.Dialog = Pick(dept);
         Do(f, "ultraTextEditor8_EditorButtonClick", null, null);
         Tool(f, "query");
         Assert.Equal(new[] { id }, Get<UltraGrid>(f, "ultraGrid1").Rows.Cast<UltraGridRow>().Select(r => r.Cells["USERID"].Text));
@@ -166,9 +121,9 @@ public class PurviewFormTests : IDisposable
         Assert.Contains("M" + id, File.ReadAllText(file));
         File.Delete(file);
 
-        _boxes.Clear();
+        _boxes.Texts.Clear();
         Tool(f, "del");
-        Assert.Equal(2, _boxes.Count);
+        Assert.Equal(2, _boxes.Texts.Count);
         Assert.Null(One("SELECT NAME FROM uam_user WHERE USERID = '" + id + "'"));
     }
 
@@ -183,7 +138,7 @@ public class PurviewFormTests : IDisposable
         Get<UltraTextEditor>(f, "ultraTextEditor1").Text = id;
         Get<UltraTextEditor>(f, "ultraTextEditor2").Text = "N" + id;
         Get<UltraTextEditor>(f, "ultraTextEditor4").Text = "admin.xml";
-        _dialog = Pick(dept);
+        _boxes.Dialog = Pick(dept);
         Do(f, "ultraComboEditor4_EditorButtonClick", null, null);
         Tool(f, "add");
         Assert.Equal("N" + id + "|admin.xml|" + dept, One("SELECT ROLENAME, MEMO, DEPARTMENTID FROM uam_role WHERE ROLEID = '" + id + "'"));
@@ -201,7 +156,7 @@ public class PurviewFormTests : IDisposable
         string fid = NewKey("F");
         List<string> seen = new List<string>();
         string sql = "SELECT FUNCTIONNAME, CLASSNAME, ASSEMBLYNAME, MEMO FROM uam_function WHERE FUNCTIONID = '" + fid + "'";
-        _dialog = d =>
+        _boxes.Dialog = d =>
         {
             seen.Add(Row(d, "FUNCTIONID", "FrmRole") == null ? "no list" : "list");
             var ed = Get<UltraTextEditor[]>(d, "editors");
@@ -230,7 +185,7 @@ public class PurviewFormTests : IDisposable
         Get<UltraTextEditor>(f, "ultraTextEditor2").Text = login;
         Get<UltraComboEditor>(f, "ultraComboEditor2").Value = "001";
         Get<UltraTextEditor>(f, "ultraTextEditor4").Text = "pw";
-        _dialog = Pick(dept, user);
+        _boxes.Dialog = Pick(dept, user);
         Do(f, "ultraComboEditor3_EditorButtonClick_1", null, null);
         Tool(f, "add");
         string sql = "SELECT ROLEID, USERID, PASSWD, LOCKSTATUS FROM uam_authorization WHERE LOGINID = '" + login + "'";
@@ -242,12 +197,12 @@ public class PurviewFormTests : IDisposable
         Tool(f, "edit");
         Assert.Equal("001|" + user + "|pw2|0", One(sql));
 
-        _boxes.Clear();
+        _boxes.Texts.Clear();
         Tool(f, "LOCK");
         Assert.Equal("001|" + user + "|XXXXXX|1", One(sql));
         Tool(f, "UNLOCK");
         Assert.Equal("001|" + user + "|1|0", One(sql));
-        Assert.Equal(new[] { "注销成功!", "启用成功!" }, _boxes);
+        Assert.Equal(new[] { "注销成功!", "启用成功!" }, _boxes.Texts);
 
         string file = string.Format("c:\\{0}.xls", f.Text);
         File.Delete(file);
@@ -275,7 +230,7 @@ public class PurviewFormTests : IDisposable
         Tool(f, "add");
         Get<UltraTextEditor>(f, "text1").Text = d2;
         Get<UltraTextEditor>(f, "text2").Text = "N" + d2;
-        _dialog = Pick(d1);
+        _boxes.Dialog = Pick(d1);
         Do(f, "edit1_EditorButtonClick", null, null);
         Tool(f, "add");
         Assert.Equal(d1, One("SELECT DEPARTMENTPID FROM uam_department WHERE DEPARTMENTID = '" + d2 + "'"));
@@ -288,11 +243,11 @@ public class PurviewFormTests : IDisposable
         Assert.Equal("M" + d2, One("SELECT DEPARTMENTNAME FROM uam_department WHERE DEPARTMENTID = '" + d2 + "'"));
 
         // a department with a child stays
-        _boxes.Clear();
+        _boxes.Texts.Clear();
         Tool(f, "al");
         Row(f, "DEPARTMENTID", d1).Activate();
         Tool(f, "del");
-        Assert.Contains(_boxes, b => b.Contains("所选部门其下还有子部门"));
+        Assert.Contains(_boxes.Texts, b => b.Contains("所选部门其下还有子部门"));
         Assert.NotNull(One("SELECT 1 FROM uam_department WHERE DEPARTMENTID = '" + d1 + "'"));
 
         foreach (string d in new[] { d2, d1 })
@@ -321,15 +276,15 @@ public class PurviewFormTests : IDisposable
         Get<UltraTextEditor>(f, "text2").Text = "x";
         Get<UltraComboEditor>(f, "edit1").Value = child;
         Tool(f, "add");
-        Assert.Equal(new[] { "执行该命令需要管理员权限，请与管理员联系" }, _boxes);
+        Assert.Equal(new[] { "执行该命令需要管理员权限，请与管理员联系" }, _boxes.Texts);
 
         // a department administrator of the child may not add under the parent
         u.UserRoleID = "DeptAdmin";
         ClientCommon._UserInfo = u;
-        _boxes.Clear();
+        _boxes.Texts.Clear();
         Get<UltraComboEditor>(f, "edit1").Value = parent;
         Tool(f, "add");
-        Assert.Equal(new[] { "权限不够，不能执行该命令，请与系统管理员联系" }, _boxes);
+        Assert.Equal(new[] { "权限不够，不能执行该命令，请与系统管理员联系" }, _boxes.Texts);
         Assert.Equal(0, Count("SELECT COUNT(*) FROM uam_department WHERE DEPARTMENTPID IN ('" + parent + "', '" + child + "') AND DEPARTMENTNAME = 'x'"));
     }
 
@@ -352,7 +307,7 @@ public class PurviewFormTests : IDisposable
 
         // frmReply: shows the question, adds two replies (the second closing it), deletes the second
         List<string> seen = new List<string>();
-        _dialog = d =>
+        _boxes.Dialog = d =>
         {
             seen.Add(Get<TextBox>(d, "txtQuestion").Text);
             foreach (bool complete in new[] { false, true })

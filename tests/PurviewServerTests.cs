@@ -22,11 +22,6 @@ public class PurviewServerTests
 
     private DataTable T(object ds) { Assert.True(ds != null, F.Err); return ((DataSet)ds).Tables[0]; }
 
-    private static void Login(string login, string role, string user, string passwd)
-    {
-        Exec("INSERT INTO CXUSER.UAM_AUTHORIZATION (LOGINID, ROLEID, USERID, PASSWD) VALUES ('" + login + "', '" + role + "', '" + user + "', '" + passwd + "')");
-    }
-
     [Fact]
     public void DepartmentsTreeAndTheDeleteRule()
     {
@@ -59,7 +54,7 @@ public class PurviewServerTests
         user[2] = "李四";
         Assert.Equal(1, P("UpdateUAM_USER", user));
         Assert.Equal("李四", T(P("GetUAM_USER", "WHERE USERID = '" + u + "'")).Rows[0]["NAME"]);
-        Login(u + "L", "001", u, "x");
+        AddLogin(u + "L", "001", u, "x");
         Assert.Equal(1, P("DeleteUAM_USER", u));
         Assert.Equal(0, Count("SELECT COUNT(1) FROM CXUSER.UAM_USER WHERE USERID = '" + u + "'") + Count("SELECT COUNT(1) FROM CXUSER.UAM_AUTHORIZATION WHERE USERID = '" + u + "'"));
     }
@@ -71,7 +66,7 @@ public class PurviewServerTests
         Assert.Equal(1, P("InsertUAM_ROLE", new ArrayList { r, "测试角色", "admin.xml", "ROOT" }));
         Assert.Equal(1, P("UpdateUAM_ROLE", new ArrayList { r, "角色2", "admin.xml", "ROOT" }));
         Assert.Equal("角色2", T(P("SelectUAM_ROLE", "WHERE ROLEID = '" + r + "'")).Rows[0]["ROLENAME"]);
-        Login(r + "L", r, "ROOT", "x");
+        AddLogin(r + "L", r, "ROOT", "x");
         Exec("INSERT INTO CXUSER.PT_USERMENUINFO (ID_, ROLEID, MENUID, SETINFO) VALUES ('" + r + "', '" + r + "', '1', '000')");
         Assert.Equal(1, P("DeleteUAM_ROLE", r));
         Assert.Equal(0, Count("SELECT (SELECT COUNT(1) FROM CXUSER.UAM_ROLE WHERE ROLEID = '" + r + "') + (SELECT COUNT(1) FROM CXUSER.UAM_AUTHORIZATION WHERE ROLEID = '" + r
@@ -125,7 +120,7 @@ public class PurviewServerTests
     public void ChangePasswdAndGetFiles()
     {
         string l = NewKey("C");
-        Login(l, "001", "ROOT", "old");
+        AddLogin(l, "001", "ROOT", "old");
         Assert.Null(P("ChangePasswd", l, "bad", "x"));
         Assert.Equal("用户名或密码错误!", F.Err);
         Assert.Equal(1, P("ChangePasswd", l, "old", "new"));
@@ -177,7 +172,7 @@ public class PurviewServerTests
     public void TurnoffReportLocksAnAccountAndCountsRows()
     {
         string l = NewKey("T");
-        Login(l, "001", "ROOT", "1");
+        AddLogin(l, "001", "ROOT", "1");
         const string sql = "update UAM_AUTHORIZATION t set t.lockstatus = '1',PASSWD = 'XXXXXX' where t.loginid = '{0}'";
         Assert.Equal(1, F.Call("TurnoffReport", "Core.TelreNex.Server.TurnoffReport.TurnoffSCC_ZL", "updateData", string.Format(sql, l)));
         Assert.Equal(new object[] { "1", "XXXXXX" }, Db("SELECT LOCKSTATUS, PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + l + "'").Rows[0].ItemArray);

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Core.Mes.PurviewManager;
 using Infragistics.Win.UltraWinEditors;
@@ -14,44 +12,27 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Xunit;
 using static ServerFixture;
+using static FormHelp;
 
 // Issue 10: FrmPurviewSet (004) through its own handlers under Xvfb, against the started server manager
 [Collection("Server")]
 public class PurviewSetTests : IDisposable
 {
-    private const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
     private readonly ServerFixture F;
     private readonly FrmPurviewSet frm = new FrmPurviewSet();
-    private readonly List<string> boxes = new List<string>();
-    private readonly HashSet<Form> answered = new HashSet<Form>();
-    private readonly System.Threading.Timer answer;
-    private DialogResult reply = DialogResult.Yes;
+    private readonly Boxes boxes = new Boxes();   // a message box the form shows is recorded by its text and answered with boxes.Reply
     private int layouts;
     private readonly string k = NewKey("PS");   // key prefix of this test's menus and roles
 
     public PurviewSetTests(ServerFixture f)
     {
         F = f;
-        // a message box the form shows is recorded by its text and answered with reply
-        answer = new System.Threading.Timer(delegate
-        {
-            try
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm" && answered.Add(x)).ToArray())
-                {
-                    lock (boxes) boxes.Add((string)box.GetType().GetField("msgbox_text", Own).GetValue(box));
-                    DialogResult r = reply;
-                    box.BeginInvoke(new MethodInvoker(() => box.DialogResult = r));
-                }
-            }
-            catch (InvalidOperationException) { }
-        }, null, 100, 100);
         frm.Show();
     }
 
     public void Dispose()
     {
-        answer.Dispose();
+        boxes.Dispose();
         frm.Dispose();
         for (int i = 0; i < layouts; i++) File.Delete(Path.Combine(Path.GetTempPath(), k + i + ".xml"));
         Exec("DELETE FROM CXUSER.PT_USERMENUINFO WHERE ROLEID LIKE '" + k + "%'");
@@ -59,25 +40,24 @@ public class PurviewSetTests : IDisposable
         Exec("DELETE FROM CXUSER.PT_MENUINFO WHERE KEY_ LIKE '" + k + "%'");
     }
 
-    private T Get<T>(string field) { return (T)typeof(FrmPurviewSet).GetField(field, Own).GetValue(frm); }
+    private T Get<T>(string field) { return FormHelp.Get<T>(frm, field); }
     private UltraGrid Menus { get { return Get<UltraGrid>("ultraGrid1"); } }
     private UltraGrid Roles { get { return Get<UltraGrid>("ultraGrid2"); } }
     private UltraTree Tree { get { return Get<UltraTree>("ultraTree1"); } }
     private TextBox Box(int i) { return Get<TextBox>("textBox" + i); }
-    private string Last { get { lock (boxes) return boxes.LastOrDefault(); } }
+    private string Last { get { lock (boxes.Texts) return boxes.Texts.LastOrDefault(); } }
 
     /// <summary>Clicks a tool of the menu toolbar (1) or of the role toolbar (2).</summary>
     private void Tool(int bar, string key)
     {
-        try { typeof(FrmPurviewSet).GetMethod("ultraToolbarsManager" + bar + "_ToolClick", Own).Invoke(frm, new object[] { null, new ToolClickEventArgs(new ButtonTool(key)) }); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
+        Do(frm, "ultraToolbarsManager" + bar + "_ToolClick", null, new ToolClickEventArgs(new ButtonTool(key)));
     }
 
     /// <summary>The file dialog's OK handler (1: import menus, 2: import a role's menus) for a file.</summary>
     private void FileOk(int dialog, string file)
     {
         Get<OpenFileDialog>("openFileDialog" + dialog).FileName = file;
-        typeof(FrmPurviewSet).GetMethod("openFileDialog" + dialog + "_FileOk", Own).Invoke(frm, new object[] { null, new CancelEventArgs() });
+        Do(frm, "openFileDialog" + dialog + "_FileOk", null, new CancelEventArgs());
     }
 
     private string Layout(string xml)
@@ -95,14 +75,14 @@ public class PurviewSetTests : IDisposable
     /// <summary>A menu added through the server as the form adds it; returns its ID_.</summary>
     private string Menu(string key)
     {
-        return (string)F.Call("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "InsertPt_menuinfo", key, "测试", key + "菜单", "", "");
+        return (string)F.Call("ServerCommon", UIM, "InsertPt_menuinfo", key, "测试", key + "菜单", "", "");
     }
 
     /// <summary>A role with the menus (ID_, SETINFO pairs) it is given.</summary>
     private string Role(string id, params string[] menus)
     {
         Exec("INSERT INTO CXUSER.UAM_ROLE (ROLEID, ROLENAME, DEPARTMENTID) VALUES ('" + id + "', '" + id + "', 'ROOT')");
-        F.Call("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "SavePt_usermenuinfo", id,
+        F.Call("ServerCommon", UIM, "SavePt_usermenuinfo", id,
             new ArrayList(menus.Where((m, i) => i % 2 == 0).ToArray()), new ArrayList(menus.Where((m, i) => i % 2 == 1).ToArray()));
         return id;
     }
@@ -151,7 +131,7 @@ public class PurviewSetTests : IDisposable
         Assert.True(Enumerable.Range(1, 4).All(i => Get<UltraCheckEditor>("ultraCheckEditor" + i).Checked && Box(i).Enabled));
         Tool(1, "select");
         Assert.True(Enumerable.Range(1, 4).All(i => !Get<UltraCheckEditor>("ultraCheckEditor" + i).Checked && !Box(i).Enabled));
-        Assert.Empty(boxes);
+        Assert.Empty(boxes.Texts);
     }
 
     [Fact]
@@ -164,7 +144,7 @@ public class PurviewSetTests : IDisposable
         Assert.Equal(new object[] { "测试组", "新菜单", "备注" }, new[] { db["CATEGORY"], db["CAPTION"], db["REMARK"] });
         Assert.Equal(db["ID_"].ToString(), Menus.ActiveRow.Cells["ID_"].Text);
         Assert.Equal(k, Menus.ActiveRow.Cells["KEY_"].Text);
-        Assert.Empty(boxes);
+        Assert.Empty(boxes.Texts);
 
         fill();
         Tool(1, "add");
@@ -183,10 +163,10 @@ public class PurviewSetTests : IDisposable
         Menus.Rows[0].Activate();
         Assert.Equal(new[] { k + "菜单", k, "测试" }, new[] { Box(1).Text, Box(2).Text, Box(3).Text });
         Box(1).Text = "改名";
-        reply = DialogResult.No;
+        boxes.Reply = DialogResult.No;
         Tool(1, "edit");
         Assert.Equal(k + "菜单", Db("SELECT CAPTION FROM CXUSER.PT_MENUINFO WHERE KEY_ = '" + k + "'").Rows[0][0]);
-        reply = DialogResult.Yes;
+        boxes.Reply = DialogResult.Yes;
         Tool(1, "edit");
         Assert.Equal("改名", Db("SELECT CAPTION FROM CXUSER.PT_MENUINFO WHERE KEY_ = '" + k + "'").Rows[0][0]);
         Assert.Equal("改名", Menus.Rows[0].Cells["CAPTION"].Text);
@@ -235,7 +215,7 @@ public class PurviewSetTests : IDisposable
         Assert.Equal("系统管理员", Row(Roles, "ROLEID", "001").Cells["ROLENAME"].Text);
         Assert.Equal(m1 + "," + m2 + "(" + m3 + ")", Shape(Tree.Nodes));
         Assert.Equal(k + "3菜单", Tree.Nodes[1].Nodes[0].Text);
-        Assert.Empty(boxes);
+        Assert.Empty(boxes.Texts);
     }
 
     [Fact]
@@ -268,11 +248,11 @@ public class PurviewSetTests : IDisposable
         Role(k + "A", m1, "000", m2, "001", m3, "002");
         ActivateRole(k + "A");
         Tree.Nodes[1].Selected = true;
-        reply = DialogResult.No;
+        boxes.Reply = DialogResult.No;
         Tool(2, "remove");
         Tool(2, "clear");
         Assert.Equal(m1 + "," + m2 + "," + m3, Shape(Tree.Nodes));
-        reply = DialogResult.Yes;
+        boxes.Reply = DialogResult.Yes;
         Tool(2, "remove");
         Assert.Equal(m1 + "," + m3, Shape(Tree.Nodes));
         Tool(2, "remove");
@@ -335,7 +315,7 @@ public class PurviewSetTests : IDisposable
             "<tool key='" + k + "3' caption='三'/><tool key='" + k + "1'/></tool><tool key='" + k + "9' caption='九'/></toolbar>"));
         Assert.Equal(m1 + "," + m2 + "(" + m3 + "),", Shape(Tree.Nodes));
         Assert.Equal(new[] { "一", "二", "九" }, Tree.Nodes.Cast<UltraTreeNode>().Select(n => n.Text));
-        Assert.Equal(new[] { k + "9" }, boxes);
+        Assert.Equal(new[] { k + "9" }, boxes.Texts);
     }
 
     [Fact]

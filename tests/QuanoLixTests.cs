@@ -4,19 +4,12 @@ using System.Data;
 using System.Data.OracleClient;
 using QuanoLix;
 using Xunit;
+using static ServerFixture;
 
 // QuanoLix.DBManager against the MariaDB started by db/start (MesDB in tests/App.config)
 public class QuanoLixTests
 {
     private readonly DBManager _db = new DBManager("MesDB");
-
-    private int Count(string sql)
-    {
-        string err;
-        DataSet ds = _db.ExecuteQuery(sql, out err);
-        Assert.Equal("", err);
-        return Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-    }
 
     [Fact]
     public void QueryReadsSeededLogin()

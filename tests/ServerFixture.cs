@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Core.Mes.ClientFrameWork;
 using Core.Mes.IBaseInterface;
@@ -21,30 +22,47 @@ public class ServerCollection : ICollectionFixture<ServerFixture> { }
 public class ServerFixture : IDisposable
 {
     public const string Url = "tcp://127.0.0.1:8085/MesServer";
+    public const string UIM = "Core.Mes.ServerCommon.UserInfoManager";
     public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
     private readonly Process _main;
     private int _childId;
 
     public ServerFixture()
     {
-        Process db = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(Bin, "..", "db", "start") + "\"") { UseShellExecute = false });
-        if (!db.WaitForExit(60000) || db.ExitCode != 0) throw new Exception("db/start failed");
-
-        ProcessStartInfo psi = new ProcessStartInfo("mono", "Core.Mes.ServerManager.exe") { WorkingDirectory = Bin, UseShellExecute = false };
-        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-        _main = Process.Start(psi);
+        StartDb();
+        _main = Start("");
 
         ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", Url);
-        CallingMessage probe = Listener();
-        for (int i = 0; i < 120 && !(ClientCommon._RemotingHelp.ReConMainServer(probe) && ClientCommon._RemotingHelp.ReConChildServer(probe)); i++)
+        for (int i = 0; i < 120 && !Answering(); i++)
         {
             if (_main.HasExited) throw new Exception("the server manager exited");
             Thread.Sleep(500);
         }
         _childId = int.Parse(Config("ChildProcessId"));
         string err = "";
-        ClientCommon._RemotingHelp.ServerUrlList = (DataSet)ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetServerList", null, ref err);
+        ClientCommon._RemotingHelp.ServerUrlList = (DataSet)ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UIM, "GetServerList", null, ref err);
         if (ClientCommon._RemotingHelp.ServerUrlList == null) { Dispose(); throw new Exception("the server manager does not answer: " + err); }
+    }
+
+    /// <summary>Runs db/start.</summary>
+    public static void StartDb()
+    {
+        Process db = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(Bin, "..", "db", "start") + "\"") { UseShellExecute = false });
+        if (!db.WaitForExit(60000) || db.ExitCode != 0) throw new Exception("db/start failed");
+    }
+
+    /// <summary>Starts bin/Core.Mes.ServerManager.exe under Mono with the given arguments.</summary>
+    private static Process Start(string args)
+    {
+        ProcessStartInfo psi = new ProcessStartInfo("mono", "Core.Mes.ServerManager.exe" + args) { WorkingDirectory = Bin, UseShellExecute = false };
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        return Process.Start(psi);
+    }
+
+    /// <summary>Both the main and the child process answer the listener's probe.</summary>
+    public static bool Answering()
+    {
+        return ClientCommon._RemotingHelp.ReConMainServer(Listener()) && ClientCommon._RemotingHelp.ReConChildServer(Listener());
     }
 
     /// <summary>The listener's probe (MesSystemListener over IPC).</summary>
@@ -52,16 +70,22 @@ public class ServerFixture : IDisposable
     {
         CallingMessage m = new CallingMessage();
         m.ServerName = "ServerCommon";
-        m.ClassName = "Core.Mes.ServerCommon.UserInfoManager";
+        m.ClassName = UIM;
         m.MethodName = "MesSystemListener";
         m.ServerType = MesServerType.MainServer;
         m.TransType = NetWorkTransType.IPC;
         return m;
     }
 
+    /// <summary>The server manager's appSettings, read now.</summary>
+    public static KeyValueConfigurationCollection Settings()
+    {
+        return ConfigurationManager.OpenExeConfiguration(Path.Combine(Bin, "Core.Mes.ServerManager.exe")).AppSettings.Settings;
+    }
+
     public static string Config(string key)
     {
-        return ConfigurationManager.OpenExeConfiguration(Path.Combine(Bin, "Core.Mes.ServerManager.exe")).AppSettings.Settings[key].Value;
+        return Settings()[key].Value;
     }
 
     public int MainId { get { return _main.Id; } }
@@ -93,6 +117,19 @@ public class ServerFixture : IDisposable
         return Convert.ToInt32(Db(sql).Rows[0][0]);
     }
 
+    /// <summary>The first row's values joined by '|', or null when there is none.</summary>
+    public static string One(string sql)
+    {
+        DataTable t = Db(sql);
+        return t.Rows.Count == 0 ? null : string.Join("|", t.Rows[0].ItemArray.Select(v => v.ToString()));
+    }
+
+    /// <summary>A login (UAM_AUTHORIZATION row) straight into the database.</summary>
+    public static void AddLogin(string login, string role, string user, string passwd)
+    {
+        Exec("INSERT INTO CXUSER.UAM_AUTHORIZATION (LOGINID, ROLEID, USERID, PASSWD) VALUES ('" + login + "', '" + role + "', '" + user + "', '" + passwd + "')");
+    }
+
     public static void Exec(string sql)
     {
         string err;
@@ -109,7 +146,12 @@ public class ServerFixture : IDisposable
     /// <summary>Kills the child process (the listener then finds it gone).</summary>
     public void KillChild()
     {
-        Process p = Process.GetProcessById(_childId);
+        Kill(_childId);
+    }
+
+    public static void Kill(int id)
+    {
+        Process p = Process.GetProcessById(id);
         p.Kill();
         p.WaitForExit(10000);
     }
@@ -117,9 +159,7 @@ public class ServerFixture : IDisposable
     /// <summary>Starts a new child process in place of the killed one, as the main process starts it.</summary>
     public void StartChild()
     {
-        ProcessStartInfo psi = new ProcessStartInfo("mono", "Core.Mes.ServerManager.exe child") { WorkingDirectory = Bin, UseShellExecute = false };
-        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-        _childId = Process.Start(psi).Id;
+        _childId = Start(" child").Id;
         for (int i = 0; i < 120 && !ClientCommon._RemotingHelp.ReConChildServer(Listener()); i++)
             Thread.Sleep(500);
     }
@@ -128,7 +168,7 @@ public class ServerFixture : IDisposable
     {
         foreach (int id in new[] { _childId, _main.Id })
         {
-            try { Process p = Process.GetProcessById(id); p.Kill(); p.WaitForExit(10000); } catch { }
+            try { Kill(id); } catch { }
         }
     }
 }

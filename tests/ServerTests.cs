@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Core.Mes.ClientFrameWork;
@@ -14,7 +13,6 @@ using static ServerFixture;
 [Collection("Server")]
 public class ServerTests
 {
-    private const string UIM = "Core.Mes.ServerCommon.UserInfoManager";
     private readonly ServerFixture F;
 
     public ServerTests(ServerFixture f) { F = f; }
@@ -50,7 +48,7 @@ public class ServerTests
         C("PlastPt_menuinfo", role, role2);
         DataTable tree = ((DataSet)C("GetPurviewTree", " AND ROLEID = '" + role2 + "'")).Tables[0];
         Assert.Equal(new[] { "菜单2", "部门管理" }, tree.Rows.Cast<DataRow>().Select(r => r["MENUNAME"]));
-        Exec("INSERT INTO CXUSER.UAM_AUTHORIZATION (LOGINID, ROLEID, USERID, PASSWD) VALUES ('" + login + "', '" + role + "', 'ROOT', 'x')");
+        AddLogin(login, role, "ROOT", "x");
         DataTable menu = ((DataSet)C("GetBuildMenuInfo", login)).Tables[0];
         Assert.Equal(new[] { key, "FrmDepartment" }, menu.Rows.Cast<DataRow>().Select(r => r["KEY_"]));
 
@@ -81,7 +79,7 @@ public class ServerTests
     public void ChangePasswdNeedsTheOldPassword()
     {
         string login = NewKey("P");
-        Exec("INSERT INTO CXUSER.UAM_AUTHORIZATION (LOGINID, ROLEID, USERID, PASSWD) VALUES ('" + login + "', '001', 'ROOT', 'old')");
+        AddLogin(login, "001", "ROOT", "old");
         Assert.Equal(0, C("ChangePasswd", login, "bad", "x"));
         Assert.Equal(1, C("ChangePasswd", login, "old", "new"));
         Assert.Equal("new", Db("SELECT PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + login + "'").Rows[0][0]);
