@@ -168,9 +168,8 @@ namespace Infragistics.Win.UltraWinEditors
                 value = value ?? "";
                 int i = -1;
                 for (int k = 0; k < Items.Count; k++) if (Items[k].ToString() == value) { i = k; break; }
-                if (i >= 0) Combo.SelectedIndex = i;
-                else if (dropDownStyle == Infragistics.Win.DropDownStyle.DropDownList) Combo.SelectedIndex = -1;
-                else { Combo.SelectedIndex = -1; Combo.Text = value; }
+                Combo.SelectedIndex = i;
+                if (i < 0 && dropDownStyle == Infragistics.Win.DropDownStyle.DropDown) Combo.Text = value;
             }
         }
 

@@ -77,10 +77,11 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation CellActivation { get => activation; set { activation = value; Apply(); } }
         public Appearance CellAppearance
         {
-            get { if (cellAppearance == null) { cellAppearance = new Appearance(); cellAppearance.Changed += (s, e) => band?.grid?.Repaint(); } return cellAppearance; }
-            set { cellAppearance = value; if (value != null) value.Changed += (s, e) => band?.grid?.Repaint(); band?.grid?.Repaint(); }
+            get => cellAppearance ?? (cellAppearance = new Appearance().Watch(Repaint));
+            set { cellAppearance = value?.Watch(Repaint); Repaint(); }
         }
-        public IValueList ValueList { get => valueList; set { valueList = value; band?.grid?.Repaint(); } }
+        void Repaint() => band?.grid?.Repaint();
+        public IValueList ValueList { get => valueList; set { valueList = value; Repaint(); } }
         public Control EditorControl { get; set; }
         public string Format { get; set; }
         public DefaultableBoolean AllowRowFiltering { get; set; }
@@ -116,7 +117,6 @@ namespace Infragistics.Win.UltraWinGrid
         readonly UltraGridBand band;
         internal ColumnsCollection(UltraGridBand band) { this.band = band; }
 
-        public int Count => columns.Count;
         public UltraGridColumn this[int index] => columns[index];
         public UltraGridColumn this[string key] => Find(key) ?? throw new ArgumentException("Key not found: " + key);
         public void AddRange(object[] range) { foreach (UltraGridColumn c in range) { c.band = band; columns.Add(c); } }
@@ -140,7 +140,7 @@ namespace Infragistics.Win.UltraWinGrid
         int minRowHeight;
         Appearance headerAppearance, rowAppearance, rowSelectorAppearance, cellAppearance;
 
-        Appearance Hook(Appearance a) { if (a != null) a.Changed += (s, e) => grid?.ApplyLayout(); return a; }
+        Appearance Hook(Appearance a) => a?.Watch(() => grid?.ApplyLayout());
         Appearance Lazy(ref Appearance a) => a ?? (a = Hook(new Appearance()));
         void Set(ref Appearance field, Appearance value) { field = Hook(value); grid?.ApplyLayout(); }
 
@@ -172,7 +172,6 @@ namespace Infragistics.Win.UltraWinGrid
     {
         internal UltraGrid grid;
         internal DataTable table;
-        readonly UltraGridOverride over = new UltraGridOverride();
 
         public UltraGridBand(string key, int parentIndex)
         {
@@ -185,10 +184,10 @@ namespace Infragistics.Win.UltraWinGrid
         public int Index => grid == null ? 0 : grid.DisplayLayout.Bands.IndexOf(this);
         public ColumnsCollection Columns { get; }
         public ColumnFiltersCollection ColumnFilters { get; }
-        public UltraGridOverride Override => over;
+        public UltraGridOverride Override { get; } = new UltraGridOverride();
         public bool UseRowLayout { get; set; }
 
-        internal void SetGrid(UltraGrid g) { grid = g; over.grid = g; foreach (UltraGridColumn c in Columns) c.band = this; }
+        internal void SetGrid(UltraGrid g) { grid = g; Override.grid = g; foreach (UltraGridColumn c in Columns) c.band = this; }
 
         /// <summary>Adds a row to the bound table, activates it and returns it.</summary>
         public UltraGridRow AddNew()
@@ -217,15 +216,14 @@ namespace Infragistics.Win.UltraWinGrid
         }
     }
 
-    public class BandsCollection : IEnumerable
+    public class BandsCollection
     {
-        internal readonly List<UltraGridBand> bands = new List<UltraGridBand>();
+        readonly List<UltraGridBand> bands = new List<UltraGridBand>();
         internal UltraGrid grid;
         public int Count => bands.Count;
         public UltraGridBand this[int index] => bands[index];
         internal int IndexOf(UltraGridBand b) => bands.IndexOf(b);
         internal void Add(UltraGridBand b) { b.SetGrid(grid); bands.Add(b); }
-        public IEnumerator GetEnumerator() => bands.GetEnumerator();
     }
 
     public class BandsSerializer
@@ -246,10 +244,8 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class UltraGridLayout
     {
-        readonly UltraGrid grid;
         internal UltraGridLayout(UltraGrid grid)
         {
-            this.grid = grid;
             Bands = new BandsCollection { grid = grid };
             BandsSerializer = new BandsSerializer(Bands);
             Override.grid = grid;
@@ -286,14 +282,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
         public string Text => Column.TextOf(Value);
         public bool Selected { get => row.grid.selectedCells.Contains(this); set => row.grid.SelectCell(this, value); }
-        public Appearance Appearance
-        {
-            get
-            {
-                if (appearance == null) { appearance = new Appearance(); appearance.Changed += (s, e) => row.grid.Repaint(); }
-                return appearance;
-            }
-        }
+        public Appearance Appearance => appearance ?? (appearance = new Appearance().Watch(row.grid.Repaint));
         internal Appearance AppearanceIfAny => appearance;
     }
 
@@ -330,14 +319,7 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridRow ParentRow => grid.ParentOf(this);
         public bool Selected { get => grid.selectedRows.Contains(this); set => grid.SelectRow(this, value); }
         public bool Activated { get => grid.ActiveRow == this; set { if (value) grid.SetActive(this, true); } }
-        public Appearance Appearance
-        {
-            get
-            {
-                if (appearance == null) { appearance = new Appearance(); appearance.Changed += (s, e) => grid.Repaint(); }
-                return appearance;
-            }
-        }
+        public Appearance Appearance => appearance ?? (appearance = new Appearance().Watch(grid.Repaint));
         internal Appearance AppearanceIfAny => appearance;
 
         internal bool Alive => DataRow.RowState != DataRowState.Detached && DataRow.RowState != DataRowState.Deleted && Index >= 0;
@@ -379,18 +361,15 @@ namespace Infragistics.Win.UltraWinGrid
     {
         readonly List<UltraGridRow> rows;
         internal SelectedRowsCollection(IEnumerable<UltraGridRow> rows) { this.rows = rows.ToList(); }
-        public int Count => rows.Count;
-        public UltraGridRow this[int index] => rows[index];
         public IEnumerator GetEnumerator() => rows.GetEnumerator();
     }
 
-    public class SelectedCellsCollection : IEnumerable
+    public class SelectedCellsCollection
     {
         readonly List<UltraGridCell> cells;
         internal SelectedCellsCollection(IEnumerable<UltraGridCell> cells) { this.cells = cells.ToList(); }
         public int Count => cells.Count;
         public UltraGridCell this[int index] => cells[index];
-        public IEnumerator GetEnumerator() => cells.GetEnumerator();
     }
 
     public class Selected
@@ -441,8 +420,8 @@ namespace Infragistics.Win.UltraWinGrid
             filterBar.Controls.Add(clear);
             filterText.TextChanged += (s, e) => ApplyFilter();
             filterColumn.SelectedIndexChanged += (s, e) => ApplyFilter();
-            Hook(view, false);
-            Hook(childView, true);
+            Hook(view);
+            Hook(childView);
             Size = new Size(300, 200);
         }
 
@@ -542,7 +521,6 @@ namespace Infragistics.Win.UltraWinGrid
                 topView.ListChanged += OnListChanged;
                 table.Columns.CollectionChanged += OnColumnsChanged;
                 ApplyLayout();
-                ShowChildren();
                 SyncSelection();
             }
             finally { quiet--; }
@@ -660,7 +638,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 var act = ActiveRow;
                 var top = act == null ? null : act.Band.Index == 0 ? act : act.ParentRow;
-                ShowChildren();
+                ShowChildren(top);
                 Select(view, top);
                 if (relation != null) Select(childView, act != null && act.Band.Index > 0 ? act : null);
             }
@@ -682,14 +660,12 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>The child grid lists the band-1 rows of the active band-0 row.</summary>
-        void ShowChildren()
+        void ShowChildren(UltraGridRow top)
         {
             bool two = relation != null;
             childView.Visible = splitter.Visible = two;
             if (!two) return;
             if (childView.Height < 40) childView.Height = Math.Max(80, Height * 2 / 5);
-            var act = ActiveRow;
-            var top = act == null ? null : act.Band.Index == 0 ? act : act.ParentRow;
             var parent = top?.DataRow;
             if (parent == childParent && childRowsView != null) return;
             childParent = parent;
@@ -700,7 +676,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         // ---- user input ----
 
-        void Hook(DataGridView dgv, bool child)
+        void Hook(DataGridView dgv)
         {
             dgv.CellMouseDown += (s, e) => { if (e.RowIndex >= 0) UserActivate(dgv, e.RowIndex); };
             dgv.KeyUp += (s, e) =>
@@ -787,14 +763,14 @@ namespace Infragistics.Win.UltraWinGrid
             int h = Math.Max(lo.MinRowHeight, bo.MinRowHeight);
             if (h > 0) view.RowTemplate.Height = childView.RowTemplate.Height = h;
             view.RowHeadersVisible = bo.RowSelectors != DefaultableBoolean.False && lo.RowSelectors != DefaultableBoolean.False;
-            var head = bo.HeaderAppearance.BackColor.IsEmpty ? lo.HeaderAppearance.BackColor : bo.HeaderAppearance.BackColor;
-            if (!head.IsEmpty) { view.EnableHeadersVisualStyles = false; view.ColumnHeadersDefaultCellStyle.BackColor = head; }
-            if (DisplayLayout.Bands.Count > 1)
-            {
-                var ch = DisplayLayout.Bands[1].Override.HeaderAppearance.BackColor;
-                if (!ch.IsEmpty) { childView.EnableHeadersVisualStyles = false; childView.ColumnHeadersDefaultCellStyle.BackColor = ch; }
-            }
+            HeaderBack(view, bo.HeaderAppearance.BackColor.IsEmpty ? lo.HeaderAppearance.BackColor : bo.HeaderAppearance.BackColor);
+            if (DisplayLayout.Bands.Count > 1) HeaderBack(childView, DisplayLayout.Bands[1].Override.HeaderAppearance.BackColor);
             Repaint();
+        }
+
+        static void HeaderBack(DataGridView dgv, Color back)
+        {
+            if (!back.IsEmpty) { dgv.EnableHeadersVisualStyles = false; dgv.ColumnHeadersDefaultCellStyle.BackColor = back; }
         }
 
         sealed class ColumnItem

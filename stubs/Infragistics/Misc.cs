@@ -29,9 +29,8 @@ namespace Infragistics.Win.Misc
     {
         const int HeaderHeight = 20;
         bool expanded = true;
-        Size expandedSize;
 
-        public Size ExpandedSize { get => expandedSize; set => expandedSize = value; }
+        public Size ExpandedSize { get; set; }
         public bool SupportThemes { get; set; }
         public GroupBoxViewStyle ViewStyle { get; set; }
 
@@ -40,11 +39,10 @@ namespace Infragistics.Win.Misc
             base.OnMouseClick(e);
             if (e.Y > HeaderHeight) return;
             expanded = !expanded;
-            if (expanded && expandedSize.Height == 0) expandedSize = Size;
-            if (!expanded) expandedSize = Size;
+            if (!expanded || ExpandedSize.Height == 0) ExpandedSize = Size;
             foreach (Control c in Controls) c.Visible = expanded;
             if (Dock != DockStyle.Fill)
-                Height = expanded ? expandedSize.Height : HeaderHeight;
+                Height = expanded ? ExpandedSize.Height : HeaderHeight;
             Invalidate();
         }
 
@@ -66,7 +64,7 @@ namespace Infragistics.Win.UltraWinProgressBar
     /// <summary>Progress bar that draws its Text over the fill; PerformStep stops at Maximum.</summary>
     public class UltraProgressBar : Control
     {
-        int minimum, maximum = 100, value, step = 10;
+        int minimum, maximum = 100, value;
 
         public UltraProgressBar()
         {
@@ -75,7 +73,7 @@ namespace Infragistics.Win.UltraWinProgressBar
 
         public int Minimum { get => minimum; set { minimum = value; Invalidate(); } }
         public int Maximum { get => maximum; set { maximum = value; Invalidate(); } }
-        public int Step { get => step; set => step = value; }
+        public int Step { get; set; } = 10;
         public int Value
         {
             get => value;
@@ -85,7 +83,7 @@ namespace Infragistics.Win.UltraWinProgressBar
         public Appearance FillAppearance { get; set; }
         public bool SupportThemes { get; set; }
 
-        public void PerformStep() => Value = value + step;
+        public void PerformStep() => Value = value + Step;
 
         protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Invalidate(); }
 

@@ -121,7 +121,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public UltraToolbar this[int index] => bars[index];
         public void AddRange(UltraToolbar[] range)
         {
-            foreach (var b in range) { b.manager = manager; foreach (ToolBase t in b.Tools) t.managerOf = () => manager; bars.Add(b); }
+            foreach (var b in range) { b.manager = manager; bars.Add(b); }
             manager.Rebuild();
         }
         internal void Clear() => bars.Clear();
@@ -210,30 +210,29 @@ namespace Infragistics.Win.UltraWinToolbars
             var root = doc.Root;
             foreach (var section in root.Elements("tools"))
                 foreach (var e in section.Elements("tool"))
-                    Tools.Add(Create(e, true));
+                    Tools.Add(Create(e));
             var bars = new List<UltraToolbar>();
             foreach (var b in root.Elements("toolbar"))
             {
                 var bar = new UltraToolbar((string)b.Attribute("key") ?? "");
                 bar.Text = bar.Key;
-                bar.manager = this;
-                foreach (var e in b.Elements("tool")) bar.Tools.Add(Create(e, false));
+                foreach (var e in b.Elements("tool")) bar.Tools.Add(Create(e));
                 bars.Add(bar);
             }
             foreach (var e in root.Descendants("tool"))
                 if (e.Attribute("caption") != null && Tools.Find((string)e.Attribute("key")) == null)
-                    Tools.Add(Create(e, true, false));
+                    Tools.Add(Create(e, false));
             Toolbars.AddRange(bars.ToArray());
         }
 
-        ToolBase Create(XElement e, bool rootTool, bool children = true)
+        ToolBase Create(XElement e, bool children = true)
         {
             string key = (string)e.Attribute("key") ?? "";
             ToolBase tool = (string)e.Attribute("type") == "popup" ? new PopupMenuTool(key) : (ToolBase)new ButtonTool(key);
             tool.ownShared.Caption = (string)e.Attribute("caption");
             tool.ownShared.Category = (string)e.Attribute("category");
             if (children && tool is PopupMenuTool p)
-                foreach (var c in e.Elements("tool")) p.Tools.Add(Create(c, false));
+                foreach (var c in e.Elements("tool")) p.Tools.Add(Create(c));
             return tool;
         }
 
@@ -311,7 +310,7 @@ namespace Infragistics.Win.UltraWinToolbars
             form.KeyPreview = true;
             form.KeyDown += (s, e) =>
             {
-                if (!visible || Tools.Count == 0) return;
+                if (!visible) return;
                 foreach (ToolBase t in Tools)
                     if (t.ownShared.Shortcut != Shortcut.None && (Keys)t.ownShared.Shortcut == e.KeyData && t.ownShared.Visible && t.ownShared.Enabled)
                     {

@@ -16,7 +16,7 @@ namespace Infragistics.Win.UltraWinTree
         public UltraTreeColumnSet RootColumnSet { get; set; }
     }
 
-    public class SelectedNodesCollection : IEnumerable
+    public class SelectedNodesCollection
     {
         readonly List<UltraTreeNode> nodes = new List<UltraTreeNode>();
         readonly UltraTree tree;
@@ -24,7 +24,6 @@ namespace Infragistics.Win.UltraWinTree
         public int Count => nodes.Count;
         public UltraTreeNode this[int index] => nodes[index];
         public void Clear() => tree?.SelectNode(null);
-        public IEnumerator GetEnumerator() => nodes.GetEnumerator();
     }
 
     public class SelectEventArgs : EventArgs
@@ -45,13 +44,7 @@ namespace Infragistics.Win.UltraWinTree
         public int Count => nodes.Count;
         public UltraTreeNode this[int index] => UltraTreeNode.Of(nodes[index]);
         public UltraTreeNode Add(UltraTreeNode node) { nodes.Add(node.node); return node; }
-        public void Clear()
-        {
-            var t = treeOf();
-            if (t == null) { nodes.Clear(); return; }
-            t.Quiet(() => nodes.Clear());
-            t.Forget();
-        }
+        public void Clear() { nodes.Clear(); treeOf()?.Forget(); }
         public bool Exists(string key) => nodes.ContainsKey(key ?? "");
         public IEnumerator GetEnumerator() { foreach (TreeNode n in nodes) yield return UltraTreeNode.Of(n); }
     }
@@ -85,9 +78,8 @@ namespace Infragistics.Win.UltraWinTree
         public void Remove()
         {
             var t = Tree;
-            if (t == null) { node.Remove(); return; }
-            t.Quiet(() => node.Remove());
-            t.Forget();
+            node.Remove();
+            t?.Forget();
         }
 
         /// <summary>Moves the node to the end of, or to a position in, another node collection.</summary>
@@ -95,14 +87,10 @@ namespace Infragistics.Win.UltraWinTree
         public void Reposition(TreeNodesCollection target, int index)
         {
             var t = Tree;
-            Action move = () =>
-            {
-                node.Remove();
-                if (index < 0 || index > target.nodes.Count) target.nodes.Add(node);
-                else target.nodes.Insert(index, node);
-                if (t != null && (t.ActiveNode == this || t.IsSelected(this))) node.TreeView.SelectedNode = node;
-            };
-            if (t == null) move(); else t.Quiet(move);
+            node.Remove();
+            if (index < 0 || index > target.nodes.Count) target.nodes.Add(node);
+            else target.nodes.Insert(index, node);
+            if (t != null && (t.ActiveNode == this || t.IsSelected(this))) node.TreeView.SelectedNode = node;
         }
 
         public override string ToString() => Text;
@@ -114,7 +102,6 @@ namespace Infragistics.Win.UltraWinTree
         readonly TreeView view = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         readonly List<UltraTreeNode> selected = new List<UltraTreeNode>();
         UltraTreeNode active;
-        int quiet;
         Appearance appearance;
 
         public UltraTree()
@@ -148,14 +135,12 @@ namespace Infragistics.Win.UltraWinTree
         public UltraTreeNode ActiveNode
         {
             get => active != null && active.node.TreeView == view ? active : null;
-            set { active = value; Quiet(() => view.SelectedNode = value?.node); }
+            set { active = value; view.SelectedNode = value?.node; }
         }
 
         public void ExpandAll() => view.ExpandAll();
 
         internal bool IsSelected(UltraTreeNode n) => selected.Contains(n);
-
-        internal void Quiet(Action a) { quiet++; try { a(); } finally { quiet--; } }
 
         /// <summary>Drops selection/active references to nodes no longer in the tree.</summary>
         internal void Forget()
@@ -169,7 +154,7 @@ namespace Infragistics.Win.UltraWinTree
         {
             selected.Clear();
             if (node != null) { selected.Add(node); active = node; }
-            Quiet(() => view.SelectedNode = node?.node);
+            view.SelectedNode = node?.node;
             AfterSelect?.Invoke(this, new SelectEventArgs(new SelectedNodesCollection(this, selected)));
         }
 

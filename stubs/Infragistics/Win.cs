@@ -21,16 +21,16 @@ namespace Infragistics.Win
     /// <summary>Appearance settings bag; Changed lets the owning control repaint.</summary>
     public class Appearance
     {
-        Color backColor, backColor2, borderColor, foreColor;
-        HAlign textHAlign;
-        internal event EventHandler Changed;
-        void Set<T>(ref T field, T value) { field = value; Changed?.Invoke(this, EventArgs.Empty); }
+        Color backColor, foreColor;
+        event EventHandler Changed;
+        void Set(ref Color field, Color value) { field = value; Changed?.Invoke(this, EventArgs.Empty); }
+        internal Appearance Watch(Action changed) { Changed += (s, e) => changed(); return this; }
 
         public Color BackColor { get => backColor; set => Set(ref backColor, value); }
-        public Color BackColor2 { get => backColor2; set => Set(ref backColor2, value); }
-        public Color BorderColor { get => borderColor; set => Set(ref borderColor, value); }
         public Color ForeColor { get => foreColor; set => Set(ref foreColor, value); }
-        public HAlign TextHAlign { get => textHAlign; set => Set(ref textHAlign, value); }
+        public Color BackColor2 { get; set; }
+        public Color BorderColor { get; set; }
+        public HAlign TextHAlign { get; set; }
         public GradientStyle BackGradientStyle { get; set; }
         public GradientAlignment BackGradientAlignment { get; set; }
         public HAlign ImageHAlign { get; set; }
@@ -46,7 +46,7 @@ namespace Infragistics.Win
         internal ValueListItem(object dataValue, string displayText) { DataValue = dataValue; DisplayText = displayText; }
         public object DataValue { get; set; }
         public string DisplayText { get; set; }
-        public override string ToString() => DisplayText ?? (DataValue == null ? "" : DataValue.ToString());
+        public override string ToString() => DisplayText ?? DataValue?.ToString() ?? "";
     }
 
     public class ValueListItemsCollection : IEnumerable
@@ -59,7 +59,7 @@ namespace Infragistics.Win
         public ValueListItem this[int index] => items[index];
         public ValueListItem Add(ValueListItem item) { items.Add(item); OnChanged(); return item; }
         public ValueListItem Add(object dataValue, string displayText) => Add(new ValueListItem(dataValue, displayText));
-        public ValueListItem Add(object dataValue) => Add(new ValueListItem(dataValue, dataValue == null ? "" : dataValue.ToString()));
+        public ValueListItem Add(object dataValue) => Add(dataValue, dataValue?.ToString() ?? "");
         public void Clear() { items.Clear(); OnChanged(); }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
 
@@ -94,7 +94,7 @@ namespace Infragistics.Win
         }
     }
 
-    public class ValueListsCollection : IEnumerable
+    public class ValueListsCollection
     {
         readonly List<ValueList> lists = new List<ValueList>();
         internal event EventHandler Changed;
@@ -104,8 +104,7 @@ namespace Infragistics.Win
         public ValueList Add(string key)
         {
             var list = new ValueList { Key = key };
-            lists.Add(list);
-            list.ValueListItems.Changed += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
+            AddRange(new[] { list });
             return list;
         }
         public void AddRange(ValueList[] values)
@@ -117,6 +116,5 @@ namespace Infragistics.Win
             }
         }
         internal ValueList ById(int id) => lists.Find(l => l.Id == id);
-        public IEnumerator GetEnumerator() => lists.GetEnumerator();
     }
 }
