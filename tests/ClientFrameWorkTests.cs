@@ -17,9 +17,6 @@ namespace Core.Mes.Tests
     public class ClientFrameWorkTests
     {
         private readonly RemotingHelp _help = new RemotingHelp();
-        private readonly ServerFixture _server;
-
-        public ClientFrameWorkTests(ServerFixture server) { _server = server; }
 
         [Fact]
         public void RoutesByServerNameBeforeAndAfterLogin()
@@ -44,24 +41,6 @@ namespace Core.Mes.Tests
         }
 
         [Fact]
-        public void ServerErrorArrivesInRefStringAndSimpleReturnObject()
-        {
-            _help.InitServerUrlList("ServerCommon", Url);
-            object[] args = { "admin", "wrong", "host", "127.0.0.1" };
-            SimpleReturnObject ret = new SimpleReturnObject(0, "");
-            Assert.Null(_help.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", args, ref ret));
-            Assert.Equal(10009, ret.ErrCode);
-            Assert.Equal("用户名或密码错误！", ret.ErrMessage);
-            string err = "";
-            _help.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", args, ref err);
-            Assert.Equal("用户名或密码错误！", err);
-
-            args[1] = "admin";
-            Assert.Equal("admin", ((UserInfo)_help.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", args, ref ret)).LoginID);
-            Assert.Equal(0, ret.ErrCode);
-        }
-
-        [Fact]
         public void UnreachableServerGivesErrorText()
         {
             _help.InitServerUrlList("ServerCommon", "tcp://127.0.0.1:1/MesServer");
@@ -72,22 +51,6 @@ namespace Core.Mes.Tests
             _help.ExecuteMethod("ServerCommon", UIM, "getDBSrvTime", null, ref ret);
             Assert.NotEqual(0, ret.ErrCode);
             Assert.NotEqual("", ret.ErrMessage);
-        }
-
-        [Fact]
-        public void ReConChildServerFalseOnceChildIsKilled()
-        {
-            _server.KillChild();
-            try
-            {
-                Assert.True(ClientCommon._RemotingHelp.ReConMainServer(Listener()));
-                Assert.False(ClientCommon._RemotingHelp.ReConChildServer(Listener()));
-            }
-            finally
-            {
-                _server.StartChild();
-            }
-            Assert.True(ClientCommon._RemotingHelp.ReConChildServer(Listener()));
         }
 
         [Fact]

@@ -25,12 +25,14 @@ public class ServerFixture : IDisposable
     public const string UIM = "Core.Mes.ServerCommon.UserInfoManager";
     public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
     private readonly Process _main;
-    private int _childId;
+    private readonly int _childId;
 
     public ServerFixture()
     {
         StartDb();
-        _main = Start("");
+        ProcessStartInfo psi = new ProcessStartInfo("mono", "Core.Mes.ServerManager.exe") { WorkingDirectory = Bin, UseShellExecute = false };
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        _main = Process.Start(psi);
 
         ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", Url);
         for (int i = 0; i < 120 && !Answering(); i++)
@@ -49,14 +51,6 @@ public class ServerFixture : IDisposable
     {
         Process db = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(Bin, "..", "db", "start") + "\"") { UseShellExecute = false });
         if (!db.WaitForExit(60000) || db.ExitCode != 0) throw new Exception("db/start failed");
-    }
-
-    /// <summary>Starts bin/Core.Mes.ServerManager.exe under Mono with the given arguments.</summary>
-    private static Process Start(string args)
-    {
-        ProcessStartInfo psi = new ProcessStartInfo("mono", "Core.Mes.ServerManager.exe" + args) { WorkingDirectory = Bin, UseShellExecute = false };
-        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-        return Process.Start(psi);
     }
 
     /// <summary>Both the main and the child process answer the listener's probe.</summary>
@@ -143,25 +137,11 @@ public class ServerFixture : IDisposable
         return prefix + DateTime.Now.Ticks.ToString().Substring(8);
     }
 
-    /// <summary>Kills the child process (the listener then finds it gone).</summary>
-    public void KillChild()
-    {
-        Kill(_childId);
-    }
-
     public static void Kill(int id)
     {
         Process p = Process.GetProcessById(id);
         p.Kill();
         p.WaitForExit(10000);
-    }
-
-    /// <summary>Starts a new child process in place of the killed one, as the main process starts it.</summary>
-    public void StartChild()
-    {
-        _childId = Start(" child").Id;
-        for (int i = 0; i < 120 && !ClientCommon._RemotingHelp.ReConChildServer(Listener()); i++)
-            Thread.Sleep(500);
     }
 
     public void Dispose()

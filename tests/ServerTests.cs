@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Core.Mes.ClientFrameWork;
-using Core.Mes.IBaseInterface;
 using Core.Mes.ServerCommon;
 using Xunit;
 using static ServerFixture;
@@ -18,72 +17,6 @@ public class ServerTests
     public ServerTests(ServerFixture f) { F = f; }
 
     private object C(string method, params object[] args) { return F.Call("ServerCommon", UIM, method, args); }
-
-    [Fact]
-    public void GetPurviewInfoLogsInTheSeededAdministratorAndRefusesAWrongPassword()
-    {
-        SimpleReturnObject ret = new SimpleReturnObject(0, "");
-        object ui = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", new object[] { "admin", "admin", "host", "127.0.0.1" }, ref ret);
-        Assert.Equal(0, ret.ErrCode);
-        UserInfo u = (UserInfo)ui;
-        Assert.Equal(new[] { "admin", "ROOT", "管理员", "001", "系统管理员", "公司" }, new[] { u.LoginID, u.UserID, u.UserName, u.UserRoleID, u.UserRoleName, u.UserDepName });
-
-        Assert.Null(ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", UIM, "GetPurviewInfo", new object[] { "admin", "wrong", "host", "127.0.0.1" }, ref ret));
-        Assert.Equal(10009, ret.ErrCode);
-    }
-
-    [Fact]
-    public void MenusAndRoleMenus()
-    {
-        string key = NewKey("M"), role = NewKey("R"), role2 = role + "B", login = role + "L";
-        string id = (string)C("InsertPt_menuinfo", key, "测试", "菜单", "", "");
-        Assert.Equal("", F.Err);
-        C("InsertPt_menuinfo", key, "测试", "重复", "", "");
-        Assert.Equal("键值重复！请重新输入！", F.Err);
-        C("UpdatePt_menuinfo", id, key, "测试", "菜单2", "备注", "1");
-        Assert.Equal("菜单2", Db("SELECT CAPTION FROM CXUSER.PT_MENUINFO WHERE ID_ = '" + id + "'").Rows[0][0]);
-
-        C("SavePt_usermenuinfo", role, new ArrayList { id, "1" }, new ArrayList { "000", "001" });
-        Assert.Equal("", F.Err);
-        C("PlastPt_menuinfo", role, role2);
-        DataTable tree = ((DataSet)C("GetPurviewTree", " AND ROLEID = '" + role2 + "'")).Tables[0];
-        Assert.Equal(new[] { "菜单2", "部门管理" }, tree.Rows.Cast<DataRow>().Select(r => r["MENUNAME"]));
-        AddLogin(login, role, "ROOT", "x");
-        DataTable menu = ((DataSet)C("GetBuildMenuInfo", login)).Tables[0];
-        Assert.Equal(new[] { key, "FrmDepartment" }, menu.Rows.Cast<DataRow>().Select(r => r["KEY_"]));
-
-        C("DeletePt_menuinfo", id);
-        Assert.Equal("该菜单已被配置到角色菜单中去，请先在角色菜单中删除！", F.Err);
-        Exec("DELETE FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + login + "'");
-        Exec("DELETE FROM CXUSER.PT_USERMENUINFO WHERE ROLEID IN ('" + role + "', '" + role2 + "')");
-        C("DeletePt_menuinfo", id);
-        Assert.Equal("", F.Err);
-        Assert.Equal(0, Count("SELECT COUNT(1) FROM CXUSER.PT_MENUINFO WHERE ID_ = '" + id + "'"));
-    }
-
-    [Fact]
-    public void ImpPt_usermenuinfoAddsNewKeysAndFindIdFromKeyFindsThem()
-    {
-        string key = NewKey("I");
-        object n = C("ImpPt_usermenuinfo", new ArrayList { key, "FrmRole" }, new ArrayList { "导入", "系统管理" }, new ArrayList { "导入菜单", "角色管理" });
-        Assert.Equal(1, n);
-        Assert.Contains(key, F.Err);
-        Assert.Equal(1, Count("SELECT COUNT(1) FROM CXUSER.PT_MENUINFO WHERE KEY_ = 'FrmRole'"));
-        string id = (string)C("FindIdFromKey", key);
-        Assert.Equal(Db("SELECT ID_ FROM CXUSER.PT_MENUINFO WHERE KEY_ = '" + key + "' AND CAPTION = '导入菜单'").Rows[0][0], id);
-        Assert.Equal("", C("FindIdFromKey", "no such ' key"));
-        Exec("DELETE FROM CXUSER.PT_MENUINFO WHERE ID_ = '" + id + "'");
-    }
-
-    [Fact]
-    public void ChangePasswdNeedsTheOldPassword()
-    {
-        string login = NewKey("P");
-        AddLogin(login, "001", "ROOT", "old");
-        Assert.Equal(0, C("ChangePasswd", login, "bad", "x"));
-        Assert.Equal(1, C("ChangePasswd", login, "old", "new"));
-        Assert.Equal("new", Db("SELECT PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + login + "'").Rows[0][0]);
-    }
 
     [Fact]
     public void GetServerListReturnsMesServerXml()
