@@ -49,12 +49,7 @@ namespace Infragistics.Win.UltraWinEditors
             this.inner = inner;
             inner.Dock = DockStyle.Fill;
             Controls.Add(inner);
-            inner.TextChanged += (s, e) => OnTextChanged(e);
             inner.Click += (s, e) => OnClick(e);
-            inner.DoubleClick += (s, e) => OnDoubleClick(e);
-            inner.KeyDown += (s, e) => OnKeyDown(e);
-            inner.KeyPress += (s, e) => OnKeyPress(e);
-            inner.Leave += (s, e) => OnLeave(e);
             ButtonsRight.Changed += (s, e) => BuildButtons();
             Size = new Size(100, 21);
         }
@@ -69,7 +64,6 @@ namespace Infragistics.Win.UltraWinEditors
             {
                 appearance = value;
                 if (value != null && !value.BackColor.IsEmpty) inner.BackColor = value.BackColor;
-                if (value != null && !value.ForeColor.IsEmpty) inner.ForeColor = value.ForeColor;
             }
         }
 

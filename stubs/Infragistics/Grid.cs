@@ -17,20 +17,16 @@ using Infragistics.Win;
 namespace Infragistics.Win.UltraWinGrid
 {
     public enum Activation { AllowEdit, NoEdit }
-    public enum CellClickAction { Default, RowSelect, EditAndSelectText }
-    public enum HeaderClickAction { Default, SortMulti, Select }
-    public enum RowSelectorHeaderStyle { Default, SeparateElement, ColumnChooserButton }
-    public enum RowSelectorNumberStyle { None, RowIndex, VisibleIndex }
+    public enum CellClickAction { RowSelect, EditAndSelectText }
+    public enum HeaderClickAction { SortMulti, Select }
+    public enum RowSelectorHeaderStyle { SeparateElement, ColumnChooserButton }
+    public enum RowSelectorNumberStyle { RowIndex, VisibleIndex }
     public enum ScrollBounds { ScrollToFill, ScrollToLastItem }
-    public enum ScrollStyle { Default, Immediate }
-    public enum SortIndicator { None, Ascending, Descending }
-    public enum ViewStyleBand { Default, OutlookGroupBy }
+    public enum ScrollStyle { Immediate }
+    public enum SortIndicator { None, Ascending }
+    public enum ViewStyleBand { OutlookGroupBy }
 
-    public class DoubleClickCellEventArgs : EventArgs
-    {
-        public DoubleClickCellEventArgs(UltraGridCell cell) { Cell = cell; }
-        internal UltraGridCell Cell { get; }
-    }
+    public class DoubleClickCellEventArgs : EventArgs { }
     public delegate void DoubleClickCellEventHandler(object sender, DoubleClickCellEventArgs e);
     public class InitializeLayoutEventArgs : EventArgs { }
     public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
@@ -326,10 +322,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void Activate() => grid.SetActive(this, true);
 
-        /// <summary>Deletes the data row; with displayPrompt the user confirms first.</summary>
+        /// <summary>Deletes the data row (callers pass displayPrompt false: no prompt).</summary>
         public bool Delete(bool displayPrompt)
         {
-            if (displayPrompt && MessageBox.Show("Delete the selected row?", "", MessageBoxButtons.YesNo) != DialogResult.Yes) return false;
             DataRow.Delete();
             grid.RowGone(this);
             return true;
@@ -532,7 +527,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             var sorted = band.Columns.Cast<UltraGridColumn>().Where(c => c.hasData && c.sort != SortIndicator.None).OrderBy(c => c.sortPosition).ToList();
             if (sorted.Count > 0 && string.IsNullOrEmpty(dv.Sort))
-                dv.Sort = string.Join(", ", sorted.Select(c => "[" + c.Key + "]" + (c.sort == SortIndicator.Descending ? " DESC" : " ASC")));
+                dv.Sort = string.Join(", ", sorted.Select(c => "[" + c.Key + "] ASC"));
         }
 
         static void BuildColumns(DataGridView dgv, UltraGridBand band)
@@ -687,9 +682,7 @@ namespace Infragistics.Win.UltraWinGrid
             dgv.CellDoubleClick += (s, e) =>
             {
                 if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
-                var r = RowAt(dgv, e.RowIndex);
-                var c = r?.Band.Columns.Find(dgv.Columns[e.ColumnIndex].Name);
-                DoubleClickCell?.Invoke(this, new DoubleClickCellEventArgs(c == null ? null : r.Cells.Of(c)));
+                DoubleClickCell?.Invoke(this, new DoubleClickCellEventArgs());
             };
             dgv.CellFormatting += (s, e) => Format(dgv, e);
             dgv.DataError += (s, e) => e.ThrowException = false;
@@ -713,7 +706,7 @@ namespace Infragistics.Win.UltraWinGrid
             var col = row?.Band.Columns.Find(dgv.Columns[e.ColumnIndex].Name);
             if (col == null) return;
             var text = col.TextOf(e.Value);
-            if ((col.Format == "*" || (col.EditorControl as Infragistics.Win.UltraWinEditors.UltraTextEditor)?.PasswordChar > 0) && text.Length > 0)
+            if (col.Format == "*" && text.Length > 0)
                 text = new string('*', text.Length);
             e.Value = text;
             e.FormattingApplied = true;
@@ -826,7 +819,6 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
     public class UltraGridExcelExporter : Component
     {
         public UltraGridExcelExporter() { }
-        public UltraGridExcelExporter(IContainer container) { container?.Add(this); }
 
         public void Export(UltraGrid grid, string fileName)
         {

@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinListBar
         public IEnumerator GetEnumerator() => groups.GetEnumerator();
     }
 
-    /// <summary>List bar: the items of all groups in one list (group headers shown when asked).</summary>
+    /// <summary>List bar: the items of all groups in one list.</summary>
     public class UltraListBar : Control
     {
         readonly ListBox list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
@@ -83,10 +83,7 @@ namespace Infragistics.Win.UltraWinListBar
             list.BeginUpdate();
             list.Items.Clear();
             foreach (Group g in Groups)
-            {
-                if (GroupHeadersVisible && !string.IsNullOrEmpty(g.Text)) list.Items.Add("[" + g.Text + "]");
                 foreach (Item i in g.Items) list.Items.Add(i);
-            }
             list.EndUpdate();
         }
     }

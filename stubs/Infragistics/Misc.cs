@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-    public enum GroupBoxViewStyle { Default, XP, Office2003 }
+    public enum GroupBoxViewStyle { XP, Office2003 }
 
     public class UltraButton : Button { }
 
@@ -39,7 +39,7 @@ namespace Infragistics.Win.Misc
             base.OnMouseClick(e);
             if (e.Y > HeaderHeight) return;
             expanded = !expanded;
-            if (!expanded || ExpandedSize.Height == 0) ExpandedSize = Size;
+            if (!expanded) ExpandedSize = Size;
             foreach (Control c in Controls) c.Visible = expanded;
             if (Dock != DockStyle.Fill)
                 Height = expanded ? ExpandedSize.Height : HeaderHeight;
@@ -92,8 +92,7 @@ namespace Infragistics.Win.UltraWinProgressBar
             e.Graphics.Clear(BackColor);
             int range = Math.Max(1, maximum - minimum);
             int w = (int)((long)(value - minimum) * Width / range);
-            var fill = FillAppearance != null && !FillAppearance.BackColor.IsEmpty ? FillAppearance.BackColor : SystemColors.Highlight;
-            using (var b = new SolidBrush(fill)) e.Graphics.FillRectangle(b, 0, 0, w, Height);
+            using (var b = new SolidBrush(SystemColors.Highlight)) e.Graphics.FillRectangle(b, 0, 0, w, Height);
             TextRenderer.DrawText(e.Graphics, Text ?? "", Font, ClientRectangle, ForeColor,
                 TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
         }

@@ -15,8 +15,8 @@ using System.Xml.Linq;
 namespace Infragistics.Win.UltraWinToolbars
 {
     public enum DockedPosition { Left, Right, Top, Bottom }
-    public enum ToolDisplayStyle { Default, ImageAndText, TextOnlyAlways }
-    public enum ToolbarStyle { Default, Office2003 }
+    public enum ToolDisplayStyle { ImageAndText, TextOnlyAlways }
+    public enum ToolbarStyle { Office2003 }
 
     /// <summary>Properties shared by every instance of one tool key.</summary>
     public class SharedProps
@@ -171,8 +171,7 @@ namespace Infragistics.Win.UltraWinToolbars
         bool initializing, visible = true;
         Form hookedForm;
 
-        public UltraToolbarsManager() { Toolbars = new ToolbarsCollection(this); Tools = new RootToolsCollection(this); }
-        public UltraToolbarsManager(IContainer container) : this() { container?.Add(this); }
+        public UltraToolbarsManager(IContainer container) { Toolbars = new ToolbarsCollection(this); Tools = new RootToolsCollection(this); container?.Add(this); }
 
         public event ToolClickEventHandler ToolClick;
         public ToolbarsCollection Toolbars { get; }
@@ -250,7 +249,7 @@ namespace Infragistics.Win.UltraWinToolbars
             foreach (UltraToolbar bar in Toolbars)
             {
                 var strip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Text = bar.Text, CanOverflow = true };
-                AddItems(strip.Items, bar.Tools, false);
+                AddItems(strip.Items, bar.Tools);
                 strip.HandleCreated += (s, e) => HookShortcuts(strip.FindForm());
                 strips.Add(strip);
                 host.Controls.Add(strip);
@@ -261,24 +260,14 @@ namespace Infragistics.Win.UltraWinToolbars
             RefreshItems();
         }
 
-        void AddItems(ToolStripItemCollection target, ToolsCollection tools, bool inMenu)
+        void AddItems(ToolStripItemCollection target, ToolsCollection tools)
         {
             foreach (ToolBase tool in tools)
             {
                 if (tool.InstanceProps.IsFirstInGroup && target.Count > 0) target.Add(new ToolStripSeparator());
-                ToolStripItem item;
-                if (tool is PopupMenuTool popup)
-                {
-                    var drop = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
-                    AddItems(drop.DropDownItems, popup.Tools, true);
-                    item = drop;
-                }
-                else
-                {
-                    item = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
-                    var t = tool;
-                    item.Click += (s, e) => RaiseToolClick(t);
-                }
+                ToolStripItem item = new ToolStripButton();
+                var t = tool;
+                item.Click += (s, e) => RaiseToolClick(t);
                 item.DisplayStyle = ToolStripItemDisplayStyle.Text;
                 items.Add(new KeyValuePair<ToolStripItem, ToolBase>(item, tool));
                 target.Add(item);

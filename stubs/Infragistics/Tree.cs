@@ -92,8 +92,6 @@ namespace Infragistics.Win.UltraWinTree
             else target.nodes.Insert(index, node);
             if (t != null && (t.ActiveNode == this || t.IsSelected(this))) node.TreeView.SelectedNode = node;
         }
-
-        public override string ToString() => Text;
     }
 
     /// <summary>Tree control: a TreeView filling the control; selection kept here.</summary>
@@ -116,7 +114,6 @@ namespace Infragistics.Win.UltraWinTree
                     SelectNode(UltraTreeNode.Of(view.SelectedNode));
             };
             view.DoubleClick += (s, e) => OnDoubleClick(e);
-            view.Click += (s, e) => OnClick(e);
             Size = new System.Drawing.Size(150, 150);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the commercial grid/toolbar control library the client forms were built on,
-// written from the callers only (gaps/infragistics.md): shared appearance settings, enums and
+// written from the callers only: shared appearance settings, enums and
 // value lists. Appearance-only settings are kept and, where simple, applied; otherwise ignored.
 using System;
 using System.Collections;
@@ -12,10 +12,10 @@ namespace Infragistics.Win
     public enum ButtonDisplayStyle { Always, Never, OnMouseEnterEditorOrDropDown }
     public enum DropDownStyle { DropDown, DropDownList }
     public enum GradientAlignment { Element }
-    public enum GradientStyle { None, Horizontal, Vertical, VerticalBump }
-    public enum HAlign { Default, Left, Center, Right }
+    public enum GradientStyle { Horizontal, Vertical, VerticalBump }
+    public enum HAlign { Left, Center }
     public enum HeaderStyle { Standard, XPThemed, WindowsXPCommand }
-    public enum TextTrimming { None, EllipsisCharacter, EllipsisWord }
+    public enum TextTrimming { EllipsisCharacter, EllipsisWord }
     public enum UIElementBorderStyle { None, Etched, Dotted, Solid, RaisedSoft }
 
     /// <summary>Appearance settings bag; Changed lets the owning control repaint.</summary>
