@@ -20,6 +20,7 @@ namespace QuanoLix
 		/// first constructor that runs.
 		/// </summary>
 		private static bool _firstCreate = true;
+		private static readonly object _createLock = new object();
 		private bool _isLogging = false;
 		/// <summary>
 		/// One proxy is shared by all instances. Reassigning it, or changing its logging, affects
@@ -2984,13 +2985,15 @@ namespace QuanoLix
 			_errMsg = "";
 			_valid = true;
 
-			// Only the first construction in the process creates the proxy. Later instances reuse
-			// it and skip this block.
+			// Only the first construction in the process creates the proxy, under a lock so that
+			// two threads constructing at once still make one. Later instances reuse it and skip
+			// this block.
+			lock (_createLock)
 			if (_firstCreate)
 			{
 				// The proxy's log output is bound to the ShowLog method of the instance that
-				// created it. Only handlers added with SetLogHandle on that first instance receive
-				// proxy log lines.
+				// created it. ShowLogEvent is shared, so handlers added with SetLogHandle on any
+				// instance receive proxy log lines.
 				try
 				{
 					// 使用Socket方式
@@ -3070,7 +3073,7 @@ namespace QuanoLix
 			}
 		}
         public delegate void ShowLogDelegate(string log);
-        public event ShowLogDelegate ShowLogEvent;
+        public static event ShowLogDelegate ShowLogEvent;
         /// <summary>
         /// Called by the shared proxy. The null check keeps a log line with no subscribers from
         /// throwing.
