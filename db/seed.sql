@@ -1,4 +1,5 @@
--- Seed rows: the ROOT department, the administrator (login admin / admin, role 001 whose
+-- Seed rows: the ROOT department, the administrator (login admin / admin, PASSWD holding
+-- Passwd.Hash("admin", "admin"), role 001 whose
 -- MEMO names the authorization file CA\admin.xml) and the menu of the administration forms.
 SET sql_mode = ORACLE;
 USE cxuser;
@@ -6,7 +7,7 @@ USE cxuser;
 INSERT INTO uam_department (DEPARTMENTID, DEPARTMENTNAME, DESCRIPTION, DEPARTMENTPID) VALUES ('ROOT', '公司', '全公司', NULL);
 INSERT INTO uam_role (ROLEID, ROLENAME, MEMO, DEPARTMENTID) VALUES ('001', '系统管理员', 'admin.xml', 'ROOT');
 INSERT INTO uam_user (USERID, DEPARTMENTID, NAME, SEX, AGE) VALUES ('ROOT', 'ROOT', '管理员', '男', 0);
-INSERT INTO uam_authorization (LOGINID, ROLEID, USERID, PASSWD, RECORDTIME, LOCKSTATUS) VALUES ('admin', '001', 'ROOT', 'admin', SYSDATE, '0');
+INSERT INTO uam_authorization (LOGINID, ROLEID, USERID, PASSWD, RECORDTIME, LOCKSTATUS) VALUES ('admin', '001', 'ROOT', 'C98FCF12BBBAE83EB01D8E2FFCAD5F3F309D549A99D2EB70', SYSDATE, '0');
 
 INSERT INTO uam_function (FUNCTIONID, FUNCTIONNAME, CLASSNAME, ASSEMBLYNAME) VALUES
   ('FrmDepartment', '部门管理', 'Core.Mes.ClientPurviewManager.FrmDepartment', 'Core.Mes.ClientPurviewManager.dll'),

@@ -99,16 +99,17 @@ public class ClientTests : IDisposable
     public void FrmPasswdChangesThePasswordOnlyWithTheRightOldOne()
     {
         Assert.Equal("原密码错误，密码未修改！", ChangePasswd("wrong", "new1"));
-        Assert.Equal("admin", ServerFixture.Db("SELECT PASSWD FROM UAM_AUTHORIZATION WHERE LOGINID = 'admin'").Rows[0][0]);
+        Assert.Equal(Core.Mes.IBaseInterface.Passwd.Hash("admin", "admin"), ServerFixture.Db("SELECT PASSWD FROM UAM_AUTHORIZATION WHERE LOGINID = 'admin'").Rows[0][0]);
         try
         {
             Assert.Equal("OK", ChangePasswd("admin", "new1"));
+            Assert.Equal(Core.Mes.IBaseInterface.Passwd.Hash("admin", "new1"), ServerFixture.Db("SELECT PASSWD FROM UAM_AUTHORIZATION WHERE LOGINID = 'admin'").Rows[0][0]);
             Assert.Equal(1, Login("admin", "new1"));
             Assert.Equal(0, Login("admin", "admin"));
         }
         finally
         {
-            ServerFixture.Exec("UPDATE UAM_AUTHORIZATION SET PASSWD = 'admin' WHERE LOGINID = 'admin'");
+            ServerFixture.Exec("UPDATE UAM_AUTHORIZATION SET PASSWD = '" + Core.Mes.IBaseInterface.Passwd.Hash("admin", "admin") + "' WHERE LOGINID = 'admin'");
         }
     }
 

@@ -189,19 +189,19 @@ public class PurviewFormTests : IDisposable
         Do(f, "ultraComboEditor3_EditorButtonClick_1", null, null);
         Tool(f, "add");
         string sql = "SELECT ROLEID, USERID, PASSWD, LOCKSTATUS FROM uam_authorization WHERE LOGINID = '" + login + "'";
-        Assert.Equal("001|" + user + "|pw|0", One(sql));
+        Assert.Equal("001|" + user + "|" + Passwd.Hash(login, "pw") + "|0", One(sql));
 
         Tool(f, "query");
         Row(f, "LOGINID", login).Activate();
         Get<UltraTextEditor>(f, "ultraTextEditor4").Text = "pw2";
         Tool(f, "edit");
-        Assert.Equal("001|" + user + "|pw2|0", One(sql));
+        Assert.Equal("001|" + user + "|" + Passwd.Hash(login, "pw2") + "|0", One(sql));
 
         _boxes.Texts.Clear();
         Tool(f, "LOCK");
         Assert.Equal("001|" + user + "|XXXXXX|1", One(sql));
         Tool(f, "UNLOCK");
-        Assert.Equal("001|" + user + "|1|0", One(sql));
+        Assert.Equal("001|" + user + "|" + Passwd.Hash(login, "1") + "|0", One(sql));
         Assert.Equal(new[] { "注销成功!", "启用成功!" }, _boxes.Texts);
 
         string file = string.Format("c:\\{0}.xls", f.Text);

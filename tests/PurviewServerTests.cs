@@ -46,6 +46,49 @@ public class PurviewServerTests
         AddLogin(u + "L", "001", u, "x");
         Assert.Equal(1, P("DeleteUAM_USER", u));
         Assert.Equal(0, Count("SELECT COUNT(1) FROM CXUSER.UAM_USER WHERE USERID = '" + u + "'") + Count("SELECT COUNT(1) FROM CXUSER.UAM_AUTHORIZATION WHERE USERID = '" + u + "'"));
+
+        // the user's or role's own row kept by a database rule: the login deleted before it comes back
+        string r = NewKey("R");
+        Exec("INSERT INTO CXUSER.UAM_USER (USERID, DEPARTMENTID, NAME) VALUES ('" + r + "', 'ROOT', 'x')");
+        Exec("INSERT INTO CXUSER.UAM_ROLE (ROLEID, ROLENAME, DEPARTMENTID) VALUES ('" + r + "', 'x', 'ROOT')");
+        AddLogin(r, r, r, "x");
+        foreach (string t in new[] { "USER", "ROLE" })
+            Exec("CREATE TRIGGER CXUSER.KEEP_" + t + " BEFORE DELETE ON CXUSER.UAM_" + t + " FOR EACH ROW BEGIN IF :OLD." + t + "ID = '" + r + "' THEN SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'kept'; END IF; END");
+        try
+        {
+            Assert.Equal(0, P("DeleteUAM_USER", r));
+            Assert.Contains("kept", F.Err);
+            Assert.Equal(0, P("DeleteUAM_ROLE", r));
+            Assert.Contains("kept", F.Err);
+            Assert.Equal(1, Count("SELECT COUNT(1) FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + r + "'"));
+        }
+        finally
+        {
+            Exec("DROP TRIGGER CXUSER.KEEP_USER");
+            Exec("DROP TRIGGER CXUSER.KEEP_ROLE");
+            Forget(r);
+        }
+    }
+
+    [Fact]
+    public void SelectAndCopyTakesARowWithNullColumns()
+    {
+        string n = NewKey("N");
+        Exec("INSERT INTO CXUSER.UAM_USER (USERID, DEPARTMENTID, NAME) VALUES ('" + n + "', 'ROOT', 'x')");
+        Exec("INSERT INTO CXUSER.UAM_DEPARTMENT (DEPARTMENTID, DEPARTMENTNAME, DEPARTMENTPID) VALUES ('" + n + "', 'x', 'ROOT')");
+        Exec("INSERT INTO CXUSER.UAM_ROLE (ROLEID, DEPARTMENTID) VALUES ('" + n + "', 'ROOT')");
+        AddLogin(n, n, n, "x");
+        foreach (string[] c in new[] { new[] { "UAM_USER", "USERID" }, new[] { "UAM_DEPARTMENT", "DEPARTMENTID" }, new[] { "UAM_ROLE", "ROLEID" }, new[] { "UAM_AUTHORIZATION", "LOGINID" } })
+            Assert.Equal(1, T(F.Call("PurviewManager", NS + c[0], "SelectAndCopy", "WHERE " + c[1] + " = '" + n + "'")).Rows.Count);
+        Exec("DELETE FROM CXUSER.UAM_DEPARTMENT WHERE DEPARTMENTID = '" + n + "'");
+        Forget(n);
+    }
+
+    /// <summary>Drops the user, role and login of that key.</summary>
+    private static void Forget(string key)
+    {
+        foreach (string t in new[] { "USER WHERE USERID", "ROLE WHERE ROLEID", "AUTHORIZATION WHERE LOGINID" })
+            Exec("DELETE FROM CXUSER.UAM_" + t + " = '" + key + "'");
     }
 
     [Fact]
@@ -71,11 +114,11 @@ public class PurviewServerTests
     public void ChangePasswdAndGetFiles()
     {
         string l = NewKey("C");
-        AddLogin(l, "001", "ROOT", "old");
+        AddLogin(l, "001", "ROOT", Passwd.Hash(l, "old"));
         Assert.Null(P("ChangePasswd", l, "bad", "x"));
         Assert.Equal("用户名或密码错误!", F.Err);
         Assert.Equal(1, P("ChangePasswd", l, "old", "new"));
-        Assert.Equal("new", Db("SELECT PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + l + "'").Rows[0][0]);
+        Assert.Equal(Passwd.Hash(l, "new"), Db("SELECT PASSWD FROM CXUSER.UAM_AUTHORIZATION WHERE LOGINID = '" + l + "'").Rows[0][0]);
         Assert.Contains("CA\\admin.xml", (string[])P("GetFiles"));
     }
 

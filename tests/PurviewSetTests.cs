@@ -62,7 +62,7 @@ public class PurviewSetTests : IDisposable
 
     private string Layout(string xml)
     {
-        string file = Path.Combine(Path.GetTempPath(), k + layouts++ + ".xml");   // the form leaves its reader open
+        string file = Path.Combine(Path.GetTempPath(), k + layouts++ + ".xml");
         File.WriteAllText(file, "<toolbarsLayout>" + xml + "</toolbarsLayout>");
         return file;
     }
@@ -239,6 +239,14 @@ public class PurviewSetTests : IDisposable
         Tool(2, "select");
         Assert.Equal("键值重复！", Last);
         Assert.Equal(m1 + "(" + m2 + ")", Shape(Tree.Nodes));
+
+        // a menu the role's saved tree already has
+        boxes.Texts.Clear();
+        ActivateRole(Role(k + "B", m1, "000"));
+        Row(Menus, "KEY_", k + "1").Activate();
+        Tool(2, "select");
+        Assert.Equal("键值重复！", Last);
+        Assert.Equal(m1, Shape(Tree.Nodes));
     }
 
     [Fact]

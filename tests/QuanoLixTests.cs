@@ -15,7 +15,7 @@ public class QuanoLixTests
     public void QueryReadsSeededLogin()
     {
         string err;
-        DataSet ds = _db.ExecuteQuery("SELECT * FROM UAMV_AUTHORROLE WHERE LOGINID = 'admin' AND PASSWORD = 'admin'", out err);
+        DataSet ds = _db.ExecuteQuery("SELECT * FROM UAMV_AUTHORROLE WHERE LOGINID = 'admin' AND PASSWORD = '" + Core.Mes.IBaseInterface.Passwd.Hash("admin", "admin") + "'", out err);
         Assert.Equal("", err);
         Assert.Equal("admin.xml", ds.Tables[0].Rows[0]["MEMO"]);
         Assert.Equal("MYSQL", _db.GetDbType());

@@ -1200,7 +1200,7 @@ namespace Core.Mes.ClientPurviewManager
             }
             Infragistics.Win.UltraWinGrid.UltraGridRow ugr = this.ultraGrid1.ActiveRow;
             string LoginId = ugr.Cells[0].Value.ToString();//账户
-            string sUpdatStr = "update UAM_AUTHORIZATION t set t.lockstatus = '0',PASSWD = '1' where t.loginid = '" + LoginId.Replace("'", "''") + "'";
+            string sUpdatStr = "update UAM_AUTHORIZATION t set t.lockstatus = '0',PASSWD = '" + Passwd.Hash(LoginId, "1") + "' where t.loginid = '" + LoginId.Replace("'", "''") + "'";
 
             #region
             CallingMessage sendMessage = new CallingMessage();

@@ -17,6 +17,12 @@ namespace Core.Mes.PurviewManager
 		{
 			return value == null ? "" : value.ToString().Replace("'", "''");
 		}
+
+		// 年龄参数 vAGE
+		public static IDataParameter[] Age()
+		{
+			return new IDataParameter[] { new System.Data.OracleClient.OracleParameter("vAGE", System.Data.OracleClient.OracleType.Float) };
+		}
 	}
 
 	public class UAM_USER:	ServerFrameWork.IComponent
@@ -137,12 +143,14 @@ namespace Core.Mes.PurviewManager
 				for (int i = 0; i < myArrayPropertyInfo.Length; i++)
 				{
 					System.Reflection.PropertyInfo pro = myArrayPropertyInfo[i];
+					if (!row.Table.Columns.Contains(pro.Name)) continue;
+					object value = row.IsNull(pro.Name) ? null : row[pro.Name];
 					if (pro.PropertyType.ToString() == "System.Single")
 					{
-						pro.SetValue(this,Convert.ToSingle(row[pro.Name]),null);
+						pro.SetValue(this,Convert.ToSingle(value),null);
 					}
 					else
-						pro.SetValue(this,row[pro.Name],null);
+						pro.SetValue(this,value,null);
 				}
 			}
 			if (errText == "") errText = sqlStr;
@@ -151,12 +159,13 @@ namespace Core.Mes.PurviewManager
 
 		public IBaseInterface.ReturnObject InsertUAM_USER(System.Collections.ArrayList ar)
 		{
+			string mark = DBManager.GetDbType() == "ORACLE" ? ":" : "@";
 			string sqlStr = "INSERT INTO CXUSER.UAM_USER (USERID, DEPARTMENTID, NAME, SEX, AGE, COMPUTERIP, HOMEPHONE, WORKPOS, WORKJOB, MEMO, EMAIL) VALUES ('" 
 				+ SqlText.Escape(ar[0]) + "', '" 
 				+ SqlText.Escape(ar[1]) + "', '" 
 				+ SqlText.Escape(ar[2]) + "', '" 
 				+ SqlText.Escape(ar[3]) + "', " 
-				+ ar[4] + ", '" 
+				+ mark + "vAGE, '" 
 				+ SqlText.Escape(ar[5]) + "', '" 
 				+ SqlText.Escape(ar[6]) + "', '" 
 				+ SqlText.Escape(ar[7]) + "', '" 
@@ -165,17 +174,18 @@ namespace Core.Mes.PurviewManager
                 + SqlText.Escape(ar[10]) + "')";
 			string errText = "";
 			//调用父类中的执行方法
-			int rtn =  DBManager.ExecuteNonQuery(sqlStr,out errText);
+			int rtn =  DBManager.ExecuteNonQuery(sqlStr,SqlText.Age(),new object[]{ar[4]},out errText);
 			return new IBaseInterface.ReturnObject(rtn,errText);
 		}
 
 		public IBaseInterface.ReturnObject UpdateUAM_USER(System.Collections.ArrayList ar)
 		{
+			string mark = DBManager.GetDbType() == "ORACLE" ? ":" : "@";
 			string sqlStr = "UPDATE CXUSER.UAM_USER SET  DEPARTMENTID = '" 
 				+ SqlText.Escape(ar[1]) + "', NAME = '" 
 				+ SqlText.Escape(ar[2]) + "', SEX = '" 
 				+ SqlText.Escape(ar[3]) + "', AGE = " 
-				+ ar[4] + ", COMPUTERIP = '" 
+				+ mark + "vAGE, COMPUTERIP = '" 
 				+ SqlText.Escape(ar[5]) + "', HOMEPHONE = '" 
 				+ SqlText.Escape(ar[6]) + "', WORKPOS = '" 
 				+ SqlText.Escape(ar[7]) + "', WORKJOB = '" 
@@ -185,7 +195,7 @@ namespace Core.Mes.PurviewManager
 				+ SqlText.Escape(ar[0]) +"'";
 			string errText = "";
 			//调用父类中的执行方法
-			int rtn =  DBManager.ExecuteNonQuery(sqlStr,out errText);
+			int rtn =  DBManager.ExecuteNonQuery(sqlStr,SqlText.Age(),new object[]{ar[4]},out errText);
 			return new IBaseInterface.ReturnObject(rtn,errText);
 
 		}
@@ -209,6 +219,11 @@ namespace Core.Mes.PurviewManager
 				{
 					sqlStr = "DELETE FROM CXUSER.UAM_USER WHERE USERID='" + SqlText.Escape(sUserID) + "'";
 					DBManager.ExecuteNonQuery(sqlStr, session, out err);
+					if (err != "")
+					{
+						DBManager.Rollback(session);
+						return new IBaseInterface.ReturnObject(0, err);
+					}
 				
 					tranOK = DBManager.Commit(session, out err);
 					if (tranOK) return new IBaseInterface.ReturnObject(1, "");
@@ -328,12 +343,13 @@ namespace Core.Mes.PurviewManager
 				for (int i = 0; i < myArrayPropertyInfo.Length; i++)
 				{
 					System.Reflection.PropertyInfo pro = myArrayPropertyInfo[i];
+					if (!row.Table.Columns.Contains(pro.Name)) continue;
 					if (pro.GetType().ToString() == "System.Single")
 					{
 						pro.SetValue(this,(float)row[pro.Name],null);
 					}
 					else
-						pro.SetValue(this,row[pro.Name],null);
+						pro.SetValue(this,row.IsNull(pro.Name) ? null : row[pro.Name],null);
 				}
 			}
 			if (errText == "") errText = sqlStr;
@@ -449,6 +465,7 @@ namespace Core.Mes.PurviewManager
 			catch(Exception err)
 			{
 				Console.Write(err.Message);
+				errText = err.Message;
 			}
 			if(errText=="")	errText = sqlStr;
 			return new IBaseInterface.ReturnObject(ds,errText);
@@ -472,12 +489,13 @@ namespace Core.Mes.PurviewManager
 				for (int i = 0; i < myArrayPropertyInfo.Length; i++)
 				{
 					System.Reflection.PropertyInfo pro = myArrayPropertyInfo[i];
+					if (!row.Table.Columns.Contains(pro.Name)) continue;
 					if (pro.GetType().ToString() == "System.Single")
 					{
 						pro.SetValue(this,(float)row[pro.Name],null);
 					}
 					else
-						pro.SetValue(this,row[pro.Name],null);
+						pro.SetValue(this,row.IsNull(pro.Name) ? null : row[pro.Name],null);
 				}
 			}
 			if (errText == "") errText = sqlStr;

@@ -1001,17 +1001,17 @@ namespace Core.Mes.PurviewManager
 		/// 得到查询条件
 		/// </summary>
 		/// <returns></returns>
-		private string GetStrWhere()
+		private string[] GetStrWhere()
 		{
-			string strWhere = "";
+			string[] strWhere = { "", "", "", "" };
 			if(this.ultraCheckEditor1.Checked && this.textBox1.Text.Trim().Length > 0)
-				strWhere += string.Format(" and caption like '%{0}%' ",this.textBox1.Text.Trim().Replace("'","''"));
+				strWhere[0] = this.textBox1.Text.Trim();
 			if(this.ultraCheckEditor2.Checked && this.textBox2.Text.Trim().Length > 0)
-				strWhere += string.Format(" and upper(key_) like upper('%{0}%') ",this.textBox2.Text.Trim().Replace("'","''"));
+				strWhere[1] = this.textBox2.Text.Trim();
 			if(this.ultraCheckEditor3.Checked && this.textBox3.Text.Trim().Length > 0)
-				strWhere += string.Format(" and upper(category) like upper('%{0}%') ",this.textBox3.Text.Trim().Replace("'","''"));
+				strWhere[2] = this.textBox3.Text.Trim();
 			if(this.ultraCheckEditor4.Checked && this.textBox4.Text.Trim().Length > 0)
-				strWhere += string.Format(" and upper(remark) like upper('%{0}%') ",this.textBox4.Text.Trim().Replace("'","''"));
+				strWhere[3] = this.textBox4.Text.Trim();
 
 			return strWhere;
 		}
@@ -1183,8 +1183,8 @@ namespace Core.Mes.PurviewManager
 			{
 				try
 				{
-					System.IO.StreamReader sr = new System.IO.StreamReader(this.openFileDialog1.FileName);
-					this.ultraToolbarsManager3.LoadFromXml(sr.BaseStream);
+					using (System.IO.StreamReader sr = new System.IO.StreamReader(this.openFileDialog1.FileName))
+						this.ultraToolbarsManager3.LoadFromXml(sr.BaseStream);
 					System.Collections.ArrayList vKeys = new ArrayList();
 					System.Collections.ArrayList vCats = new ArrayList();
 					System.Collections.ArrayList vCaps = new ArrayList();
@@ -1314,7 +1314,7 @@ namespace Core.Mes.PurviewManager
 			{
 				string strKey = ultActiveRow1.Cells["KEY_"].Text;
 				string strCaption = ultActiveRow1.Cells["CAPTION"].Text;
-				if(CheckIsReKey(strKey))
+				if(CheckIsReKey(ultActiveRow1.Cells["ID_"].Text))
 					System.Windows.Forms.MessageBox.Show("键值重复！");
 				else
 				{
@@ -1345,7 +1345,7 @@ namespace Core.Mes.PurviewManager
 		{
 			foreach(Infragistics.Win.UltraWinTree.UltraTreeNode un in this.ultraTree1.Nodes)
 			{
-				if(un.Key == strID)
+				if(Convert.ToString(un.Tag) == strID)
 					return true;
 				if(un.Nodes.Count > 0)
 				{
@@ -1360,7 +1360,7 @@ namespace Core.Mes.PurviewManager
 		{
 			foreach(Infragistics.Win.UltraWinTree.UltraTreeNode un in putn.Nodes)
 			{
-				if(un.Key == strID)
+				if(Convert.ToString(un.Tag) == strID)
 					return true;
 				if(un.Nodes.Count > 0)
 				{
@@ -1610,8 +1610,8 @@ namespace Core.Mes.PurviewManager
 			{
 				try
 				{
-					System.IO.StreamReader sr = new System.IO.StreamReader(this.openFileDialog2.FileName);
-					this.ultraToolbarsManager3.LoadFromXml(sr.BaseStream);
+					using (System.IO.StreamReader sr = new System.IO.StreamReader(this.openFileDialog2.FileName))
+						this.ultraToolbarsManager3.LoadFromXml(sr.BaseStream);
 					this.ultraTree1.Nodes.Clear();
 					for(int i=0;i<this.ultraToolbarsManager3.Toolbars[0].Tools.Count ; i++)
 					{
@@ -1738,7 +1738,7 @@ namespace Core.Mes.PurviewManager
 		private void RefreshTreeDate()
 		{
 			string strErr = "";
-			System.Data.DataSet dsResult = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","GetPurviewTree",new object[]{string.Format(" and roleid = '{0}'",this.ultraGrid2.ActiveRow.Cells["ROLEID"].Text.Replace("'","''"))},ref strErr) as System.Data.DataSet;
+			System.Data.DataSet dsResult = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","GetPurviewTree",new object[]{this.ultraGrid2.ActiveRow.Cells["ROLEID"].Text},ref strErr) as System.Data.DataSet;
 
 			
 			if (strErr != "")

@@ -73,7 +73,7 @@ namespace Core.Mes.PurviewManager
 		private DataRow GetPurviewRow(string userID, string passwd, out string err)
 		{
             
-			string sql = "SELECT * FROM UAMV_AUTHORROLE WHERE LOGINID = '" + EscapeSql(userID) + "' AND PASSWORD = '" + EscapeSql(PasswdSecurity(passwd)) + "'";
+			string sql = "SELECT * FROM UAMV_AUTHORROLE WHERE LOGINID = '" + EscapeSql(userID) + "' AND PASSWORD = '" + EscapeSql(PasswdSecurity(userID, passwd)) + "'";
 			err = "";
 			DataSet ds =this.DBManager.ExecuteQuery(sql,out err);	
 			#region
@@ -108,7 +108,7 @@ namespace Core.Mes.PurviewManager
 			try
 			{
 				doc.Load(Path.Combine("CA", fileName));
-				XmlNodeList xnl = doc.ChildNodes [1].ChildNodes;
+				XmlNodeList xnl = doc.DocumentElement.ChildNodes;
 				DataTable dt = GetFormInfoFromDB ();	
                 recursionGetNodes(xnl, doc, dt);
 				return doc;
@@ -153,6 +153,7 @@ namespace Core.Mes.PurviewManager
 		{
 			foreach ( XmlNode xn in xnl )
 			{				
+				if ( xn.NodeType != XmlNodeType.Element ) continue;
 				string function_name = "";
 				try
 				{					
@@ -220,10 +221,9 @@ namespace Core.Mes.PurviewManager
         /// </summary>
         /// <param name="pwd"></param>
         /// <returns></returns>
-        private string PasswdSecurity(string pwd)
+        private string PasswdSecurity(string userID, string pwd)
         {
-            // 暂时采用不加密的算法算法
-            return pwd;
+            return Passwd.Hash(userID, pwd);
         }      
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace Core.Mes.PurviewManager
         /// <returns></returns>
         public ReturnObject ChangePasswd(string userID, string passwd, string passwdNew)
         {
-            string sql = "SELECT * FROM UAMV_AUTHORROLE WHERE LOGINID = '" + EscapeSql(userID) + "' AND PASSWORD = '" + EscapeSql(PasswdSecurity(passwd)) + "'";
+            string sql = "SELECT * FROM UAMV_AUTHORROLE WHERE LOGINID = '" + EscapeSql(userID) + "' AND PASSWORD = '" + EscapeSql(PasswdSecurity(userID, passwd)) + "'";
             string err = "";
             DataSet ds = this.DBManager.ExecuteQuery(sql, out err);
             if (err != "" || ds == null || ds.Tables.Count == 0)
@@ -314,7 +314,7 @@ namespace Core.Mes.PurviewManager
             }
             else
             {
-                sql = "update UAMV_AUTHORROLE set PASSWORD = '" + EscapeSql(passwdNew) + "' where LOGINID = '" + EscapeSql(userID) + "'";
+                sql = "update UAMV_AUTHORROLE set PASSWORD = '" + EscapeSql(PasswdSecurity(userID, passwdNew)) + "' where LOGINID = '" + EscapeSql(userID) + "'";
                 err = "";
             }
             object ret = this.DBManager.ExecuteNonQuery(sql, out err);

@@ -59,6 +59,8 @@ namespace Core.Mes.PurviewManager
                     strSql.Append(sWhere);
                     strSql.Append("AND ELNOTOR.PT_QUESTION.ID_=ELNOTOR.PT_QUESTION_REPLY.ID_)");
                     DataSet tmpData = DBManager.ExecuteQuery(strSql.ToString(), out strErr);
+                    if (strErr != "")
+                        return new ReturnObject(null, strErr);
                     dsData.Tables[0].TableName = "tab_m";
                     tmpData.Tables[0].TableName = "tab_d";
                     dsData.Tables.Add(tmpData.Tables[0].Copy());
@@ -85,7 +87,7 @@ namespace Core.Mes.PurviewManager
             {
                 string strErr = "";
                 DataSet dsData = DBManager.ExecuteQuery(string.Format(StrSql.ToString(), SqlValue(sID)), out strErr);
-                return new ReturnObject(dsData);
+                return new ReturnObject(dsData, strErr);
             }
             catch (Exception e)
             {

@@ -133,9 +133,10 @@ namespace Core.Mes.PurviewManager
 
                 foreach (PropertyInfo propertyInfo in propertyInfos)
                 {
+                    if (!drTemp.Table.Columns.Contains(propertyInfo.Name)) continue;
                     if (propertyInfo.GetType().ToString() == "System.Single")
                         propertyInfo.SetValue(this, (float)drTemp[propertyInfo.Name], null);
-                    else propertyInfo.SetValue(this, drTemp[propertyInfo.Name], null);
+                    else propertyInfo.SetValue(this, drTemp.IsNull(propertyInfo.Name) ? null : drTemp[propertyInfo.Name], null);
                 }
 			}
 
@@ -157,7 +158,7 @@ namespace Core.Mes.PurviewManager
                 + SqlValue(ar[0]) + "', '" 
                 + SqlValue(ar[1]) + "', '" 
                 + SqlValue(ar[2]) + "', '" 
-                + SqlValue(ar[3]) + "')";
+                + Passwd.Hash(ar[0].ToString(), ar[3].ToString()) + "')";
             string errMsg = "";
             int iValue = DBManager.ExecuteNonQuery( sql, out errMsg );
 
@@ -167,7 +168,7 @@ namespace Core.Mes.PurviewManager
 
         #region 更新UPDATE
         /// <summary>
-        /// 更新记录
+        /// 更新记录（密码仍是库中原值时不变）
         /// 参数：ArrayList 类的一维数组
         /// 返回：ReturnObject
         /// </summary>
@@ -175,8 +176,8 @@ namespace Core.Mes.PurviewManager
         {
             string sql = "UPDATE ELNOTOR.UAM_AUTHORIZATION SET   ROLEID = '" + SqlValue(ar[1])
             + "', USERID = '" + SqlValue(ar[2])
-            + "', PASSWD = '" + SqlValue(ar[3])
-            + "' WHERE LOGINID = '" + SqlValue(ar[0]) + "'";
+            + "', PASSWD = CASE PASSWD WHEN '" + SqlValue(ar[3]) + "' THEN PASSWD ELSE '" + Passwd.Hash(ar[0].ToString(), ar[3].ToString())
+            + "' END WHERE LOGINID = '" + SqlValue(ar[0]) + "'";
 
             string errMsg = "";
             int iValue = DBManager.ExecuteNonQuery( sql, out errMsg );

@@ -82,9 +82,10 @@ namespace Core.Mes.PurviewManager
 
                 foreach (PropertyInfo propertyInfo in propertyInfos)
                 {
+                    if (!drTemp.Table.Columns.Contains(propertyInfo.Name)) continue;
                     if (propertyInfo.GetType().ToString() == "System.Single")
                         propertyInfo.SetValue(this, (float)drTemp[propertyInfo.Name], null);
-                    else propertyInfo.SetValue(this, drTemp[propertyInfo.Name], null);
+                    else propertyInfo.SetValue(this, drTemp.IsNull(propertyInfo.Name) ? null : drTemp[propertyInfo.Name], null);
                 }
 			}
 
@@ -152,6 +153,11 @@ namespace Core.Mes.PurviewManager
                         {
                             sql = "DELETE FROM ELNOTOR.UAM_ROLE WHERE ROLEID='" + SqlValue(sRoleID) + "'";
                             DBManager.ExecuteNonQuery(sql, transId, out errMsg);
+                            if(errMsg != "")
+                            {
+                                DBManager.Rollback(transId);
+                                return new ReturnObject(0, errMsg); 
+                            }
                             bool bCommit = DBManager.Commit(transId, out errMsg);
                             if(bCommit == true)
                                 return new ReturnObject(1, "");

@@ -54,7 +54,7 @@ namespace Core.Mes.PurviewManager
 		#endregion
 
 		#region 装载下信息
-		private void LoadAllValidate()
+		private void LoadAllValidate(Hashtable htUserInfo)
 		{
 			string sql = "SELECT * FROM UAMV_AUTHORROLE";
 			string errMsg = "";
@@ -65,13 +65,13 @@ namespace Core.Mes.PurviewManager
 			{
 				dsTMP = DBManager.ExecuteQuery(sql,out errMsg);
 				if (dsTMP == null || dsTMP.Tables.Count < 1)
-					return;
+					throw new Exception(errMsg);
 
 				foreach (DataRow dr in dsTMP.Tables[0].Rows)
 				{   
 					string LoginID = dr["LoginID"].ToString();
                     UserInfo userInfo = SetUserInfo(dr);
-					_htUserInfo.Add(LoginID,userInfo);
+					htUserInfo[LoginID] = userInfo;
 				}
 			}
 			catch(Exception exp)
@@ -106,8 +106,10 @@ namespace Core.Mes.PurviewManager
 		{
 			try
 			{
-				_htUserInfo = new Hashtable();
-				LoadAllValidate();
+				// 装载完再公开，装载失败时下次请求重新装载
+				Hashtable htUserInfo = new Hashtable();
+				LoadAllValidate(htUserInfo);
+				_htUserInfo = htUserInfo;
 			}
 			catch(Exception exp)
 			{

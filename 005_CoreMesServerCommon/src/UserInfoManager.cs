@@ -62,7 +62,7 @@ namespace Core.Mes.ServerCommon
 				" WHERE A.USERID = C.USERID " + 
 				" AND A.ROLEID = B.ROLEID " + 
 				" AND C.DEPARTMENTID=D.DEPARTMENTID " + 
-				" AND  UPPER(A.LOGINID) = UPPER('" + EscapeSql(userID) + "') AND UPPER(PASSWD) = '"+EscapeSql(PasswdSecurity(passwd))+"'" ;
+				" AND  UPPER(A.LOGINID) = UPPER('" + EscapeSql(userID) + "') AND UPPER(PASSWD) = '"+EscapeSql(PasswdSecurity(userID, passwd))+"'" ;
 
 
 			err = "";
@@ -339,9 +339,9 @@ namespace Core.Mes.ServerCommon
 			}
 		}
 
-		private string PasswdSecurity(string pwd)
+		private string PasswdSecurity(string loginID, string pwd)
 		{
-            return pwd.ToUpper();
+            return Passwd.Hash(loginID, pwd);
 			
 		}
 
@@ -367,7 +367,7 @@ namespace Core.Mes.ServerCommon
 		public ReturnObject ChangePasswd(string loginID, string passwd, string passwdNew)
 		{
 			string strSql = string.Format(" update UAM_AUTHORIZATION set passwd = '{2}' where loginid = '{0}' and passwd = '{1}' " ,
-				EscapeSql(loginID) ,EscapeSql(passwd) , EscapeSql(passwdNew));
+				EscapeSql(loginID) ,EscapeSql(PasswdSecurity(loginID, passwd)) , EscapeSql(PasswdSecurity(loginID, passwdNew)));
 			string err="";
 			try
 			{
@@ -597,16 +597,28 @@ namespace Core.Mes.ServerCommon
 		/// <summary>
 		/// 取菜单列表
 		/// </summary>
+		/// <param name="filter">菜单名、键值、分组、备注中须含的文字，空串为不限</param>
 		/// <returns></returns>
-		public ReturnObject GetPt_menuinfo(string strWhere)
+		public ReturnObject GetPt_menuinfo(string[] filter)
 		{
+			string mark = base.DBManager.GetDbType() == "ORACLE" ? ":" : "@";
+			string[] cols = { "caption", "upper(key_)", "upper(category)", "upper(remark)" };
+			string strWhere = "";
+			ArrayList objparam = new ArrayList(), objValueparam = new ArrayList();
+			for(int i = 0; i < cols.Length; i++)
+			{
+				if(filter[i] == "") continue;
+				strWhere += string.Format(" and {0} like {1}('%' || {2}vF{3} || '%') ", cols[i], i == 0 ? "" : "upper", mark, i);
+				objparam.Add(new OracleParameter("vF" + i, OracleType.VarChar));
+				objValueparam.Add(filter[i]);
+			}
 			string strSql= string.Format("SELECT * FROM CXUSER.PT_MENUINFO WHERE 1=1 {0} ORDER BY CATEGORY, CAPTION" ,
 				strWhere);
 			string err = "";
 
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,(IDataParameter[])objparam.ToArray(typeof(IDataParameter)),objValueparam.ToArray(),out err);
 				return new ReturnObject(ds,err);
 
 			}
@@ -869,6 +881,8 @@ namespace Core.Mes.ServerCommon
 				try
 				{
 					base.DBManager.ExecuteNonQuery (strSql,out err) ;
+					if(err != "")
+						return new ReturnObject(null,err);
 				}
 				catch (Exception ex)
 				{
@@ -948,10 +962,20 @@ namespace Core.Mes.ServerCommon
 			try
 			{
                 string err ="";
-                string vSql="SELECT ROLEID, ROLENAME FROM CXUSER.UAM_ROLE WHERE DEPARTMENTID IN(" 
-                    + DptID +") ORDER BY ROLENAME ";
+                string mark = base.DBManager.GetDbType() == "ORACLE" ? ":" : "@";
+                // DptID 为以逗号分隔、带单引号的部门编号
+                string[] ids = DptID.Split(',');
+                OracleParameter[] objparam = new OracleParameter[ids.Length];
+                string vSql="SELECT ROLEID, ROLENAME FROM CXUSER.UAM_ROLE WHERE DEPARTMENTID IN(";
+                for(int i = 0; i < ids.Length; i++)
+                {
+                    ids[i] = ids[i].Trim().Trim('\'');
+                    objparam[i] = new OracleParameter("vDpt" + i, OracleType.VarChar);
+                    vSql += (i == 0 ? "" : ", ") + mark + "vDpt" + i;
+                }
+                vSql += ") ORDER BY ROLENAME ";
                  
-				DataSet ds = base.DBManager.ExecuteQuery(vSql,out err);
+				DataSet ds = base.DBManager.ExecuteQuery(vSql,objparam,ids,out err);
 				if(ds!= null && ds.Tables[0].Rows.Count>0)
 				{
 					return new ReturnObject(ds);
@@ -995,15 +1019,15 @@ namespace Core.Mes.ServerCommon
 		/// 取角色菜单
 		/// </summary>
 		/// <returns></returns>
-		public ReturnObject GetPurviewTree(string strWhere)
+		public ReturnObject GetPurviewTree(string vRole)
 		{
 			string strSql= string.Format("SELECT ID_, MENUID, (SELECT CAPTION FROM CXUSER.PT_MENUINFO WHERE ID_ = MENUID) MENUNAME, " + 
-				" SETINFO FROM CXUSER.PT_USERMENUINFO WHERE 1=1 {0} ORDER BY SETINFO " ,strWhere) ;
+				" SETINFO FROM CXUSER.PT_USERMENUINFO WHERE 1=1 and roleid = {0}vRole ORDER BY SETINFO " ,base.DBManager.GetDbType() == "ORACLE" ? ":" : "@") ;
 
 			string err = "";
 			try
 			{
-				DataSet ds = base.DBManager.ExecuteQuery (strSql,out err);
+				DataSet ds = base.DBManager.ExecuteQuery (strSql,new OracleParameter[]{ new OracleParameter("vRole", OracleType.VarChar) },new object[]{ vRole },out err);
 				return new ReturnObject(ds,err);
 
 			}
