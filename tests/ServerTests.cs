@@ -64,6 +64,13 @@ public class ServerTests
     }
 
     [Fact]
+    public void GetUser_Uam_RoleListsTheRolesOfADepartmentOrOfAQuotedList()
+    {
+        foreach (string dept in new[] { "ROOT", "'ROOT','NONE'" })
+            Assert.Contains(((DataSet)C("GetUser_Uam_Role", dept)).Tables[0].Rows.Cast<DataRow>(), r => (string)r["ROLEID"] == "001");
+    }
+
+    [Fact]
     public void GetDBSrvTimeIsTheDatabaseClock()
     {
         DateTime t = (DateTime)C("getDBSrvTime");
