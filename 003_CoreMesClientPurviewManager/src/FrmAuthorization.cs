@@ -786,6 +786,7 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
+				SelComboDept = "";
 				if(_userData!=null && _userData.Tables.Count>0)
 				{
 					DataTable dt = _userData.Tables[0].Copy();
@@ -1339,10 +1340,9 @@ namespace Core.Mes.ClientPurviewManager
 				MessageBox.Show("请选择要删除的帐户!","提示",MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
 				return;
 			}
-			GetCombo3Dept();
             if (operDepart != "ROOT")
             {
-                if (allDept.IndexOf("'" + SelComboDept + "'")<0)
+                if (allDept.IndexOf("'" + delRow.Cells["DEPARTMENTID"].Value.ToString() + "'")<0)
                 {
                     MessageBox.Show("你没有删除该帐户的权限，请重新选择!");
                     return;
@@ -1438,7 +1438,7 @@ namespace Core.Mes.ClientPurviewManager
 					ArrayList args=new ArrayList();
 					args.Add(ultraTextEditor2.Text.Trim());
 					args.Add(ultraComboEditor2.Value.ToString());
-					args.Add(userid.Trim());
+					args.Add(ultraComboEditor3.Value.ToString().Trim());
 					args.Add(ultraTextEditor4.Text.Trim());
 
 					//保存改变数据
@@ -1556,6 +1556,11 @@ namespace Core.Mes.ClientPurviewManager
 			catch(Exception ex)
 			{
 				Debug.WriteLine(ex.ToString());
+			}
+			if(_auData==null)
+			{
+				MessageBox.Show("查询失败! \n" + _selectAuSQL);
+				return;
 			}
 			this.ultraGrid1.DataSource=_auData.Tables[0];
 			this.ultraGrid1.UpdateData();
@@ -1834,11 +1839,11 @@ namespace Core.Mes.ClientPurviewManager
 		private void CHK_GL_CheckedChanged(object sender, EventArgs e)
 		{
 			if(CHK_GL.Checked == true)
-				ultraGrid1.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True ;
+				ultraGrid1.DisplayLayout.Bands[0].Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True ;
 
 			else
 			{
-				ultraGrid1.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.False  ;
+				ultraGrid1.DisplayLayout.Bands[0].Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.False  ;
 
 				ultraGrid1.DisplayLayout.Bands[0].ColumnFilters.ClearAllFilters();
 			}
