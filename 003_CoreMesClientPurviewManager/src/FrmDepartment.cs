@@ -523,6 +523,7 @@ namespace Core.Mes.ClientPurviewManager
 			ultraTree1=ucDepartment1.ultraTree1;
 			//检索部门数据
 			GetDepartmentData();
+			if (_departmentData == null) return;
 			//初始化下拉列表
 			InitComboBox();
 			//部门左树形结构
@@ -595,6 +596,7 @@ namespace Core.Mes.ClientPurviewManager
 			((ultraGrid1.DisplayLayout.Bands[0].Columns[3])).CellAppearance.BackColor= System.Drawing.Color.LightGoldenrodYellow;
 			((ultraGrid1.DisplayLayout.Bands[0].Columns[3])).Hidden=true;
 
+			ultraGrid1.AfterRowActivate -= new EventHandler(ultraGrid1_AfterRowActivate);
 			ultraGrid1.AfterRowActivate += new EventHandler(ultraGrid1_AfterRowActivate);
 
 		}
@@ -677,8 +679,9 @@ namespace Core.Mes.ClientPurviewManager
 				string errInfo="";
 				
 				// If the call throws, the previous data is kept. A result that is not a DataSet
-				// leaves the field null. errInfo is not read here.
+				// leaves the field null and shows errInfo.
 				_departmentData=ClientCommon._RemotingHelp.ExecuteMethod(cmsg,ref errInfo) as DataSet;
+				if (_departmentData == null) MessageBox.Show("查询失败! \n" +errInfo);
 
 
 			}
@@ -702,6 +705,7 @@ namespace Core.Mes.ClientPurviewManager
 				edit1.Value = fsd.SelectedID;
 				edit1.Tag = fsd.ParentID;
 			}
+			fsd.Dispose();
 	
 		}
 
@@ -958,15 +962,17 @@ namespace Core.Mes.ClientPurviewManager
 				MessageBox.Show("请选择要修改的部门!");
 				return;
 			}
+			// With no parent chosen, an empty string is sent, as Add does.
+			string parent=RightsComm.CheckNullStr(edit1.SelectedItem == null ? null : edit1.SelectedItem.DataValue);
 			// A department cannot be its own parent.
-			if(ugrCurr.Cells["DEPARTMENTID"].Value.ToString()==edit1.SelectedItem.DataValue.ToString())
+			if(ugrCurr.Cells["DEPARTMENTID"].Value.ToString()==parent)
 			{
 				MessageBox.Show("所属部门不可选自己！");
 				edit1.Focus();
 				return ;
 			}
 
-			if (!RightsComm.CheckRole(RightsComm.CheckNullStr(edit1.SelectedItem.DataValue))) return;
+			if (!RightsComm.CheckRole(parent)) return;
 
 			
 			System.Collections.ArrayList objList=new System.Collections.ArrayList();
@@ -974,7 +980,7 @@ namespace Core.Mes.ClientPurviewManager
 			objList.Add(ugrCurr.Cells["DEPARTMENTID"].Value.ToString());
 			objList.Add(text2.Text.Trim());
 			objList.Add(text3.Text.Trim());
-			objList.Add(edit1.SelectedItem.DataValue);
+			objList.Add(parent);
 
 			try
 			{
