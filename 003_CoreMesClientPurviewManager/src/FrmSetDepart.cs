@@ -141,7 +141,8 @@ namespace Core.Mes.ClientPurviewManager
         //获取部门数据
         private void GetDepartmentData()
         {
-            // On any failure _departmentData stays null and the tree is refreshed with no data.
+            // On any failure _departmentData stays null, the error is shown and the tree is
+            // refreshed with no data.
             try
             {
                 CallingMessage _CallingMessageClient = new CallingMessage();
@@ -154,6 +155,7 @@ namespace Core.Mes.ClientPurviewManager
                 _CallingMessageClient.ServerType = MesServerType.PurviewServer;
                 string rst = "";
                 _departmentData = ClientCommon._RemotingHelp.ExecuteMethod(_CallingMessageClient, ref rst) as DataSet;
+                if (_departmentData == null) MessageBox.Show("查询失败! \n" + rst);
             }
             catch
             {
@@ -166,9 +168,9 @@ namespace Core.Mes.ClientPurviewManager
             if (e.NewSelections == null || e.NewSelections.Count == 0)
                 return;
 
-            // This seeds ParentID with the selected key; GetParenID then appends the chain after
-            // it.
-            ParentID = e.NewSelections[0].Key;
+            // GetParenID builds ParentID from the selected key up the chain, as UcDepartment's
+            // ParentID does.
+            ParentID = "";
             this.ultraTextEditor1.Text = e.NewSelections[0].Text;
             this.ultraTextEditor1.Tag = e.NewSelections[0].Key;
             GetParenID(e.NewSelections[0]);
