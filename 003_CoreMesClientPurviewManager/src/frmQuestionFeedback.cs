@@ -141,8 +141,8 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
         object iExecRtn =Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.QuestionReply", "addQuestion", new object[] { strParams }, ref sErr);
 
 		// The service result is read as a count of affected rows; only a positive count updates
-		// the grid.
-		if((int)iExecRtn>0)
+		// the grid, anything else shows the service error.
+		if(iExecRtn is int && (int)iExecRtn>0)
 		{
 			DataSet ds=(DataSet)ultraGrid1.DataSource;
 			
@@ -175,7 +175,7 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 					col=ultraGrid1.Selected.Cells[0].Column.Index;
 			
 
-				for(int i=0;i<ultraGrid1.Selected.Cells.Count;i++)
+				for(int i=ultraGrid1.Selected.Cells.Count-1;i>=0;i--)
 				{
 					ultraGrid1.Selected.Cells[i].Selected=false;
 				}
@@ -187,6 +187,8 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 				MessageBox.Show("操作成功！请更改查询条件后重新查询。");
 			}
 		}
+		else
+			MessageBox.Show("新增失败！" + sErr);
 	}
 
 	private void doEdit()
@@ -214,7 +216,7 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 
 		// On success the grid row is updated in place instead of requerying, so the current
 		// position is kept.
-		if((int)iExecRtn>0)
+		if(iExecRtn is int && (int)iExecRtn>0)
 		{
 			curTopRow.Cells["QUESTION"].Value=strParams[1];
 			curTopRow.Cells["DEPARTMENT"].Value=strParams[2];
@@ -222,6 +224,8 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 			curTopRow.Cells["PHONE"].Value=strParams[4];
 			curTopRow.Cells["QUESTIONTYPE"].Value=strParams[5];
 		}
+		else
+			MessageBox.Show("修改失败！" + sErr);
 	}
 
 	private void doDelete()
@@ -238,7 +242,7 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 		string sErr="";
         object iExecRtn = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.QuestionReply", "delQuestion", new object[] { strParams }, ref sErr);
 			
-		if((int)iExecRtn>0)
+		if(iExecRtn is int && (int)iExecRtn>0)
 		{
 			// The index is read before the requery because the old row object no longer belongs to
 			// the rebound grid; curTopRow is cleared so nothing refers to it.
@@ -257,6 +261,8 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 				ultraGrid1.Rows[curRow-1].Activate();
 			}			
 		}
+		else
+			MessageBox.Show("删除失败！" + sErr);
 	}
 
 	private void frmQuestionFeedback_Load(object sender, System.EventArgs e)
@@ -360,6 +366,7 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 		{
 			frmReply fReply=new frmReply(curTopRow.Cells["ID_"].Text,curTopRow.Cells["FLAG"].Value.ToString(),curTopRow.Cells["CREATOR"].Text,curTopRow.Cells["PRINCIPAL"].Text,curTopRow.Cells["QUESTION"].Text);
 			fReply.ShowDialog();
+			fReply.Dispose();
 
 			// The ID is kept because doQuery rebinds the grid, after which the report is found
 			// again by ID_ and reactivated.
