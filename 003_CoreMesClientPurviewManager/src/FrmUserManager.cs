@@ -63,6 +63,7 @@ namespace Core.Mes.ClientPurviewManager
             this.StrUser = ClientCommon._UserInfo.UserName;
             //得到本机所有部门数据集
             GetDepartmentData();
+            if (_departmentData == null) return;
             //得到本机所有用户数据集
             GetUserData("", true);
             //得到当前操作用户部门信息
@@ -99,6 +100,7 @@ namespace Core.Mes.ClientPurviewManager
                 string outa = "";
                 _departmentData = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa) as DataSet;
                 _selectPartSQL = outa;
+                if (_departmentData == null) MessageBox.Show("查询失败! \n" + outa);
             }
             catch
             {
@@ -361,7 +363,7 @@ namespace Core.Mes.ClientPurviewManager
             if (this.ultxtAge.Text == "") list.Add(0);
             else list.Add(this.ultxtAge.Text.Trim());
             list.Add(getIpstr());
-            checkIpstr(getIpstr());
+            if (!checkIpstr(getIpstr())) return;
             list.Add(this.ultxtPhono.Text.Trim());
             list.Add(this.ultxtGW.Text.Trim());
             list.Add(this.ultxtZW.Text.Trim());
@@ -385,7 +387,7 @@ namespace Core.Mes.ClientPurviewManager
                 }
                 else
                 {
-                    if ((int)obj != 1)
+                    if (!(obj is int) || (int)obj != 1)
                     {
                         MessageBox.Show("新增失败!");
                         return;
@@ -554,7 +556,7 @@ namespace Core.Mes.ClientPurviewManager
             list.Add(this.ulcmeSex.Text.Trim());
             list.Add(this.ultxtAge.Text.Trim() != "" ? this.ultxtAge.Text.Trim() : "0");
             list.Add(this.getIpstr());
-            checkIpstr(getIpstr());
+            if (!checkIpstr(getIpstr())) return;
             list.Add(this.ultxtPhono.Text.Trim());
             list.Add(this.ultxtGW.Text.Trim());
             list.Add(this.ultxtZW.Text.Trim());
@@ -578,7 +580,7 @@ namespace Core.Mes.ClientPurviewManager
                 }
                 else
                 {
-                    if ((int)obj != 1)
+                    if (!(obj is int) || (int)obj != 1)
                     {
                         MessageBox.Show("修改失败");
                         return;
@@ -638,7 +640,7 @@ namespace Core.Mes.ClientPurviewManager
 
                 this.ultraToolbarsManager1.Toolbars[0].Tools["back"].SharedProps.Visible = true;//激活返回按钮
                 string strWhere = "";
-                if (this.ultraTextEditor8.Tag.ToString().Length > 0)strWhere = " WHERE DEPARTMENTID in (" + this.ultraTextEditor8.Tag.ToString() + ")";
+                if (this.ultraCheckEditor1.Checked && this.ultraTextEditor8.Tag.ToString().Length > 0)strWhere = " WHERE DEPARTMENTID in (" + this.ultraTextEditor8.Tag.ToString() + ")";
 
                 CallingMessage msg = new CallingMessage();
                 msg.ServerName = "PurviewManager";
@@ -647,6 +649,7 @@ namespace Core.Mes.ClientPurviewManager
                 msg.args = new object[1] { strWhere };
                 string outa = "";
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa) as DataSet;
+                if (this.ultLoginID.Text.Trim().Length > 0) ds.Tables[0].DefaultView.RowFilter = "USERID = '" + this.ultLoginID.Text.Trim().Replace("'", "''") + "'";
                 this.ultraGrid1.DataSource = (ds as DataSet).Tables[0];
                 this.ultraGrid1.Refresh();
 
@@ -1030,6 +1033,7 @@ namespace Core.Mes.ClientPurviewManager
                         if (!rg.IsMatch(rulevalur))
                         {
                             MessageBox.Show(string.Format("IP规则第三段配置不正确！[{0}]", rulevalur));
+                            return false;
                         }
                     }
                 }
@@ -1042,11 +1046,11 @@ namespace Core.Mes.ClientPurviewManager
         {
             if (CHK_GL.Checked)
             {
-               ultraGrid1.DisplayLayout.Override.AllowRowFiltering = DefaultableBoolean.True;
+               ultraGrid1.DisplayLayout.Bands[0].Override.AllowRowFiltering = DefaultableBoolean.True;
             }
             else
             {
-                ultraGrid1.DisplayLayout.Override.AllowRowFiltering = DefaultableBoolean.False;
+                ultraGrid1.DisplayLayout.Bands[0].Override.AllowRowFiltering = DefaultableBoolean.False;
                 ultraGrid1.DisplayLayout.Bands[0].ColumnFilters.ClearAllFilters();
               
             }
