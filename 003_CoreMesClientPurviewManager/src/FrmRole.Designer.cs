@@ -627,6 +627,7 @@ namespace Core.Mes.ClientPurviewManager
 				}
 
 				GetDepartmentData();//初始化部门
+				if(this._departmentData == null) return;
 
 				this.Getroledata("");//初始化角色信息
 
@@ -642,9 +643,9 @@ namespace Core.Mes.ClientPurviewManager
 
 				this.ultraGrid1.DisplayLayout.Bands[0].Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True;//初始化grid 入口
 			}
-			catch
+			catch(Exception exp)
 			{
-				
+				MessageBox.Show(exp.Message);
 			}
 		}
 
@@ -801,11 +802,11 @@ namespace Core.Mes.ClientPurviewManager
 					this.Close();
 					break;
                 case "back":
-                    this.ultraToolbarsManager1.Toolbars[0].Tools["back"].SharedProps.Visible = false;
                     ultraCheckEditor1.Checked = true;
                     this.ultraTextEditor3.Text = Core.Mes.ClientFrameWork.ClientCommon._UserInfo.UserDepName;//部门编辑框显示部门名
                     this.ultraTextEditor3.Tag = this.allDept;//最大权限限制到所有权限部门的权限
                     this.Query();
+                    this.ultraToolbarsManager1.Toolbars[0].Tools["back"].SharedProps.Visible = false;
                     this.ultraGrid1.DataSource = this._roleData.Tables[0];
                     break;
 				}
@@ -871,7 +872,7 @@ namespace Core.Mes.ClientPurviewManager
 					MessageBox.Show("新增失败! \n" + strException);
 					return;
 				}
-				if((int)result != 1)
+				if(!(result is int) || (int)result != 1)
 				{
 					MessageBox.Show("新增失败!");
 					return;
@@ -1081,6 +1082,11 @@ namespace Core.Mes.ClientPurviewManager
 
                 string strException = "";
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException) as DataSet;
+                if (ds == null)
+                {
+                    MessageBox.Show("查询失败! \n" + strException);
+                    return;
+                }
 
 				ultraGrid1.DataSource = ds.Tables[0];
 				ultraGrid1.UpdateData();
@@ -1241,6 +1247,7 @@ namespace Core.Mes.ClientPurviewManager
                 callingMsg.args = new object[] { " order by DEPARTMENTID " };
                 string strException = "";
                 this._departmentData = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException) as DataSet;
+                if (this._departmentData == null) MessageBox.Show("查询失败! \n" + strException);
             }
 			catch
 			{}
