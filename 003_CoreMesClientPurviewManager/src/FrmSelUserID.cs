@@ -218,9 +218,9 @@ namespace Core.Mes.ClientPurviewManager
 			catch(Exception ex )
 			{
 				System.Console.WriteLine(ex.Message  );	
-				// After a failure the list may keep the old names, because Clear runs only after
-				// the filter is applied.
+				// After a failure the list is emptied, as the filter "1=2" leaves no staff.
 				this._userData.Tables[0].DefaultView.RowFilter = "1=2";	
+                this.ultraListBar1.Groups[0].Items.Clear();
 
 			}
 		}
