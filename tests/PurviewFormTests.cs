@@ -49,6 +49,15 @@ public class PurviewFormTests : IDisposable
         Do(f, "ultraToolbarsManager1_ToolClick", m, new ToolClickEventArgs(m.Tools[key]));
     }
 
+    /// <summary>Runs a with the PurviewManager server unreachable (a closed port), then restores the server list.</summary>
+    private static void Down(Action a)
+    {
+        System.Data.DataSet urls = ClientCommon._RemotingHelp.ServerUrlList;
+        ClientCommon._RemotingHelp.InitServerUrlList("PurviewManager", "tcp://127.0.0.1:1/MesServer");
+        try { a(); }
+        finally { ClientCommon._RemotingHelp.ServerUrlList = urls; }
+    }
+
     private static UltraGridRow Row(Form f, string column, string value)
     {
         return Get<UltraGrid>(f, "ultraGrid1").Rows.Cast<UltraGridRow>().FirstOrDefault(r => r.Cells[column].Text == value);
@@ -92,21 +101,37 @@ public class PurviewFormTests : IDisposable
     public void UserManagerListsFiltersAddsEditsExportsAndDeletesAUser()
     {
         string dept = Dept(), id = NewKey("U");
+        // with the server unreachable the form opens empty and says so
+        Down(() => Open<FrmUserManager>());
+        Assert.StartsWith("查询失败!", Assert.Single(_boxes.Texts));
         FrmUserManager f = Open<FrmUserManager>();
         Assert.NotNull(Row(f, "USERID", "ROOT"));
 
-        // add: department through FrmSetDepart, one IP rule
+        // add: department through FrmSetDepart, one IP rule (an invalid rule is refused first)
         Get<UltraTextEditor>(f, "ultxtUserNo").Text = id;
         Get<UltraTextEditor>(f, "ultxtUserName").Text = "N" + id;
         _boxes.Dialog = Pick(dept);
         Do(f, "ultraComboEditor2_EditorButtonClick", null, null);
-        ((Control)Get<System.Collections.ArrayList>(f, "listIpedt")[0]).Text = "10.1.2.*";
+        Control ip = (Control)Get<System.Collections.ArrayList>(f, "listIpedt")[0];
+        ip.Text = "10.1.2.x";
+        Tool(f, "add");
+        Assert.Null(One("SELECT NAME FROM uam_user WHERE USERID = '" + id + "'"));
+        ip.Text = "10.1.2.*";
         Tool(f, "add");
         Assert.Equal(dept + "|N" + id + "|10.1.2.*", One("SELECT DEPARTMENTID, NAME, COMPUTERIP FROM uam_user WHERE USERID = '" + id + "'"));
 
         // filter: the query department through FrmSetDepart
         _boxes.Dialog = Pick(dept);
         Do(f, "ultraTextEditor8_EditorButtonClick", null, null);
+        Tool(f, "query");
+        Assert.Equal(new[] { id }, Get<UltraGrid>(f, "ultraGrid1").Rows.Cast<UltraGridRow>().Select(r => r.Cells["USERID"].Text));
+        // by the employee number alone, then with the department
+        Get<UltraCheckEditor>(f, "ultraCheckEditor1").Checked = false;
+        Get<UltraTextEditor>(f, "ultLoginID").Text = "ROOT";
+        Tool(f, "query");
+        Assert.Equal(new[] { "ROOT" }, Get<UltraGrid>(f, "ultraGrid1").Rows.Cast<UltraGridRow>().Select(r => r.Cells["USERID"].Text));
+        Get<UltraCheckEditor>(f, "ultraCheckEditor1").Checked = true;
+        Get<UltraTextEditor>(f, "ultLoginID").Text = id;
         Tool(f, "query");
         Assert.Equal(new[] { id }, Get<UltraGrid>(f, "ultraGrid1").Rows.Cast<UltraGridRow>().Select(r => r.Cells["USERID"].Text));
 
@@ -177,7 +202,8 @@ public class PurviewFormTests : IDisposable
     public void AuthorizationListsAddsEditsLocksUnlocksExportsAndDeletesALogin()
     {
         string dept = Dept(), user = NewKey("U"), login = NewKey("L");
-        Exec("INSERT INTO uam_user (USERID, DEPARTMENTID, NAME) VALUES ('" + user + "', '" + dept + "', 'N" + user + "')");
+        foreach (string id in new[] { user, user + "B" })
+            Exec("INSERT INTO uam_user (USERID, DEPARTMENTID, NAME) VALUES ('" + id + "', '" + dept + "', 'N" + user + "')");
         FrmAuthorization f = Open<FrmAuthorization>();
         Assert.NotNull(Row(f, "LOGINID", "admin"));
 
@@ -204,6 +230,16 @@ public class PurviewFormTests : IDisposable
         Assert.Equal("001|" + user + "|1|0", One(sql));
         Assert.Equal(new[] { "注销成功!", "启用成功!" }, _boxes.Texts);
 
+        // of two namesakes the one chosen is saved
+        Get<UltraComboEditor>(f, "ultraComboEditor3").Value = user + "B";
+        Tool(f, "edit");
+        Assert.Equal(user + "B", One("SELECT USERID FROM uam_authorization WHERE LOGINID = '" + login + "'"));
+
+        // with the server unreachable a query says so
+        _boxes.Texts.Clear();
+        Down(() => Tool(f, "query"));
+        Assert.StartsWith("查询失败!", Assert.Single(_boxes.Texts));
+
         string file = string.Format("c:\\{0}.xls", f.Text);
         File.Delete(file);
         Tool(f, "leadin");
@@ -213,12 +249,38 @@ public class PurviewFormTests : IDisposable
         Row(f, "LOGINID", login).Activate();
         Tool(f, "del");
         Assert.Null(One(sql));
+
+        // the operator of dept may not delete another department's login (found by its ID) by
+        // choosing an own user, nor keep a user chosen from another department after an own one
+        string other = Dept(), user3 = NewKey("U"), login3 = NewKey("L");
+        Exec("INSERT INTO uam_user (USERID, DEPARTMENTID, NAME) VALUES ('" + user3 + "', '" + other + "', 'N" + user3 + "')");
+        AddLogin(login3, "001", user3, "x");
+        UserInfo u = ClientCommon._UserInfo;
+        u.UserName = "N" + user;
+        ClientCommon._UserInfo = u;
+        FrmAuthorization g = Open<FrmAuthorization>();
+        Get<UltraCheckEditor>(g, "ultraCheckEditor1").Checked = false;
+        Get<UltraTextEditor>(g, "ultLoginID").Text = login3;
+        Tool(g, "query");
+        Row(g, "LOGINID", login3).Activate();
+        Get<UltraComboEditor>(g, "ultraComboEditor3").Value = user;
+        _boxes.Texts.Clear();
+        Tool(g, "del");
+        Assert.Equal(new[] { "你没有删除该帐户的权限，请重新选择!" }, _boxes.Texts);
+        Assert.NotNull(One("SELECT 1 FROM uam_authorization WHERE LOGINID = '" + login3 + "'"));
+        _boxes.Dialog = Pick(other, user3);
+        Do(g, "ultraComboEditor3_EditorButtonClick_1", null, null);
+        Assert.Contains("你没有配置该用户的权限，请重新选择!", _boxes.Texts);
+        Exec("DELETE FROM uam_authorization WHERE LOGINID = '" + login3 + "'");
     }
 
     [Fact]
     public void DepartmentTreeAddsEditsDeletesAndKeepsADepartmentWithChildren()
     {
-        string d0 = Dept(), d1 = NewKey("D"), d2 = NewKey("E");
+        string d0 = Dept(), d1 = NewKey("D"), d2 = NewKey("E"), d3 = Dept("");
+        // with the server unreachable the form opens empty and says so
+        Down(() => Open<FrmDepartment>());
+        Assert.StartsWith("查询失败!", Assert.Single(_boxes.Texts));
         FrmDepartment f = Open<FrmDepartment>();
         UltraTree tree = Get<UcDepartment>(f, "ucDepartment1").ultraTree1;
         Assert.NotNull(Node(tree.Nodes, d0));
@@ -235,12 +297,22 @@ public class PurviewFormTests : IDisposable
         Tool(f, "add");
         Assert.Equal(d1, One("SELECT DEPARTMENTPID FROM uam_department WHERE DEPARTMENTID = '" + d2 + "'"));
         Assert.Equal("N" + d2, Node(tree.Nodes, d1).Nodes[0].Text);
+        // FrmSetDepart's parent chain of d2 (under top-level d1) reads as UcDepartment's: "d2;"
+        _boxes.Dialog = Pick(d2);
+        Do(f, "edit1_EditorButtonClick", null, null);
+        Assert.Equal(d2 + ";", Get<UltraComboEditor>(f, "edit1").Tag);
 
         Tool(f, "al");
         Row(f, "DEPARTMENTID", d2).Activate();
         Get<UltraTextEditor>(f, "text2").Text = "M" + d2;
         Tool(f, "edit");
         Assert.Equal("M" + d2, One("SELECT DEPARTMENTNAME FROM uam_department WHERE DEPARTMENTID = '" + d2 + "'"));
+        // one with no parent keeps none
+        Tool(f, "al");
+        Row(f, "DEPARTMENTID", d3).Activate();
+        Get<UltraTextEditor>(f, "text2").Text = "M" + d3;
+        Tool(f, "edit");
+        Assert.Equal("M" + d3 + "|", One("SELECT DEPARTMENTNAME, DEPARTMENTPID FROM uam_department WHERE DEPARTMENTID = '" + d3 + "'"));
 
         // a department with a child stays
         _boxes.Texts.Clear();
@@ -304,6 +376,14 @@ public class PurviewFormTests : IDisposable
         Get<TextBox>(f, "txtQuestion").Text = q + "e";
         Tool(f, "tlbtnEdit");
         Assert.Equal(q + "e", One("SELECT QUESTION FROM elnotor.pt_question WHERE ID_ = '" + id + "'"));
+
+        // with the server unreachable add, edit and delete say so and change nothing
+        _boxes.Texts.Clear();
+        Get<TextBox>(f, "txtQuestion").Text = q + "x";
+        Down(() => { foreach (string t in new[] { "tlbtnAdd", "tlbtnEdit", "tlbtnDelete" }) Tool(f, t); });
+        Assert.Equal(new[] { "新增失败", "修改失败", "您确定要", "删除失败" }, _boxes.Texts.Select(t => t.Substring(0, 4)));
+        Assert.Equal(q + "e", One("SELECT QUESTION FROM elnotor.pt_question WHERE ID_ = '" + id + "'"));
+        Assert.Equal(0, Count("SELECT COUNT(*) FROM elnotor.pt_question WHERE QUESTION = '" + q + "x'"));
 
         // frmReply: shows the question, adds two replies (the second closing it), deletes the second
         List<string> seen = new List<string>();
