@@ -250,8 +250,8 @@ public class PurviewFormTests : IDisposable
         Tool(f, "del");
         Assert.Null(One(sql));
 
-        // the operator of dept may not delete another department's login (found by its ID) by
-        // choosing an own user, nor keep a user chosen from another department after an own one
+        // the operator of dept may not delete or take over another department's login (found by
+        // its ID) by choosing an own user, nor keep a user chosen from another department after an own one
         string other = Dept(), user3 = NewKey("U"), login3 = NewKey("L");
         Exec("INSERT INTO uam_user (USERID, DEPARTMENTID, NAME) VALUES ('" + user3 + "', '" + other + "', 'N" + user3 + "')");
         AddLogin(login3, "001", user3, "x");
@@ -266,8 +266,9 @@ public class PurviewFormTests : IDisposable
         Get<UltraComboEditor>(g, "ultraComboEditor3").Value = user;
         _boxes.Texts.Clear();
         Tool(g, "del");
-        Assert.Equal(new[] { "你没有删除该帐户的权限，请重新选择!" }, _boxes.Texts);
-        Assert.NotNull(One("SELECT 1 FROM uam_authorization WHERE LOGINID = '" + login3 + "'"));
+        Tool(g, "edit");
+        Assert.Equal(new[] { "你没有删除该帐户的权限，请重新选择!", "你没有配置这一部门用户的权限，请重新选择!" }, _boxes.Texts);
+        Assert.Equal(user3, One("SELECT USERID FROM uam_authorization WHERE LOGINID = '" + login3 + "'"));
         _boxes.Dialog = Pick(other, user3);
         Do(g, "ultraComboEditor3_EditorButtonClick_1", null, null);
         Assert.Contains("你没有配置该用户的权限，请重新选择!", _boxes.Texts);

@@ -1428,7 +1428,7 @@ namespace Core.Mes.ClientPurviewManager
 				else
 				{
 					GetCombo3Dept();
-					if(allDept.IndexOf("'"+SelComboDept+"'")<0 && operDepart!="ROOT")
+					if((allDept.IndexOf("'"+SelComboDept+"'")<0 || allDept.IndexOf("'"+ugr.Cells["DEPARTMENTID"].Value.ToString()+"'")<0) && operDepart!="ROOT")
 					{
 						MessageBox.Show("你没有配置这一部门用户的权限，请重新选择!");
 						return;
