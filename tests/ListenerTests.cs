@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using Core.Mes.ClientFrameWork.Client;
@@ -103,10 +104,22 @@ namespace Core.Mes.Tests
 
         private static SimpleReturnObject SyncFiles(string[] names, params string[] contents)
         {
+            return SyncFiles(names, contents, contents);
+        }
+
+        /// <summary>SyncFiles as an update is pushed: the contents with the hex MD5 and SHA256 of the hashed texts.</summary>
+        private static SimpleReturnObject SyncFiles(string[] names, string[] contents, string[] hashed)
+        {
             RemotingHelp help = new RemotingHelp();
             help.InitServerUrlList("ServerListener", "tcp://127.0.0.1:8086/MesServer");
             ArrayList bytes = new ArrayList(), md5s = new ArrayList(), shas = new ArrayList();
-            foreach (string c in contents) { bytes.Add(Encoding.UTF8.GetBytes(c)); md5s.Add(""); shas.Add(""); }
+            for (int i = 0; i < contents.Length; i++)
+            {
+                bytes.Add(Encoding.UTF8.GetBytes(contents[i]));
+                byte[] h = Encoding.UTF8.GetBytes(hashed[i]);
+                md5s.Add(BitConverter.ToString(MD5.Create().ComputeHash(h)).Replace("-", ""));
+                shas.Add(BitConverter.ToString(SHA256.Create().ComputeHash(h)).Replace("-", ""));
+            }
             SimpleReturnObject ret = new SimpleReturnObject(-1, "");
             help.ExecuteMethod("ServerListener", "Core.Mes.ServerListener.ServerListener", "SyncFiles", new object[] { new ArrayList(names), bytes, md5s, shas }, ref ret);
             return ret;
@@ -123,8 +136,15 @@ namespace Core.Mes.Tests
                 File.Delete(Path.Combine(backup, n));
             }
             string[] old = ListenerFixture.Ids();
+            string folder = Path.Combine(Bin, "h20sync");
+            Directory.CreateDirectory(folder);
             try
             {
+                // a content that does not match its hashes: nothing is put in place, and that is no success
+                Assert.Equal(3, SyncFiles(names, new[] { "new 1", "new 2" }, new[] { "new 1", "new 3" }).ErrCode);
+                Assert.Equal("old h6sync2.txt", File.ReadAllText(Path.Combine(Bin, names[1])));
+                Assert.Equal(old, ListenerFixture.Ids());
+
                 Assert.Equal(0, SyncFiles(names, "new 1", "new 2").ErrCode);
                 Assert.Equal("new 1", File.ReadAllText(Path.Combine(Bin, names[0])));
                 Assert.Equal("new 2", File.ReadAllText(Path.Combine(Bin, names[1])));
@@ -132,9 +152,15 @@ namespace Core.Mes.Tests
                 Assert.Equal("old h6sync2.txt", File.ReadAllText(Path.Combine(backup, names[1])));
                 Assert.True(ListenerFixture.Restarted(old));
                 Assert.Equal(ServerListenerStatus.Start, F.Listener.Status);
+
+                // a file that cannot be put in place (a folder has its name): a failure, and the server manager still restarts
+                old = ListenerFixture.Ids();
+                Assert.Equal(3, SyncFiles(new[] { "h20sync" }, "x").ErrCode);
+                Assert.True(ListenerFixture.Restarted(old));
             }
             finally
             {
+                Directory.Delete(folder);
                 foreach (string n in names) { File.Delete(Path.Combine(Bin, n)); File.Delete(Path.Combine(backup, n)); }
             }
         }
@@ -143,7 +169,7 @@ namespace Core.Mes.Tests
         public void SyncFilesSkipsANameLeavingTheUpdateFolderAndRefusesListsOfDifferentLengths()
         {
             string[] ids = ListenerFixture.Ids();
-            Assert.Equal(0, SyncFiles(new[] { "../h6escape.txt" }, "x").ErrCode);
+            Assert.Equal(3, SyncFiles(new[] { "../h6escape.txt" }, "x").ErrCode);
             Assert.False(File.Exists(Path.Combine(Bin, "h6escape.txt")));
             Assert.Equal(ids, ListenerFixture.Ids()); // nothing saved, so no restart
 

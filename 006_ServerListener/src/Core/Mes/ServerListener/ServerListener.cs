@@ -3,6 +3,7 @@ using System.Collections;
 using Core.Mes.IBaseInterface;
 using Core.Mes.ServerFrameWork;
 using System.IO;
+using System.Security.Cryptography;
 using System.ServiceProcess;
 
 namespace Core.Mes.ServerListener
@@ -66,12 +67,18 @@ namespace Core.Mes.ServerListener
                 for (int i = 0; i < FileNames.Count; i++)
                 {
                     string File = FileNames[i].ToString();
+                    CurrentFilePathName = "";
                     try
                     {
                         CurrentFilePathName = Path.Combine(UpdateTempPath, File);
                         if (!IsInsideFolder(UpdateTempPath, CurrentFilePathName))
                         {
                             Util.AppListenerLog(string.Format("  更新文件路径无效[{0,3}/{1,-3}]:{2}", i + 1, FileNames.Count, File));
+                            continue;
+                        }
+                        if (!IsSameHash(MD5.Create(), (byte[])FileBytes[i], FileMD5s[i]) || !IsSameHash(SHA256.Create(), (byte[])FileBytes[i], FileSHA256s[i]))
+                        {
+                            Util.AppListenerLog(string.Format("  更新文件校验失败[{0,3}/{1,-3}]:{2}", i + 1, FileNames.Count, File));
                             continue;
                         }
                         wFs = new FileStream(CurrentFilePathName, FileMode.Create, FileAccess.Write);
@@ -82,9 +89,11 @@ namespace Core.Mes.ServerListener
                         saveFilesCount++;
                         Util.AppListenerLog(string.Format("  接收更新文件[{0,3}/{1,-3}]:{2}", i + 1, FileNames.Count, File));
                     }
-                    catch
+                    catch (Exception Err)
                     {
-                        System.IO.File.Delete(CurrentFilePathName);
+                        Util.AppListenerLog(string.Format("  接收更新文件失败[{0,3}/{1,-3}]:{2} {3}", i + 1, FileNames.Count, File, Err.Message));
+                        if (CurrentFilePathName != "")
+                            System.IO.File.Delete(CurrentFilePathName);
                     }
                     finally
                     {
@@ -130,12 +139,20 @@ namespace Core.Mes.ServerListener
             catch (Exception Err)
             {
                 Util.AppListenerLog("同步失败：" + Err.Message);
+                Util.StartCoreMesServer(ServerListener.ServerManager, 3);
+                return new ReturnObject(null, 3, "同步失败：" + Err.Message);
             }
             finally
             {
                 ServerListener.Status = ServerListenerStatus.Start;
             }
-            return new ReturnObject(null, 0, "");
+            return saveFilesCount == FileNames.Count ? new ReturnObject(null, 0, "") : new ReturnObject(null, 3, "接收更新文件失败！");
+        }
+
+        private static bool IsSameHash(HashAlgorithm hash, byte[] bytes, object hex)
+        {
+            using (hash)
+                return string.Equals(BitConverter.ToString(hash.ComputeHash(bytes)).Replace("-", ""), Convert.ToString(hex), StringComparison.OrdinalIgnoreCase);
         }
 
         private static bool IsInsideFolder(string baseFolder, string pathName)
