@@ -32,7 +32,7 @@ public class ClientTests : IDisposable
         Assert.True(done(), "timed out");
     }
 
-    /// <summary>Logs in through the login form's own button; returns its _loginFlag.</summary>
+    /// <summary>Logs in through the login form's own button; returns its _loginFlag. A failure must give the button back for a retry.</summary>
     private int Login(string user, string passwd)
     {
         FrmCover frm = new FrmCover();
@@ -41,7 +41,7 @@ public class ClientTests : IDisposable
         Get<TextBox>(frm, "textBox2").Text = passwd;
         int boxes = _boxes.Captions.Count;
         Click(frm, "btnLoad_Click");
-        Pump(() => frm.IsDisposed || Get<bool>(frm, "IsException") && _boxes.Captions.Count > boxes);
+        Pump(() => frm.IsDisposed || Get<bool>(frm, "IsException") && _boxes.Captions.Count > boxes && Get<Button>(frm, "btnLoad").Enabled);
         frm.Dispose();
         return frm._loginFlag;
     }
@@ -71,6 +71,15 @@ public class ClientTests : IDisposable
 
         Assert.Equal(0, Login("admin", "wrong"));
         Assert.Equal(new[] { "错误" }, _boxes.Captions);
+
+        // without the login picture the server address is still read (url as at the client's start)
+        File.Move("LoginPic.jpg", "LoginPic.h20");
+        try
+        {
+            FrmCover.url = null;
+            Assert.Equal(1, Login("admin", "admin"));
+        }
+        finally { File.Move("LoginPic.h20", "LoginPic.jpg"); }
     }
 
     [Fact]

@@ -263,14 +263,16 @@ namespace Core.Mes.ClientManager
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void FrmCover_Load(object sender, System.EventArgs e)
         {
-            // Settings read here are best-effort. A missing picture, config key or unreadable name
-            // history is only written to the console, so the dialog still opens. A missing
+            // Settings read here are best-effort. A missing picture leaves the box empty; a missing
+            // config key or unreadable name history is only written to the console, so the dialog
+            // still opens. A missing
             // RemoteServerUrl leaves url unset.
             try
             {
                 if (ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"] != null)
                     this.ultraProgressBar1.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"].Value.ToString() + " & 示例软件开发有限公司 联合研发";
-                this.pictureBox1.Image = System.Drawing.Image.FromFile("LoginPic.jpg");
+                if (File.Exists("LoginPic.jpg"))
+                    this.pictureBox1.Image = System.Drawing.Image.FromFile("LoginPic.jpg");
                 // url is static, so every FrmCover instance, including a relogin dialog, uses the
                 // server address read by the most recent load.
                 url = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["RemoteServerUrl"].Value.ToString();
@@ -290,13 +292,13 @@ namespace Core.Mes.ClientManager
                 }
                 else
                 {
-                    // On first run an empty one-column history file is created, so that Tables[0]
-                    // exists for AfterLogin.
+                    // On first run an empty one-column history file is created with its schema, so
+                    // that Tables[0] exists for AfterLogin and for the next load.
                     DataTable dtblLogID = new DataTable();
                     dtblLogID.Columns.Add("LogID", typeof(string));
                     dtblLogID.PrimaryKey = new DataColumn[] { dtblLogID.Columns[0] }; 
                     this.dsetLoginUrl.Tables.Add(dtblLogID);
-                    this.dsetLoginUrl.WriteXml("LoginUrl.txt", System.Data.XmlWriteMode.IgnoreSchema);
+                    this.dsetLoginUrl.WriteXml("LoginUrl.txt", System.Data.XmlWriteMode.WriteSchema);
                 }
 			}
 			catch ( Exception ex)
@@ -468,9 +470,9 @@ namespace Core.Mes.ClientManager
                 // The flag is set on failure as well, so the timer stops instead of running on to
                 // the timeout.
                 IsLoginThreadFlag = true;
-                // This message text comes from ThreadAbortException when btnExit_Click or the
-                // timeout aborts the thread. In that case no error box is shown.
-                if (err.Message == "线程正被中止。") return;
+                // A ThreadAbortException comes from btnExit_Click or the timeout aborting the
+                // thread. In that case no error box is shown.
+                if (err is ThreadAbortException) return;
                 MessageBox.Show("连接服务器失败！\n" + err.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -506,7 +508,7 @@ namespace Core.Mes.ClientManager
 
         private void textBox2_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13)
+            if (e.KeyChar == 13 && btnLoad.Enabled)
             {
                 btnLoad_Click(sender, new System.EventArgs());
             }
@@ -537,7 +539,7 @@ namespace Core.Mes.ClientManager
             int istep = this.ultraProgressBar1.Step;
             
             // index counts ticks. Once it passes 300, the login thread is aborted and a timeout
-            // message is shown. btnLoad stays disabled after the timeout.
+            // message is shown. btnLoad is enabled again for a retry.
             if (index++ > 300)
             {
                 string strTemp="";
@@ -553,6 +555,7 @@ namespace Core.Mes.ClientManager
                 { 
                     strTemp = errAb.Message; 
                 }
+                btnLoad.Enabled = true;
                 MessageBox.Show("连接超时！\n"+strTemp, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
@@ -567,6 +570,7 @@ namespace Core.Mes.ClientManager
                 if (this.IsException)
                 {
                     this.timerAutoRun.Stop();
+                    this.btnLoad.Enabled = true;
                 }
                 // After the worker finishes, the bar speeds up to 5 units every 10 ms. AfterLogin
                 // runs only once Value reaches Maximum. If the login failed, the timer has already
@@ -640,6 +644,7 @@ namespace Core.Mes.ClientManager
                     this.timer_checkSem.Enabled = false;
                     this.SomeOneLogined();//执行登录后续操作
                 }
+                sem.Close();
             }
             catch { }
         }
