@@ -226,9 +226,9 @@ namespace Core.Mes.ClientManager
 
 
         /// <summary>
-        /// Reads both files into a fresh shared StaticCoreClientOption, not into this instance. Any
-        /// failure is swallowed, so fields after the failing element keep their defaults and Load2
-        /// is skipped when Load1 throws.
+        /// Reads both files into a fresh shared StaticCoreClientOption, not into this instance. A
+        /// failure is shown, fields after the failing element keep their defaults and Load2 is
+        /// skipped when Load1 throws.
         /// </summary>
         public void Load()
         {
@@ -238,8 +238,9 @@ namespace Core.Mes.ClientManager
                 Load1();
                 Load2();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -464,8 +465,8 @@ namespace Core.Mes.ClientManager
         }
         /// <summary>
         /// Only updates elements that already exist in the file. Missing elements are not created,
-        /// and an empty element has no FirstChild to write to, so it throws. RecordLevel and
-        /// CompanyInfo are never written.
+        /// and an empty flag or number element has no FirstChild to write to, so it throws.
+        /// RecordLevel and CompanyInfo are never written.
         /// </summary>
         private void Save1()
         {
@@ -479,9 +480,7 @@ namespace Core.Mes.ClientManager
 
             bool ifExist;
 
-            // Uses the document's first child as the root, without removing a leading declaration
-            // the way Load1 does.
-            foreach (XmlNode node in doc.ChildNodes[0].ChildNodes)
+            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
             {
 
                 switch (node.Name)
@@ -529,9 +528,7 @@ namespace Core.Mes.ClientManager
                             }
                             if (!ifExist)
                             {
-                                // Values are inserted unescaped into markup, so a quote or '<' in
-                                // UserID or UserGroup breaks the InnerXml parse and throws.
-                                node.InnerXml += string.Format(@"<Group UserID=""{0}"" UserGroup=""{1}"" />", group.UserID, group.UserGroup);
+                                node.InnerXml += string.Format(@"<Group UserID=""{0}"" UserGroup=""{1}"" />", System.Security.SecurityElement.Escape(group.UserID), System.Security.SecurityElement.Escape(group.UserGroup));
                             }
                         }
 
@@ -552,20 +549,20 @@ namespace Core.Mes.ClientManager
                             {
                                 // New order entries also use the element name Group. Load1 accepts
                                 // this because it ignores child names.
-                                node.InnerXml += string.Format(@"<Group UserID=""{0}"" UserOrder=""{1}"" />", order.UserID, order.UserOrder);
+                                node.InnerXml += string.Format(@"<Group UserID=""{0}"" UserOrder=""{1}"" />", System.Security.SecurityElement.Escape(order.UserID), System.Security.SecurityElement.Escape(order.UserOrder));
                             }
                         }
 
                         break;
                     case "LoginPage":
-                        node.FirstChild.Value = StaticCoreClientOption.LoginPage;
+                        node.InnerText = StaticCoreClientOption.LoginPage;
                         break;
                     case "ProjectName":
                         // Uses the field, same as the property getter.
-                        node.FirstChild.Value = StaticCoreClientOption.projectName;
+                        node.InnerText = StaticCoreClientOption.projectName;
                         break;
                     case "SystemId":
-                        node.FirstChild.Value = StaticCoreClientOption.SystemId;
+                        node.InnerText = StaticCoreClientOption.SystemId;
                         break;
                     case "Systemdate":
                         node.FirstChild.Value = StaticCoreClientOption.Systemdate.ToString();
