@@ -92,7 +92,7 @@ namespace Core.Mes.ServerManager
             StringBuilder sbtxt = new StringBuilder();
             GetException(e.Exception, sbtxt);
 
-            File.WriteAllText(fileName, sbtxt.ToString(), Encoding.UTF8);
+            File.AppendAllText(fileName, sbtxt.ToString(), Encoding.UTF8);
         }
 
         public static void GetException(Exception ex, StringBuilder sbtxt)

@@ -11,13 +11,13 @@ namespace DataTest
         private static int j = 0;
         private static int count = 0;//线程个数
         private static int errnum = 0;//失败次数
-        private static AutoResetEvent arevent = null;//线程同步
+        private static ManualResetEvent arevent = null;//线程同步
         private static System.Timers.Timer timer = new System.Timers.Timer();
         static void Main(string[] args)
         {
             String ConnUrls = System.Configuration.ConfigurationManager.AppSettings["RemoteServerUrl"];
             _RemotingHelp.InitServerUrlList("ServerCommon", ConnUrls);
-            arevent = new AutoResetEvent(false);//线程阻塞
+            arevent = new ManualResetEvent(false);//线程阻塞
             timer.Elapsed += new System.Timers.ElapsedEventHandler(Timer_ElapsedEvent);
             timer.Interval = 10000;//设置的执行间隔时间10秒
             timer.Start();
@@ -31,6 +31,7 @@ namespace DataTest
         /// <param name="args"></param>
         private static void Timer_ElapsedEvent(object obj, System.Timers.ElapsedEventArgs args)
         {
+            arevent.Reset();
             for (int i = 0; i < 5; i++)
             {
                 // Copies the loop index so each queued callback gets its own value from 0 to 4
@@ -46,7 +47,7 @@ namespace DataTest
         private static void GetTestData(object a)
         {
             // Only the worker that reads count as 4 calls Set; the others block until then, and
-            // each Set on an AutoResetEvent lets just one waiter through.
+            // that Set lets them all through until the next tick resets the event.
             if (count == 4)
                 arevent.Set();
             else
@@ -65,7 +66,7 @@ namespace DataTest
                 if (strErr != "")
                 {
                     Console.WriteLine("失败:" + strErr);
-                    errnum++;
+                    Interlocked.Increment(ref errnum);
                     Console.WriteLine("连接失败次数：{0}", errnum);
                 }
                 Console.WriteLine("");
