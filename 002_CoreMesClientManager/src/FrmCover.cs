@@ -571,10 +571,11 @@ namespace Core.Mes.ClientManager
                 {
                     this.timerAutoRun.Stop();
                     this.btnLoad.Enabled = true;
+                    return;
                 }
                 // After the worker finishes, the bar speeds up to 5 units every 10 ms. AfterLogin
-                // runs only once Value reaches Maximum. If the login failed, the timer has already
-                // stopped, so that branch is never reached.
+                // runs only once Value reaches Maximum. If the login failed, the tick has already
+                // returned above, so that branch is never reached.
                 if (this.ultraProgressBar1.Value != this.ultraProgressBar1.Maximum)
                 {
                     this.timerAutoRun.Interval = 10;
