@@ -265,8 +265,7 @@ namespace Core.Mes.ClientManager
         {
             // Settings read here are best-effort. A missing picture leaves the box empty; a missing
             // config key or unreadable name history is only written to the console, so the dialog
-            // still opens. A missing
-            // RemoteServerUrl leaves url unset.
+            // still opens. A missing RemoteServerUrl leaves url unset.
             try
             {
                 if (ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"] != null)
