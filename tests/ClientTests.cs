@@ -71,6 +71,8 @@ public class ClientTests : IDisposable
 
         Assert.Equal(0, Login("admin", "wrong"));
         Assert.Equal(new[] { "错误" }, _boxes.Captions);
+        // the login thread's error box is shown on the form's own thread (two UI threads crash Mono's X11 driver)
+        Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, _boxes.Threads);
 
         // without the login picture the server address is still read (url as at the client's start)
         File.Move("LoginPic.jpg", "LoginPic.h20");

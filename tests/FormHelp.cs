@@ -22,12 +22,13 @@ public static class FormHelp
 
 /// <summary>
 /// Answers what is shown modally (on any thread), looked for every 100 ms: Mono's message box gets
-/// Reply (Yes unless set), its text and caption recorded; any other dialog is given once to Dialog
-/// (when set), then closed.
+/// Reply (Yes unless set), its text, caption and thread recorded; any other dialog is given once
+/// to Dialog (when set), then closed.
 /// </summary>
 public sealed class Boxes : IDisposable
 {
     public readonly List<string> Texts = new List<string>(), Captions = new List<string>();
+    public readonly List<int> Threads = new List<int>();
     public DialogResult Reply = DialogResult.Yes;
     public Action<Form> Dialog;
     private readonly HashSet<Form> _seen = new HashSet<Form>();
@@ -49,7 +50,7 @@ public sealed class Boxes : IDisposable
                     _seen.Add(f);
                     lock (Texts) { Texts.Add(FormHelp.Get<string>(f, "msgbox_text")); Captions.Add(f.Text); }
                     DialogResult r = Reply;
-                    f.BeginInvoke(new MethodInvoker(() => f.DialogResult = r));
+                    f.BeginInvoke(new MethodInvoker(() => { lock (Texts) Threads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId); f.DialogResult = r; }));
                 }
                 else if (Dialog != null)
                 {

@@ -470,9 +470,10 @@ namespace Core.Mes.ClientManager
                 // the timeout.
                 IsLoginThreadFlag = true;
                 // A ThreadAbortException comes from btnExit_Click or the timeout aborting the
-                // thread. In that case no error box is shown.
+                // thread. In that case no error box is shown. Otherwise the box is shown on the UI
+                // thread, as MainForm.ShowPopUpMsg does: a second UI thread crashes Mono's X11 driver.
                 if (err is ThreadAbortException) return;
-                MessageBox.Show("连接服务器失败！\n" + err.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.BeginInvoke(new MethodInvoker(() => MessageBox.Show("连接服务器失败！\n" + err.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error)));
             }
         }
         /// <summary>
