@@ -944,6 +944,8 @@ namespace Core.Mes.ServerCommon
 				try
 				{
 					base.DBManager.ExecuteNonQuery (strSql,out err) ;
+					if(err != "")
+						return new ReturnObject(null,err);
 				}
 				catch (Exception ex)
 				{
