@@ -159,13 +159,12 @@ namespace Core.Mes.PurviewManager
 
 		public IBaseInterface.ReturnObject InsertUAM_USER(System.Collections.ArrayList ar)
 		{
-			string mark = DBManager.GetDbType() == "ORACLE" ? ":" : "@";
 			string sqlStr = "INSERT INTO CXUSER.UAM_USER (USERID, DEPARTMENTID, NAME, SEX, AGE, COMPUTERIP, HOMEPHONE, WORKPOS, WORKJOB, MEMO, EMAIL) VALUES ('" 
 				+ SqlText.Escape(ar[0]) + "', '" 
 				+ SqlText.Escape(ar[1]) + "', '" 
 				+ SqlText.Escape(ar[2]) + "', '" 
 				+ SqlText.Escape(ar[3]) + "', " 
-				+ mark + "vAGE, '" 
+				+ ParamMark + "vAGE, '" 
 				+ SqlText.Escape(ar[5]) + "', '" 
 				+ SqlText.Escape(ar[6]) + "', '" 
 				+ SqlText.Escape(ar[7]) + "', '" 
@@ -180,12 +179,11 @@ namespace Core.Mes.PurviewManager
 
 		public IBaseInterface.ReturnObject UpdateUAM_USER(System.Collections.ArrayList ar)
 		{
-			string mark = DBManager.GetDbType() == "ORACLE" ? ":" : "@";
 			string sqlStr = "UPDATE CXUSER.UAM_USER SET  DEPARTMENTID = '" 
 				+ SqlText.Escape(ar[1]) + "', NAME = '" 
 				+ SqlText.Escape(ar[2]) + "', SEX = '" 
 				+ SqlText.Escape(ar[3]) + "', AGE = " 
-				+ mark + "vAGE, COMPUTERIP = '" 
+				+ ParamMark + "vAGE, COMPUTERIP = '" 
 				+ SqlText.Escape(ar[5]) + "', HOMEPHONE = '" 
 				+ SqlText.Escape(ar[6]) + "', WORKPOS = '" 
 				+ SqlText.Escape(ar[7]) + "', WORKJOB = '" 

@@ -601,14 +601,13 @@ namespace Core.Mes.ServerCommon
 		/// <returns></returns>
 		public ReturnObject GetPt_menuinfo(string[] filter)
 		{
-			string mark = base.DBManager.GetDbType() == "ORACLE" ? ":" : "@";
 			string[] cols = { "caption", "upper(key_)", "upper(category)", "upper(remark)" };
 			string strWhere = "";
 			ArrayList objparam = new ArrayList(), objValueparam = new ArrayList();
 			for(int i = 0; i < cols.Length; i++)
 			{
 				if(filter[i] == "") continue;
-				strWhere += string.Format(" and {0} like {1}('%' || {2}vF{3} || '%') ", cols[i], i == 0 ? "" : "upper", mark, i);
+				strWhere += string.Format(" and {0} like {1}('%' || {2}vF{3} || '%') ", cols[i], i == 0 ? "" : "upper", ParamMark, i);
 				objparam.Add(new OracleParameter("vF" + i, OracleType.VarChar));
 				objValueparam.Add(filter[i]);
 			}
@@ -724,12 +723,11 @@ namespace Core.Mes.ServerCommon
 		/// <returns>ID_，没有时为空串</returns>
 		public ReturnObject FindIdFromKey(string key)
 		{
-			string mark = base.DBManager.GetDbType() == "ORACLE" ? ":" : "@";
 			OracleParameter[] objparam = new OracleParameter[] { new OracleParameter() };
 			objparam[0].ParameterName = "vKey";
 			objparam[0].DbType = System.Data.DbType.String;
 			string err = "";
-			DataSet ds = base.DBManager.ExecuteQuery("SELECT ID_ FROM CXUSER.PT_MENUINFO WHERE KEY_ = " + mark + "vKey", objparam, new object[] { key }, out err);
+			DataSet ds = base.DBManager.ExecuteQuery("SELECT ID_ FROM CXUSER.PT_MENUINFO WHERE KEY_ = " + ParamMark + "vKey", objparam, new object[] { key }, out err);
 			if(err != "" || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
 				return new ReturnObject("", err);
 			return new ReturnObject(ds.Tables[0].Rows[0][0].ToString(), err);
@@ -964,7 +962,6 @@ namespace Core.Mes.ServerCommon
 			try
 			{
                 string err ="";
-                string mark = base.DBManager.GetDbType() == "ORACLE" ? ":" : "@";
                 // DptID 为以逗号分隔、带单引号的部门编号
                 string[] ids = DptID.Split(',');
                 OracleParameter[] objparam = new OracleParameter[ids.Length];
@@ -973,7 +970,7 @@ namespace Core.Mes.ServerCommon
                 {
                     ids[i] = ids[i].Trim().Trim('\'');
                     objparam[i] = new OracleParameter("vDpt" + i, OracleType.VarChar);
-                    vSql += (i == 0 ? "" : ", ") + mark + "vDpt" + i;
+                    vSql += (i == 0 ? "" : ", ") + ParamMark + "vDpt" + i;
                 }
                 vSql += ") ORDER BY ROLENAME ";
                  
@@ -1024,7 +1021,7 @@ namespace Core.Mes.ServerCommon
 		public ReturnObject GetPurviewTree(string vRole)
 		{
 			string strSql= string.Format("SELECT ID_, MENUID, (SELECT CAPTION FROM CXUSER.PT_MENUINFO WHERE ID_ = MENUID) MENUNAME, " + 
-				" SETINFO FROM CXUSER.PT_USERMENUINFO WHERE 1=1 and roleid = {0}vRole ORDER BY SETINFO " ,base.DBManager.GetDbType() == "ORACLE" ? ":" : "@") ;
+				" SETINFO FROM CXUSER.PT_USERMENUINFO WHERE 1=1 and roleid = {0}vRole ORDER BY SETINFO " ,ParamMark) ;
 
 			string err = "";
 			try

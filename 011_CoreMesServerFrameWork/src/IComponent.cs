@@ -9,6 +9,11 @@ namespace Core.Mes.ServerFrameWork
     {
         public QuanoLix.DBManager DBManager { get; set; }
 
+        /// <summary>
+        /// SQL 参数标记：Oracle 为 ":"，其他库为 "@"
+        /// </summary>
+        protected string ParamMark { get { return DBManager.GetDbType() == "ORACLE" ? ":" : "@"; } }
+
         public object[] OwnObjects;
 
         public virtual int maxValue { get { return 0; } }
