@@ -9,7 +9,7 @@ using Core.Mes.ClientManager;
 using Xunit;
 using static FormHelp;
 
-// Issue 9: the client (002) through its own forms under Xvfb, against the started server manager
+// The client (Core.Mes.ClientManager) through its own forms under Xvfb, against the started server manager
 [Collection("Server")]
 public class ClientTests : IDisposable
 {
