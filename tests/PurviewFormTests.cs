@@ -14,7 +14,7 @@ using Xunit;
 using static ServerFixture;
 using static FormHelp;
 
-// Issue 10: the purview forms of 003 through their own handlers under Xvfb, logged in as the
+// The purview forms of Core.Mes.ClientPurviewManager through their own handlers under Xvfb, logged in as the
 // administrator against the started server manager. Message boxes are answered (Yes/OK) and
 // recorded, and a modal dialog the form opens gets the action the test gave it, then closes.
 [Collection("Server")]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Core.Mes.Tests
 {
-    // INIFile (003) through the kernel32 stand-in (stubs/win32, bin/libkernel32.so)
+    // INIFile through the kernel32 stand-in (stubs/win32, bin/libkernel32.so)
     public class Win32Tests
     {
         [Fact]
