@@ -7,7 +7,7 @@ using Core.Mes.IBaseInterface;
 using Xunit;
 using static ServerFixture;
 
-// Issue 4: PurviewManager's server classes (004), called remotely as clients call them; the forms'
+// PurviewManager's server classes, called remotely as clients call them; the forms'
 // tests (PurviewFormTests) reach the rest of them and TurnoffReport (013)
 [Collection("Server")]
 public class PurviewServerTests

@@ -14,7 +14,7 @@ using Xunit;
 using static ServerFixture;
 using static FormHelp;
 
-// Issue 10: FrmPurviewSet (004) through its own handlers under Xvfb, against the started server manager
+// FrmPurviewSet through its own handlers under Xvfb, against the started server manager
 [Collection("Server")]
 public class PurviewSetTests : IDisposable
 {
