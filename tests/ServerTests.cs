@@ -8,7 +8,7 @@ using Core.Mes.ServerCommon;
 using Xunit;
 using static ServerFixture;
 
-// Issue 3: the server manager and ServerCommon's UserInfoManager, called remotely as clients call it
+// The server manager and ServerCommon's UserInfoManager, called remotely as clients call it
 [Collection("Server")]
 public class ServerTests
 {
