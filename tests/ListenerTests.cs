@@ -19,7 +19,7 @@ namespace Core.Mes.Tests
     public class ListenerCollection : ICollectionFixture<ListenerFixture> { }
 
     /// <summary>
-    /// The listener (006) started in this process as mono-service starts it (OnStart: its component on
+    /// The listener started in this process as mono-service starts it (OnStart: its component on
     /// port 8086, the server list), its timer stopped so that the tests drive its check; the server
     /// manager started by the listener's own restart path (Util.StartCoreMesServer) and stopped by
     /// Util.ExistCoreMesServer at the end.
@@ -72,7 +72,7 @@ namespace Core.Mes.Tests
         }
 }
 
-    // Issue 6: the watchdog service Core.Mes.ServerListener
+    // The watchdog service Core.Mes.ServerListener
     [Collection("Listener")]
     public class ListenerTests
     {
