@@ -12,7 +12,7 @@ using static ServerFixture;
 
 namespace Core.Mes.Tests
 {
-    // RemotingHelp (012), SetTime and the DataTest programs (008, 009) against the started server manager
+    // RemotingHelp (012), SetTime and the DataTest programs against the started server manager
     [Collection("Server")]
     public class ClientFrameWorkTests
     {
