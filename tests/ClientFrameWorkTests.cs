@@ -12,7 +12,7 @@ using static ServerFixture;
 
 namespace Core.Mes.Tests
 {
-    // RemotingHelp (012), SetTime and the DataTest programs against the started server manager
+    // RemotingHelp, SetTime and the DataTest programs against the started server manager
     [Collection("Server")]
     public class ClientFrameWorkTests
     {

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Windows kernel32 functions this project P/Invokes
  * ([DllImport("kernel32")]): GetPrivateProfileString and WritePrivateProfileString
- * (Core.Mes.Common.INIFile) and SetLocalTime (Core.Mes.ClientFrameWork.SetTime, 012).
+ * (Core.Mes.Common.INIFile) and SetLocalTime (Core.Mes.ClientFrameWork.SetTime).
  * Built into bin/libkernel32.so, the name Mono probes for "kernel32" next to the assembly.
  * The INI functions really read and write the file as Windows documents them;
  * SetLocalTime does not change this machine's clock: it records the requested time
