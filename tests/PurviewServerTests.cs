@@ -8,7 +8,7 @@ using Xunit;
 using static ServerFixture;
 
 // PurviewManager's server classes, called remotely as clients call them; the forms'
-// tests (PurviewFormTests) reach the rest of them and TurnoffReport (013)
+// tests (PurviewFormTests) reach the rest of them and TurnoffReport
 [Collection("Server")]
 public class PurviewServerTests
 {
