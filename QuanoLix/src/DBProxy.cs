@@ -58,19 +58,19 @@ namespace QuanoLix
 		}
 
 		#region ExecuteQuery
-		public DataSet ExecuteQuery(string dbName, string priority, Guid guid, string sql, CommandType cmdType, string[] x, object[] y, ref string err)
+		public DataSet ExecuteQuery(string dbName, string priority, Guid guid, string sql, CommandType cmdType, string[] names, object[] values, ref string err)
 		{
 			ArrayList outValues = null;
 			return Query(dbName, guid, sql, cmdType, null, null, null, null, null, ref outValues, ref err);
 		}
 
-		public DataSet ExecuteQuery(string dbName, string priority, string sql, CommandType cmdType, string[] x, object[] y, ref string err)
+		public DataSet ExecuteQuery(string dbName, string priority, string sql, CommandType cmdType, string[] names, object[] values, ref string err)
 		{
 			ArrayList outValues = null;
 			return Query(dbName, Guid.Empty, sql, cmdType, null, null, null, null, null, ref outValues, ref err);
 		}
 
-		public DataSet ExecuteQuery(string dbName, string priority, string sql, CommandType cmdType, string[] x, object[] y, ref string err, bool ifDBLink)
+		public DataSet ExecuteQuery(string dbName, string priority, string sql, CommandType cmdType, string[] names, object[] values, ref string err, bool ifDBLink)
 		{
 			ArrayList outValues = null;
 			return Query(dbName, Guid.Empty, sql, cmdType, null, null, null, null, null, ref outValues, ref err);
@@ -92,13 +92,13 @@ namespace QuanoLix
 		#endregion
 
 		#region ExecuteNonQuery
-		public int ExecuteNonQuery(string dbName, string priority, Guid guid, string sql, CommandType cmdType, string[] x, object[] y, ref string err)
+		public int ExecuteNonQuery(string dbName, string priority, Guid guid, string sql, CommandType cmdType, string[] names, object[] values, ref string err)
 		{
 			ArrayList outValues = null;
 			return NonQuery(dbName, guid, sql, cmdType, null, null, null, null, null, ref outValues, ref err);
 		}
 
-		public int ExecuteNonQuery(string dbName, string priority, string sql, CommandType cmdType, string[] x, object[] y, ref string err)
+		public int ExecuteNonQuery(string dbName, string priority, string sql, CommandType cmdType, string[] names, object[] values, ref string err)
 		{
 			ArrayList outValues = null;
 			return NonQuery(dbName, Guid.Empty, sql, cmdType, null, null, null, null, null, ref outValues, ref err);
@@ -145,12 +145,12 @@ namespace QuanoLix
 		#endregion
 
 		#region UpdateTable
-		public bool UpdateTable(string dbName, string priority, Guid guid, string sql, CommandType cmdType, string[] x, object[] y, DataTable dt, ref string err)
+		public bool UpdateTable(string dbName, string priority, Guid guid, string sql, CommandType cmdType, string[] names, object[] values, DataTable dt, ref string err)
 		{
 			return Update(dbName, guid, sql, cmdType, null, null, null, dt, ref err);
 		}
 
-		public bool UpdateTable(string dbName, string priority, string sql, CommandType cmdType, string[] x, object[] y, DataTable dt, ref string err)
+		public bool UpdateTable(string dbName, string priority, string sql, CommandType cmdType, string[] names, object[] values, DataTable dt, ref string err)
 		{
 			return Update(dbName, Guid.Empty, sql, cmdType, null, null, null, dt, ref err);
 		}
