@@ -330,7 +330,7 @@ namespace QuanoLix
 				if (!oracle && cmdType == CommandType.StoredProcedure && dir == ParameterDirection.Output) continue;
 				DbParameter p = cmd.CreateParameter();
 				p.ParameterName = oracle || cmdType != CommandType.StoredProcedure ? names[i] : "@p" + i;
-				if (oracle && sizes != null && p is OracleParameter) ((OracleParameter)p).OracleType = (OracleType)(int)dbTypes[i];
+				if (oracle && sizes != null && p is OracleParameter) ((OracleParameter)p).OracleType = (OracleType)dbTypes[i];
 				else if (dbTypes != null) p.DbType = dbTypes[i];
 				p.Direction = oracle || cmdType != CommandType.StoredProcedure ? dir : ParameterDirection.Input;
 				if (sizes != null && sizes[i] > 0) p.Size = sizes[i];
