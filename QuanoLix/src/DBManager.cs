@@ -77,11 +77,11 @@ namespace QuanoLix
 		/// <summary>
 		/// 设置输出日志委托
 		/// </summary>
-		public void SetLogHandle(ShowLogDelegate _slDel)
+		public void SetLogHandle(ShowLogDelegate showLog)
 		{
             // A null delegate is ignored, so "+=" never adds an empty subscription.
-            if (null != _slDel)
-                ShowLogEvent += _slDel;
+            if (null != showLog)
+                ShowLogEvent += showLog;
 		}
 
         /// <summary>
