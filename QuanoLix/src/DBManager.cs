@@ -1225,7 +1225,7 @@ namespace QuanoLix
 		/// <param name="cmdType">Sql命令类型</param>
 		/// <param name="IDataParameter">Sql命令参数集</param>
 		/// <param name="object[]">Sql命令参数值</param>
-		/// <param name="outErr">错误信息</param>
+		/// <param name="err">错误信息</param>
 		/// <returns>查询结果</returns>
 	    public DataSet ExecuteQuery(string Sql, CommandType cmdType, IDataParameter[] Params, object[] Values,  out string err)
 	    {
