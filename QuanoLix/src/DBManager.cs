@@ -26,7 +26,7 @@ namespace QuanoLix
 		/// One proxy is shared by all instances. Reassigning it, or changing its logging, affects
 		/// every DBManager at once.
 		/// </summary>
-		public static DBProxy _dbProxy; // 使用Socket方式
+		public static DBProxy _dbProxy;
         /// <summary>
         /// Issued by the proxy in InitDBManager and sent with BeginTransaction, so the proxy can
         /// tell which manager opened a transaction.
@@ -2996,7 +2996,6 @@ namespace QuanoLix
 				// instance receive proxy log lines.
 				try
 				{
-					// 使用Socket方式
 					_dbProxy = new DBProxy();
 					//设置输出日志的委托
 					_dbProxy.SetLogHandler(new DBProxy.ShowLogDelegate(ShowLog));					
