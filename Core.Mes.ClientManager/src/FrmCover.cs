@@ -440,7 +440,7 @@ namespace Core.Mes.ClientManager
             {
                 // The flag is cleared before the remote calls so the progress timer keeps cycling
                 // until this thread reports a success or a failure.
-                IsLoginThreadFlag = false;
+                IsLoginThreadDone = false;
                 SimpleReturnObject retSimObj = new SimpleReturnObject(0, "");
                 //初始化远程服务器连接URL
                 ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", url);
@@ -458,9 +458,9 @@ namespace Core.Mes.ClientManager
                 ClientCommon._RemotingHelp.ServerUrlList = (DataSet)ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetServerList", null, ref retSimObj);
 
                 _loginFlag = 1;
-                // IsLoginThreadFlag is set last, after _loginFlag, so that when the timer sees it,
+                // IsLoginThreadDone is set last, after _loginFlag, so that when the timer sees it,
                 // the outcome is already recorded.
-                IsLoginThreadFlag = true;
+                IsLoginThreadDone = true;
             }
             catch (Exception err)
             {
@@ -468,7 +468,7 @@ namespace Core.Mes.ClientManager
                 _loginFlag = 0;
                 // The flag is set on failure as well, so the timer stops instead of running on to
                 // the timeout.
-                IsLoginThreadFlag = true;
+                IsLoginThreadDone = true;
                 // A ThreadAbortException comes from btnExit_Click or the timeout aborting the
                 // thread. In that case no error box is shown. Otherwise the box is shown on the UI
                 // thread, as MainForm.ShowPopUpMsg does: a second UI thread crashes Mono's X11 driver.
@@ -525,7 +525,7 @@ namespace Core.Mes.ClientManager
             fp.ShowDialog();
         }
 
-        bool IsLoginThreadFlag = false;
+        bool IsLoginThreadDone = false;
         /// <summary>
         /// Handles the Tick event of the timer control.
         /// </summary>
@@ -565,7 +565,7 @@ namespace Core.Mes.ClientManager
                 this.ultraProgressBar1.Value = imin;
 
             this.ultraProgressBar1.PerformStep();
-            if (this.IsLoginThreadFlag)
+            if (this.IsLoginThreadDone)
             {
                 if (this.IsException)
                 {
