@@ -51,7 +51,7 @@ namespace Core.Mes.ClientManager
         private System.ComponentModel.IContainer components;
         private Infragistics.Win.UltraWinProgressBar.UltraProgressBar ultraProgressBar1;
         private System.Windows.Forms.Timer timerAutoRun;
-        int index = 1;
+        int tickCount = 1;
         DataSet dsetLoginUrl = new DataSet();
 
         /// <summary>
@@ -333,10 +333,10 @@ namespace Core.Mes.ClientManager
             loginID = textBox1.Text.Trim();
             passwd = textBox2.Text.Trim();
             // The timer runs at 100 ms, and the timeout in timerAutoRun_Tick fires after 300
-            // ticks, so a login gets about 30 seconds. index must be reset for each attempt or a
+            // ticks, so a login gets about 30 seconds. tickCount must be reset for each attempt or a
             // retry would time out early.
             timerAutoRun.Interval = 100;
-            index = 1;
+            tickCount = 1;
             IsException = false;
             ultraProgressBar1.Value = ultraProgressBar1.Minimum;
             btnLoad.Enabled = false;
@@ -538,9 +538,9 @@ namespace Core.Mes.ClientManager
             int imin = this.ultraProgressBar1.Minimum;
             int istep = this.ultraProgressBar1.Step;
             
-            // index counts ticks. Once it passes 300, the login thread is aborted and a timeout
+            // Once tickCount passes 300 ticks, the login thread is aborted and a timeout
             // message is shown. btnLoad is enabled again for a retry.
-            if (index++ > 300)
+            if (tickCount++ > 300)
             {
                 string strTemp="";
                 try
@@ -705,7 +705,7 @@ namespace Core.Mes.ClientManager
             this.timer_checkSem.Enabled = false;
             loginID = textBox1.Text.Trim();
             timerAutoRun.Interval = 100;
-            index = 1;
+            tickCount = 1;
             IsException = false;
             ultraProgressBar1.Value = ultraProgressBar1.Minimum;
             btnLoad.Enabled = false;
