@@ -365,7 +365,7 @@ namespace Core.Mes.ClientManager
                 SimpleReturnObject retSimObj = new SimpleReturnObject(0, "");
                 //初始化远程服务器连接URL
                 ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", url);
-                object TempObj = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
+                object userInfo = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
                 // A nonzero ErrCode is a failed login. A zero code with a message is a successful
                 // login that carries a weak-password warning.
                 if (retSimObj.ErrCode != 0) throw new Exception(retSimObj.ErrMessage);
@@ -374,7 +374,7 @@ namespace Core.Mes.ClientManager
                     this._mainForm.ShowPopUpMsg(retSimObj.ErrMessage, "密码过于简单，请尽快修改密码!");
                 }
 
-                ClientCommon._UserInfo = (UserInfo)TempObj;
+                ClientCommon._UserInfo = (UserInfo)userInfo;
                 // OpenSem(true, true) releases a count on the per-user semaphore. This is what a
                 // watching session's timer_checkSem_Tick notices. It stops watching itself so it
                 // does not react to its own release.
@@ -444,14 +444,14 @@ namespace Core.Mes.ClientManager
                 SimpleReturnObject retSimObj = new SimpleReturnObject(0, "");
                 //初始化远程服务器连接URL
                 ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", url);
-                object TempObj = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
+                object userInfo = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
                 if (retSimObj.ErrCode != 0) throw new Exception(retSimObj.ErrMessage);
                 if (!string.IsNullOrEmpty(retSimObj.ErrMessage))
                 {
 					this._mainForm.ShowPopUpMsg(retSimObj.ErrMessage,"密码过于简单，请尽快修改密码!");
                 }   
                 
-                ClientCommon._UserInfo = (UserInfo)TempObj;
+                ClientCommon._UserInfo = (UserInfo)userInfo;
 
                 // The server list is fetched only after a successful login, and replaces the
                 // single URL set above.
@@ -542,7 +542,7 @@ namespace Core.Mes.ClientManager
             // message is shown. btnLoad is enabled again for a retry.
             if (tickCount++ > 300)
             {
-                string strTemp="";
+                string abortMessage="";
                 try
                 {
                     timerAutoRun.Stop();
@@ -553,10 +553,10 @@ namespace Core.Mes.ClientManager
                 }
                 catch (Exception errAb)
                 { 
-                    strTemp = errAb.Message; 
+                    abortMessage = errAb.Message; 
                 }
                 btnLoad.Enabled = true;
-                MessageBox.Show("连接超时！\n"+strTemp, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show("连接超时！\n"+abortMessage, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             // While the worker is still running, the bar wraps back to its minimum so it keeps
@@ -630,11 +630,11 @@ namespace Core.Mes.ClientManager
                 string sUserID = this.textBox1.Text.Trim().ToUpper();
                 string sSemName = "CORE_MES." + sUserID;
                 if (string.IsNullOrEmpty(sUserID)) return;
-                bool newsignal = false;
+                bool createdNew = false;
                 // The semaphore is created with one count if it does not exist, so a zero-wait
                 // take also succeeds when no other session holds it. The count is released back at
                 // once so the signal is not consumed.
-                Semaphore sem = new Semaphore(1, 1, sSemName, out newsignal);
+                Semaphore sem = new Semaphore(1, 1, sSemName, out createdNew);
                 if (sem.WaitOne(0, false))
                 {//等待获取信息量成功 说明该信号量没有被创建
                     try
