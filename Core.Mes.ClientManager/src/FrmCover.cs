@@ -269,12 +269,12 @@ namespace Core.Mes.ClientManager
             try
             {
                 if (ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"] != null)
-                    this.ultraProgressBar1.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"].Value.ToString() + " & 示例软件开发有限公司 联合研发";
+                    this.ultraProgressBar1.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"].Value + " & 示例软件开发有限公司 联合研发";
                 if (File.Exists("LoginPic.jpg"))
                     this.pictureBox1.Image = System.Drawing.Image.FromFile("LoginPic.jpg");
                 // url is static, so every FrmCover instance, including a relogin dialog, uses the
                 // server address read by the most recent load.
-                url = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["RemoteServerUrl"].Value.ToString();
+                url = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["RemoteServerUrl"].Value;
 
                 if (File.Exists("LoginUrl.txt"))
                 {
@@ -609,7 +609,7 @@ namespace Core.Mes.ClientManager
         {
             if (this.WindowState == FormWindowState.Minimized)
             {
-                Form frmParent = this.Owner as Form;
+                Form frmParent = this.Owner;
                 if (frmParent != null)
                 {
                     // Minimizing the dialog minimizes its owner instead, and the dialog stays
