@@ -499,8 +499,7 @@ namespace Core.Mes.ClientManager
 
         private void textBox1_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // Key code 27 is Escape and 13 is Enter.
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 btnExit_Click(sender, new System.EventArgs());
             }
@@ -508,11 +507,11 @@ namespace Core.Mes.ClientManager
 
         private void textBox2_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13 && btnLoad.Enabled)
+            if (e.KeyChar == (char)Keys.Enter && btnLoad.Enabled)
             {
                 btnLoad_Click(sender, new System.EventArgs());
             }
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 btnExit_Click(sender, new System.EventArgs());
             }
