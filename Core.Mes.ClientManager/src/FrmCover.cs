@@ -378,7 +378,7 @@ namespace Core.Mes.ClientManager
                 // OpenSem(true, true) releases a count on the per-user semaphore. This is what a
                 // watching session's timer_checkSem_Tick notices. It stops watching itself so it
                 // does not react to its own release.
-                Semaphore sem = this.OpenSem(true, true);
+                this.OpenSem(true, true);
                 timer_checkSem.Enabled = false;
                 //执行登录后续操作
                 this.AfterLogin();
@@ -586,7 +586,7 @@ namespace Core.Mes.ClientManager
                     // OpenSem(true, false) releases a count only if another session already
                     // created the semaphore for this user. That signals the other session's
                     // watcher that this user has logged in here.
-                    Semaphore sem = this.OpenSem(true, false);//打开信号量,且以释放调模式打开
+                    this.OpenSem(true, false);//打开信号量,且以释放调模式打开
                     AfterLogin();
                 }
             }
