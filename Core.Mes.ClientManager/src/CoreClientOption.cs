@@ -415,7 +415,7 @@ namespace Core.Mes.ClientManager
             doc.XmlResolver = null;
             doc.Load(path);
 
-            string url, str;
+            string url, hostAndPath;
             //开始解析系统服务地址
             foreach (XmlNode node in doc.FirstChild.FirstChild.ChildNodes)
             {
@@ -425,9 +425,9 @@ namespace Core.Mes.ClientManager
                     case "url":
                         url = node.FirstChild.Value;
 
-                        str = url.Substring(7);
+                        hostAndPath = url.Substring(7);
 
-                        url = str.Split('/')[0];
+                        url = hostAndPath.Split('/')[0];
 
                         StaticCoreClientOption.commIP = url.Split(':')[0];
 
@@ -436,7 +436,7 @@ namespace Core.Mes.ClientManager
                         StaticCoreClientOption.commPort = url.Split(':')[1];
 
                         // Only the first path segment is kept: "Svc" in the example above.
-                        StaticCoreClientOption.commServer = str.Split('/')[1];
+                        StaticCoreClientOption.commServer = hostAndPath.Split('/')[1];
 
 
                         break;
