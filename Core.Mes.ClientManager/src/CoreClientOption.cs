@@ -435,7 +435,7 @@ namespace Core.Mes.ClientManager
                         // and Load swallows it, leaving IP set but port and server empty.
                         StaticCoreClientOption.commPort = url.Split(':')[1];
 
-                        // Only the first path segment is kept: "Svc" in the example above.
+                        // Only the first path segment is kept as the server name.
                         StaticCoreClientOption.commServer = hostAndPath.Split('/')[1];
 
 
