@@ -51,7 +51,7 @@ namespace Core.Mes.ClientManager
         private System.ComponentModel.IContainer components;
         private Infragistics.Win.UltraWinProgressBar.UltraProgressBar ultraProgressBar1;
         private System.Windows.Forms.Timer timerAutoRun;
-        int index = 1;
+        int tickCount = 1;
         DataSet dsetLoginUrl = new DataSet();
 
         /// <summary>
@@ -269,12 +269,12 @@ namespace Core.Mes.ClientManager
             try
             {
                 if (ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"] != null)
-                    this.ultraProgressBar1.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"].Value.ToString() + " & 示例软件开发有限公司 联合研发";
+                    this.ultraProgressBar1.Text = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["Corporation"].Value + " & 示例软件开发有限公司 联合研发";
                 if (File.Exists("LoginPic.jpg"))
                     this.pictureBox1.Image = System.Drawing.Image.FromFile("LoginPic.jpg");
                 // url is static, so every FrmCover instance, including a relogin dialog, uses the
                 // server address read by the most recent load.
-                url = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["RemoteServerUrl"].Value.ToString();
+                url = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["RemoteServerUrl"].Value;
 
                 if (File.Exists("LoginUrl.txt"))
                 {
@@ -333,10 +333,10 @@ namespace Core.Mes.ClientManager
             loginID = textBox1.Text.Trim();
             passwd = textBox2.Text.Trim();
             // The timer runs at 100 ms, and the timeout in timerAutoRun_Tick fires after 300
-            // ticks, so a login gets about 30 seconds. index must be reset for each attempt or a
+            // ticks, so a login gets about 30 seconds. tickCount must be reset for each attempt or a
             // retry would time out early.
             timerAutoRun.Interval = 100;
-            index = 1;
+            tickCount = 1;
             IsException = false;
             ultraProgressBar1.Value = ultraProgressBar1.Minimum;
             btnLoad.Enabled = false;
@@ -365,7 +365,7 @@ namespace Core.Mes.ClientManager
                 SimpleReturnObject retSimObj = new SimpleReturnObject(0, "");
                 //初始化远程服务器连接URL
                 ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", url);
-                object TempObj = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
+                object userInfo = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
                 // A nonzero ErrCode is a failed login. A zero code with a message is a successful
                 // login that carries a weak-password warning.
                 if (retSimObj.ErrCode != 0) throw new Exception(retSimObj.ErrMessage);
@@ -374,11 +374,11 @@ namespace Core.Mes.ClientManager
                     this._mainForm.ShowPopUpMsg(retSimObj.ErrMessage, "密码过于简单，请尽快修改密码!");
                 }
 
-                ClientCommon._UserInfo = (UserInfo)TempObj;
+                ClientCommon._UserInfo = (UserInfo)userInfo;
                 // OpenSem(true, true) releases a count on the per-user semaphore. This is what a
                 // watching session's timer_checkSem_Tick notices. It stops watching itself so it
                 // does not react to its own release.
-                Semaphore sem = this.OpenSem(true, true);
+                this.OpenSem(true, true);
                 timer_checkSem.Enabled = false;
                 //执行登录后续操作
                 this.AfterLogin();
@@ -440,27 +440,27 @@ namespace Core.Mes.ClientManager
             {
                 // The flag is cleared before the remote calls so the progress timer keeps cycling
                 // until this thread reports a success or a failure.
-                IsLoginThreadFlag = false;
+                IsLoginThreadDone = false;
                 SimpleReturnObject retSimObj = new SimpleReturnObject(0, "");
                 //初始化远程服务器连接URL
                 ClientCommon._RemotingHelp.InitServerUrlList("ServerCommon", url);
-                object TempObj = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
+                object userInfo = ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetPurviewInfo", new object[4] { loginID, passwd, Dns.GetHostName(), sIp }, ref retSimObj);
                 if (retSimObj.ErrCode != 0) throw new Exception(retSimObj.ErrMessage);
                 if (!string.IsNullOrEmpty(retSimObj.ErrMessage))
                 {
 					this._mainForm.ShowPopUpMsg(retSimObj.ErrMessage,"密码过于简单，请尽快修改密码!");
                 }   
                 
-                ClientCommon._UserInfo = (UserInfo)TempObj;
+                ClientCommon._UserInfo = (UserInfo)userInfo;
 
                 // The server list is fetched only after a successful login, and replaces the
                 // single URL set above.
                 ClientCommon._RemotingHelp.ServerUrlList = (DataSet)ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon", "Core.Mes.ServerCommon.UserInfoManager", "GetServerList", null, ref retSimObj);
 
                 _loginFlag = 1;
-                // IsLoginThreadFlag is set last, after _loginFlag, so that when the timer sees it,
+                // IsLoginThreadDone is set last, after _loginFlag, so that when the timer sees it,
                 // the outcome is already recorded.
-                IsLoginThreadFlag = true;
+                IsLoginThreadDone = true;
             }
             catch (Exception err)
             {
@@ -468,7 +468,7 @@ namespace Core.Mes.ClientManager
                 _loginFlag = 0;
                 // The flag is set on failure as well, so the timer stops instead of running on to
                 // the timeout.
-                IsLoginThreadFlag = true;
+                IsLoginThreadDone = true;
                 // A ThreadAbortException comes from btnExit_Click or the timeout aborting the
                 // thread. In that case no error box is shown. Otherwise the box is shown on the UI
                 // thread, as MainForm.ShowPopUpMsg does: a second UI thread crashes Mono's X11 driver.
@@ -499,8 +499,7 @@ namespace Core.Mes.ClientManager
 
         private void textBox1_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // Key code 27 is Escape and 13 is Enter.
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 btnExit_Click(sender, new System.EventArgs());
             }
@@ -508,11 +507,11 @@ namespace Core.Mes.ClientManager
 
         private void textBox2_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13 && btnLoad.Enabled)
+            if (e.KeyChar == (char)Keys.Enter && btnLoad.Enabled)
             {
                 btnLoad_Click(sender, new System.EventArgs());
             }
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 btnExit_Click(sender, new System.EventArgs());
             }
@@ -525,7 +524,7 @@ namespace Core.Mes.ClientManager
             fp.ShowDialog();
         }
 
-        bool IsLoginThreadFlag = false;
+        bool IsLoginThreadDone = false;
         /// <summary>
         /// Handles the Tick event of the timer control.
         /// </summary>
@@ -538,11 +537,11 @@ namespace Core.Mes.ClientManager
             int imin = this.ultraProgressBar1.Minimum;
             int istep = this.ultraProgressBar1.Step;
             
-            // index counts ticks. Once it passes 300, the login thread is aborted and a timeout
+            // Once tickCount passes 300 ticks, the login thread is aborted and a timeout
             // message is shown. btnLoad is enabled again for a retry.
-            if (index++ > 300)
+            if (tickCount++ > 300)
             {
-                string strTemp="";
+                string abortMessage="";
                 try
                 {
                     timerAutoRun.Stop();
@@ -553,10 +552,10 @@ namespace Core.Mes.ClientManager
                 }
                 catch (Exception errAb)
                 { 
-                    strTemp = errAb.Message; 
+                    abortMessage = errAb.Message; 
                 }
                 btnLoad.Enabled = true;
-                MessageBox.Show("连接超时！\n"+strTemp, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show("连接超时！\n"+abortMessage, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             // While the worker is still running, the bar wraps back to its minimum so it keeps
@@ -565,7 +564,7 @@ namespace Core.Mes.ClientManager
                 this.ultraProgressBar1.Value = imin;
 
             this.ultraProgressBar1.PerformStep();
-            if (this.IsLoginThreadFlag)
+            if (this.IsLoginThreadDone)
             {
                 if (this.IsException)
                 {
@@ -587,7 +586,7 @@ namespace Core.Mes.ClientManager
                     // OpenSem(true, false) releases a count only if another session already
                     // created the semaphore for this user. That signals the other session's
                     // watcher that this user has logged in here.
-                    Semaphore sem = this.OpenSem(true, false);//打开信号量,且以释放调模式打开
+                    this.OpenSem(true, false);//打开信号量,且以释放调模式打开
                     AfterLogin();
                 }
             }
@@ -609,7 +608,7 @@ namespace Core.Mes.ClientManager
         {
             if (this.WindowState == FormWindowState.Minimized)
             {
-                Form frmParent = this.Owner as Form;
+                Form frmParent = this.Owner;
                 if (frmParent != null)
                 {
                     // Minimizing the dialog minimizes its owner instead, and the dialog stays
@@ -630,11 +629,11 @@ namespace Core.Mes.ClientManager
                 string sUserID = this.textBox1.Text.Trim().ToUpper();
                 string sSemName = "CORE_MES." + sUserID;
                 if (string.IsNullOrEmpty(sUserID)) return;
-                bool newsignal = false;
+                bool createdNew = false;
                 // The semaphore is created with one count if it does not exist, so a zero-wait
                 // take also succeeds when no other session holds it. The count is released back at
                 // once so the signal is not consumed.
-                Semaphore sem = new Semaphore(1, 1, sSemName, out newsignal);
+                Semaphore sem = new Semaphore(1, 1, sSemName, out createdNew);
                 if (sem.WaitOne(0, false))
                 {//等待获取信息量成功 说明该信号量没有被创建
                     try
@@ -705,7 +704,7 @@ namespace Core.Mes.ClientManager
             this.timer_checkSem.Enabled = false;
             loginID = textBox1.Text.Trim();
             timerAutoRun.Interval = 100;
-            index = 1;
+            tickCount = 1;
             IsException = false;
             ultraProgressBar1.Value = ultraProgressBar1.Minimum;
             btnLoad.Enabled = false;
