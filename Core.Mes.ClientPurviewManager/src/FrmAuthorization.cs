@@ -1390,9 +1390,9 @@ namespace Core.Mes.ClientPurviewManager
 			}
 			catch
 			{
-				int num = this.ultraGrid1.Rows.Count;
-				if(num > 0)
-					this.ultraGrid1.Rows[num -1].Activate();
+				int rowCount = this.ultraGrid1.Rows.Count;
+				if(rowCount > 0)
+					this.ultraGrid1.Rows[rowCount -1].Activate();
 			}
 		}
 
