@@ -762,9 +762,9 @@ namespace Core.Mes.ClientPurviewManager
 
 			// The rights check uses the chosen parent department. It runs before the code and name
 			// are validated. A null item is passed on as null.
-			string defaulstr=RightsComm.CheckNullStr(edit1.SelectedItem == null ? null : edit1.SelectedItem.DataValue);
+			string parent=RightsComm.CheckNullStr(edit1.SelectedItem == null ? null : edit1.SelectedItem.DataValue);
 
-			if (!RightsComm.CheckRole(defaulstr)) return;
+			if (!RightsComm.CheckRole(parent)) return;
 			
 			if (text1.Text.Trim() =="")
 			{
@@ -865,7 +865,7 @@ namespace Core.Mes.ClientPurviewManager
 		#region 	删除部门信息
 		private void Del()
 		{
-			int indexs=0;
+			int currIndex=0;
 			Infragistics.Win.UltraWinGrid.UltraGridRow ugrCurr = ultraGrid1.ActiveRow;
 			if (ugrCurr == null) 
 			{
@@ -880,7 +880,7 @@ namespace Core.Mes.ClientPurviewManager
 			{
 				 // Keep the index before the delete. The row after the deleted one then moves into
 				 // this index and is activated at the end.
-				 indexs=ugrCurr.Index;
+				 currIndex=ugrCurr.Index;
 				string departmentid=ugrCurr.Cells[0].Value.ToString();
 				if (!RightsComm.CheckRole(departmentid)) return;
 				CallingMessage cmsg=new CallingMessage();
@@ -942,7 +942,7 @@ namespace Core.Mes.ClientPurviewManager
 				// Example: deleting the row at index 2 of 5 activates the row that was at index 3.
 				// Deleting the last row makes this index out of range, so the catch activates the
 				// new last row, if any rows remain.
-				ultraGrid1.Rows[indexs].Activate();
+				ultraGrid1.Rows[currIndex].Activate();
 			}
 			catch
 			{
@@ -1053,7 +1053,7 @@ namespace Core.Mes.ClientPurviewManager
 		/// </summary>
 		private Infragistics.Win.UltraWinTree.UltraTreeNode activeNode(string sKey,Infragistics.Win.UltraWinTree.TreeNodesCollection nodes)
 		{
-			Infragistics.Win.UltraWinTree.UltraTreeNode u;
+			Infragistics.Win.UltraWinTree.UltraTreeNode found;
 			foreach(Infragistics.Win.UltraWinTree.UltraTreeNode utn in nodes)
 			{
 				if (utn.Key == sKey) 
@@ -1061,8 +1061,8 @@ namespace Core.Mes.ClientPurviewManager
 					utn.Selected = true;
 					return utn;
 				}
-				u=activeNode(sKey,utn.Nodes);
-				if (u != null) return u;
+				found=activeNode(sKey,utn.Nodes);
+				if (found != null) return found;
 			}
 			return null;
 		}
