@@ -792,7 +792,7 @@ namespace Core.Mes.ClientPurviewManager
 					DataTable dt = _userData.Tables[0].Copy();
 					foreach(DataRow dr in dt.Rows)
 					{
-						if(dr["NAME"].ToString() == ultraComboEditor3.Text.ToString())
+						if(dr["NAME"].ToString() == ultraComboEditor3.Text)
 						{
 							SelComboDept = dr["DEPARTMENTID"].ToString();
 						}
@@ -838,23 +838,19 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			if(_validUserData!=null && _validUserData.Tables.Count>0)
 			{
-				DataRow dr;
 				ultraComboEditor3.Items.Clear();
-				foreach(DataRow dr1 in _validUserData.Tables[0].Rows)
+				foreach(DataRow dr in _validUserData.Tables[0].Rows)
 				{
-					dr=(DataRow)dr1;
 					ultraComboEditor3.Items.Add(dr[0],dr[2].ToString());
 				}
 			}
 
 			if(_fitRole!=null && _fitRole.Tables.Count>0)
 			{
-				DataRow dr;
 				ultraComboEditor1.Items.Clear();
 				ultraComboEditor2.Items.Clear();
-				foreach(DataRow dr1 in _fitRole.Tables[0].Rows)
+				foreach(DataRow dr in _fitRole.Tables[0].Rows)
 				{
-					dr=(DataRow)dr1;
 					ultraComboEditor1.Items.Add(dr[0],dr[1].ToString());
 					ultraComboEditor2.Items.Add(dr[0],dr[1].ToString());
 				}
@@ -961,12 +957,10 @@ namespace Core.Mes.ClientPurviewManager
 				this.ultraGrid1.DisplayLayout.ValueLists.Add("role");
 			}
 
-			DataRow dr;
 			ValueListItem vli;
 
-			foreach(DataRow dr1 in _roleData.Tables[0].Rows)
+			foreach(DataRow dr in _roleData.Tables[0].Rows)
 			{
-				dr=(DataRow)dr1;
 				vli = new ValueListItem();
 				vli.DisplayText=dr["ROLENAME"].ToString();
 				vli.DataValue=dr["ROLEID"];
@@ -982,9 +976,8 @@ namespace Core.Mes.ClientPurviewManager
 				this.ultraGrid1.DisplayLayout.ValueLists.Add("department");
 			}
 			
-			foreach(DataRow dr1 in _departmentData.Tables[0].Rows)
+			foreach(DataRow dr in _departmentData.Tables[0].Rows)
 			{
-				dr=(DataRow)dr1;
 				vli = new ValueListItem();
 				vli.DisplayText=dr["DEPARTMENTNAME"].ToString();
 				vli.DataValue=dr["DEPARTMENTID"];
@@ -1054,7 +1047,7 @@ namespace Core.Mes.ClientPurviewManager
 			{
 				for(int i=0;i<_userData.Tables[0].Rows.Count;i++)
 				{
-					if(_userData.Tables[0].Rows[i]["NAME"].ToString()==ultraComboEditor3.Text.ToString())
+					if(_userData.Tables[0].Rows[i]["NAME"].ToString()==ultraComboEditor3.Text)
 					{
 						userid = _userData.Tables[0].Rows[i]["USERID"].ToString();
 						return;
@@ -1308,9 +1301,8 @@ namespace Core.Mes.ClientPurviewManager
 			addNewRow.Cells["USERID"].Value=args[2];
 			addNewRow.Cells["PASSWD"].Value=args[3];
 
-			foreach(DataRow dr1 in _userData.Tables[0].Rows)
+			foreach(DataRow dr in _userData.Tables[0].Rows)
 			{
-				DataRow dr=(DataRow)dr1;
 				if(dr["USERID"].ToString()==args[2].ToString())
 				{
 					
@@ -1319,9 +1311,8 @@ namespace Core.Mes.ClientPurviewManager
 					break;
 				}
 			}
-			foreach(DataRow dr1 in _roleData.Tables[0].Rows)
+			foreach(DataRow dr in _roleData.Tables[0].Rows)
 			{
-				DataRow dr=(DataRow)dr1;
 				if(dr["ROLEID"].ToString()==args[1].ToString())
 				{
 					addNewRow.Cells["ROLEMEMO"].Value=dr["MEMO"].ToString();
@@ -1458,8 +1449,7 @@ namespace Core.Mes.ClientPurviewManager
 							return;
 						}
 					
-						int num=(int)oValue ;
-						if(num != 1)
+						if((int)oValue != 1)
 						{
 							MessageBox.Show("修改失败");
 							return;
@@ -1475,9 +1465,8 @@ namespace Core.Mes.ClientPurviewManager
 					ugr.Cells["USERID"].Value=args[2];
 					ugr.Cells["PASSWD"].Value=args[3];
 
-					foreach(DataRow dr1 in _userData.Tables[0].Rows)
+					foreach(DataRow dr in _userData.Tables[0].Rows)
 					{
-						DataRow dr=(DataRow)dr1;
 						if(dr["USERID"].ToString()==args[2].ToString())
 						{
 					
@@ -1486,9 +1475,8 @@ namespace Core.Mes.ClientPurviewManager
 							break;
 						}
 					}
-					foreach(DataRow dr1 in _roleData.Tables[0].Rows)
+					foreach(DataRow dr in _roleData.Tables[0].Rows)
 					{
-						DataRow dr=(DataRow)dr1;
 						if(dr["ROLEID"].ToString()==args[1].ToString())
 						{
 							ugr.Cells["ROLEMEMO"].Value=dr["MEMO"].ToString();
