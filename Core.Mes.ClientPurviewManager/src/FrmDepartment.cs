@@ -999,10 +999,7 @@ namespace Core.Mes.ClientPurviewManager
 					return;
 				}
 
-				int ret=(int)res;
-
-
-				if (ret != 1)
+				if (((int) res)!=1)
 				{
 					MessageBox.Show("修改失败");
 					return;
