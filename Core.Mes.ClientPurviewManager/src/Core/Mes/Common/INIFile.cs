@@ -65,7 +65,7 @@ namespace Core.Mes.Common
 			StringBuilder temp = new StringBuilder(500);
 			// The default is an empty string, so a missing section, key or file reads the same as
 			// a key whose value is empty.
-			int i = GetPrivateProfileString(section,key,"",temp,500,this.inipath);
+			GetPrivateProfileString(section,key,"",temp,500,this.inipath);
 			return temp.ToString(); 
 		} 
 		#endregion 
