@@ -51,9 +51,9 @@ namespace Core.Mes.ClientPurviewManager
 
         private DataSet _departmentData;
         public TreeView _departmentTree;
-        private string _selectPartSQL;
+        private string _selectPartError;
         private DataSet _userData;
-        private string _selectUserSQL;
+        private string _selectUserError;
      
 
         #region 窗体加载初始化数据
@@ -97,10 +97,10 @@ namespace Core.Mes.ClientPurviewManager
                 msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 msg.MethodName = "SelectUAM_DEPARTMENT";
                 msg.args = new object[1] { " order by DEPARTMENTID " };
-                string outa = "";
-                _departmentData = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa) as DataSet;
-                _selectPartSQL = outa;
-                if (_departmentData == null) MessageBox.Show("查询失败! \n" + outa);
+                string strException = "";
+                _departmentData = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
+                _selectPartError = strException;
+                if (_departmentData == null) MessageBox.Show("查询失败! \n" + strException);
             }
             catch
             {
@@ -138,11 +138,11 @@ namespace Core.Mes.ClientPurviewManager
         #endregion
 
         #region 得到本机所有用户数据集
-        private void GetUserData(string strWhere, bool flag)
+        private void GetUserData(string strWhere, bool reload)
         {
             try
             {
-                if (flag == false)
+                if (reload == false)
                 {
                     _userData.Tables[0].DefaultView.RowFilter = strWhere;
                 }
@@ -154,9 +154,9 @@ namespace Core.Mes.ClientPurviewManager
                     msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                     msg.MethodName = "SelectUAM_USER";
                     msg.args = new object[1] { strWhere };
-                    string outa = "";
-                    _userData = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa) as DataSet;
-                    _selectUserSQL = outa;
+                    string strException = "";
+                    _userData = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
+                    _selectUserError = strException;
                 }
             }
             catch
@@ -378,16 +378,16 @@ namespace Core.Mes.ClientPurviewManager
                 msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 msg.MethodName = "InsertUAM_USER";
                 msg.args = new object[1] { list };
-                string outa = "";
-                object obj = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa);
-                if (outa != "")
+                string strException = "";
+                object result = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException);
+                if (strException != "")
                 {
-                    MessageBox.Show("新增失败! \n" + outa);
+                    MessageBox.Show("新增失败! \n" + strException);
                     return;
                 }
                 else
                 {
-                    if (!(obj is int) || (int)obj != 1)
+                    if (!(result is int) || (int)result != 1)
                     {
                         MessageBox.Show("新增失败!");
                         return;
@@ -472,16 +472,16 @@ namespace Core.Mes.ClientPurviewManager
                 msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 msg.MethodName = "DeleteUAM_USER";
                 msg.args = new object[1] { row.Cells[0].Value.ToString() };
-                string outs = "";
-                object obj = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outs);
-                if (outs != "")
+                string strException = "";
+                object result = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException);
+                if (strException != "")
                 {
-                    MessageBox.Show("删除失败! \n" + outs);
+                    MessageBox.Show("删除失败! \n" + strException);
                     return;
                 }
                 else
                 {
-                    if ((int)obj != 1)
+                    if ((int)result != 1)
                     {
                         MessageBox.Show("删除失败!");
                         return;
@@ -571,16 +571,16 @@ namespace Core.Mes.ClientPurviewManager
                 msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 msg.MethodName = "UpdateUAM_USER";
                 msg.args = new object[1] { list };
-                string outa = "";
-                object obj = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa);
-                if (outa != "")
+                string strException = "";
+                object result = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException);
+                if (strException != "")
                 {
-                    MessageBox.Show("修改失败 \n" + outa);
+                    MessageBox.Show("修改失败 \n" + strException);
                     return;
                 }
                 else
                 {
-                    if (!(obj is int) || (int)obj != 1)
+                    if (!(result is int) || (int)result != 1)
                     {
                         MessageBox.Show("修改失败");
                         return;
@@ -647,8 +647,8 @@ namespace Core.Mes.ClientPurviewManager
                 msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 msg.MethodName = "GetUAM_USER";
                 msg.args = new object[1] { strWhere };
-                string outa = "";
-                DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa) as DataSet;
+                string strException = "";
+                DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
                 if (this.ultLoginID.Text.Trim().Length > 0) ds.Tables[0].DefaultView.RowFilter = "USERID = '" + this.ultLoginID.Text.Trim().Replace("'", "''") + "'";
                 this.ultraGrid1.DataSource = (ds as DataSet).Tables[0];
                 this.ultraGrid1.Refresh();
@@ -729,8 +729,8 @@ namespace Core.Mes.ClientPurviewManager
             msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
             msg.MethodName = "SelectUAM_USER";
             msg.args = new object[1] { strWhere };
-            string outa = "";
-            DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref outa) as DataSet;
+            string strException = "";
+            DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
             this.ultraGrid1.DataSource = (ds as DataSet).Tables[0];
             this.ultraGrid1.Refresh();
         }
@@ -739,30 +739,30 @@ namespace Core.Mes.ClientPurviewManager
         #region 部门选择
         private void ultraButton1_Click(object sender, EventArgs e)
         {
-            foreach (Form fa in this.MdiParent.MdiChildren)
+            foreach (Form child in this.MdiParent.MdiChildren)
             {
-                if (fa.Text == "部门管理")
+                if (child.Text == "部门管理")
                 {
-                    fa.Activate();
+                    child.Activate();
                     return;
                 }
             }
-            FrmDepartment request = new FrmDepartment();
-            request.MdiParent = this.ParentForm;
-            request.Show();
+            FrmDepartment frm = new FrmDepartment();
+            frm.MdiParent = this.ParentForm;
+            frm.Show();
         }
 
         private void ultraTextEditor8_EditorButtonClick(object sender, EditorButtonEventArgs e)
         {
             try
             {
-                FrmSetDepart request = new FrmSetDepart();
-                request.Location = this.GetChildWindowLocation(request.Size);
-                request.ShowDialog();
-                if (request.SelectedID != "" && request.SelectedName != "")
+                FrmSetDepart dialog = new FrmSetDepart();
+                dialog.Location = this.GetChildWindowLocation(dialog.Size);
+                dialog.ShowDialog();
+                if (dialog.SelectedID != "" && dialog.SelectedName != "")
                 {
-                    this.ultraTextEditor8.Text = request.SelectedName;
-                    this.ultraTextEditor8.Tag = request.SelectedID;
+                    this.ultraTextEditor8.Text = dialog.SelectedName;
+                    this.ultraTextEditor8.Tag = dialog.SelectedID;
                 }
                 if (this.ultraTextEditor8.Text != "" && this.ultraCheckEditor1.Checked)
                 {
@@ -824,9 +824,9 @@ namespace Core.Mes.ClientPurviewManager
         {
             try
             {
-                string outa = "";
+                string strException = "";
 
-                DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.UAM_USER", "SelectChildDept", new object[] { operDepart }, ref outa) as DataSet;
+                DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager", "Core.Mes.PurviewManager.UAM_USER", "SelectChildDept", new object[] { operDepart }, ref strException) as DataSet;
                 if (ds.Tables[0].Rows[0][0].ToString() != "")
                     this.allDept = "'" + ds.Tables[0].Rows[0][0].ToString() + "'" + operDepart + "'";
                 else this.allDept = "'" + operDepart + "'";
@@ -859,14 +859,14 @@ namespace Core.Mes.ClientPurviewManager
         {
             try
             {
-                FrmSetDepart request = new FrmSetDepart();
-                request.GetChildIDFlag = false;
-                request.Location = this.GetChildWindowLocation(request.Size);
-                request.ShowDialog();
+                FrmSetDepart dialog = new FrmSetDepart();
+                dialog.GetChildIDFlag = false;
+                dialog.Location = this.GetChildWindowLocation(dialog.Size);
+                dialog.ShowDialog();
                 this.InitComboBox();
-                if (request.SelectedID != "" && request.SelectedName != "")
+                if (dialog.SelectedID != "" && dialog.SelectedName != "")
                 {
-                    this.ulcmeDepartment.Value = request.SelectedID;
+                    this.ulcmeDepartment.Value = dialog.SelectedID;
                     if (this.operDepart != "ROOT" && this.ulcmeDepartment.Value.ToString() == "ROOT")
                     {
                         this.ulcmeDepartment.Value = null;
@@ -943,8 +943,8 @@ namespace Core.Mes.ClientPurviewManager
         {
             if (sum > 0 && this.listIpedt.Count - sum > 0)
             {
-                int coutr = this.listIpedt.Count - sum;
-                for (int i = this.listIpedt.Count; i > coutr; i--)
+                int keepCount = this.listIpedt.Count - sum;
+                for (int i = this.listIpedt.Count; i > keepCount; i--)
                 {
                     Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit ipedt = (Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit)this.listIpedt[this.listIpedt.Count - 1];
                     ipedt.Dispose();
@@ -1019,20 +1019,20 @@ namespace Core.Mes.ClientPurviewManager
             for (int i = 0; i < rules.GetLength(0); i++)
             {
                 string rulestr = rules[i].Trim();
-                string[] rulesi = rulestr.Split(new string[] { ".", "。" }, StringSplitOptions.None);
-                int num = rulesi.GetLength(0);
-                for (int j = 0; j < (num >= 4 ? 4 : num); j++)
+                string[] segments = rulestr.Split(new string[] { ".", "。" }, StringSplitOptions.None);
+                int segmentCount = segments.GetLength(0);
+                for (int j = 0; j < (segmentCount >= 4 ? 4 : segmentCount); j++)
                 {
-                    string rulevalur = rulesi[j].Trim();
-                    if (string.IsNullOrEmpty(rulevalur))
+                    string segment = segments[j].Trim();
+                    if (string.IsNullOrEmpty(segment))
                     {
                     }
                     else
                     {
                         System.Text.RegularExpressions.Regex rg = new System.Text.RegularExpressions.Regex(@"^[0-9\?\*]{1,3}$");
-                        if (!rg.IsMatch(rulevalur))
+                        if (!rg.IsMatch(segment))
                         {
-                            MessageBox.Show(string.Format("IP规则第三段配置不正确！[{0}]", rulevalur));
+                            MessageBox.Show(string.Format("IP规则第三段配置不正确！[{0}]", segment));
                             return false;
                         }
                     }
