@@ -694,7 +694,7 @@ namespace Core.Mes.ClientPurviewManager
 			ultraGrid1.DisplayLayout.Bands[0].Columns[3].Header.Caption = "部门";
 			ultraGrid1.DisplayLayout.Bands[0].Columns[3].Width = 200;
 			ultraGrid1.DisplayLayout.Bands[0].Columns[3].CellActivation = Infragistics.Win.UltraWinGrid.Activation.NoEdit;
-			ultraGrid1.DisplayLayout.Bands[0].Columns[3].ValueList = (Infragistics.Win.IValueList)ultraGrid1.DisplayLayout.ValueLists["part"];
+			ultraGrid1.DisplayLayout.Bands[0].Columns[3].ValueList = ultraGrid1.DisplayLayout.ValueLists["part"];
 
 		}
 
@@ -1022,8 +1022,7 @@ namespace Core.Mes.ClientPurviewManager
                     MessageBox.Show("修改失败 \n" + strException);
                     return;
                 }
-                int iResult = (int)result;
-                if(iResult != 1)
+                if((int)result != 1)
                 {
                     MessageBox.Show("修改失败");
                     return;
@@ -1171,7 +1170,7 @@ namespace Core.Mes.ClientPurviewManager
 				this.ultraTextEditor1.Text     = row.Cells[0].Value.ToString();//角色编码
 				this.ultraTextEditor2.Text     = row.Cells[1].Value.ToString();//角色名称
 				this.ultraTextEditor4.Text     = row.Cells[2].Value.ToString();//角色描述
-				this.ultraComboEditor4.Value   = (object)row.Cells[3].Value;//部门编码
+				this.ultraComboEditor4.Value   = row.Cells[3].Value;//部门编码
 			}
 			catch(Exception exp)
 			{

@@ -454,8 +454,7 @@ namespace Core.Mes.ClientPurviewManager
             //权限检查
             try
             {
-                string id = "";
-                id = row.Cells["DEPARTMENTID"].Value.ToString();
+                string id = row.Cells["DEPARTMENTID"].Value.ToString();
                 if (!RightsComm.CheckRole(id))
                     return;
             }
@@ -650,7 +649,7 @@ namespace Core.Mes.ClientPurviewManager
                 string strException = "";
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
                 if (this.ultLoginID.Text.Trim().Length > 0) ds.Tables[0].DefaultView.RowFilter = "USERID = '" + this.ultLoginID.Text.Trim().Replace("'", "''") + "'";
-                this.ultraGrid1.DataSource = (ds as DataSet).Tables[0];
+                this.ultraGrid1.DataSource = ds.Tables[0];
                 this.ultraGrid1.Refresh();
 
             }
@@ -731,7 +730,7 @@ namespace Core.Mes.ClientPurviewManager
             msg.args = new object[1] { strWhere };
             string strException = "";
             DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
-            this.ultraGrid1.DataSource = (ds as DataSet).Tables[0];
+            this.ultraGrid1.DataSource = ds.Tables[0];
             this.ultraGrid1.Refresh();
         }
         #endregion
@@ -923,7 +922,6 @@ namespace Core.Mes.ClientPurviewManager
                     return;
                 }
                 Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit ipedt = new Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit();
-                ipedt = new Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit();
                 ipedt.EditAs = Infragistics.Win.UltraWinMaskedEdit.EditAsType.Text;
                 ipedt.InputMask = @"nnn\.nnn\.nnn\.nnn";
                 ipedt.Location = new System.Drawing.Point(3, 3);
@@ -1003,7 +1001,7 @@ namespace Core.Mes.ClientPurviewManager
             for (int i = 0; i < ipruls.GetLength(0); i++)
             {
                 Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit ipedt = (Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit)this.listIpedt[i];
-                ipedt.Text = ipruls[i].ToString();
+                ipedt.Text = ipruls[i];
             }
         }
 
