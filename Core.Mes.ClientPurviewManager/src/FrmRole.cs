@@ -699,7 +699,7 @@ namespace Core.Mes.ClientPurviewManager
 		}
 
 
-        private void Getroledata(string str)
+        private void Getroledata(string strWhere)
         {
             try
             {
@@ -707,7 +707,7 @@ namespace Core.Mes.ClientPurviewManager
                 callingMsg.ServerName = "PurviewManager";
                 callingMsg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 callingMsg.MethodName = "SelectUAM_ROLE";
-                callingMsg.args = new object[] { str };
+                callingMsg.args = new object[] { strWhere };
                 string strException = "";
                 _roleData = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException) as DataSet;
             }
@@ -920,13 +920,13 @@ namespace Core.Mes.ClientPurviewManager
                 callingMsg.args = new object[] { row.Cells[0].Value.ToString() };
                 callingMsg.ServerType = MesServerType.Execute;
                 string strException = "";
-				object obj = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException);
+				object deleted = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException);
 				if(strException != "")
 				{
 					MessageBox.Show("删除失败! \n" + strException);
 					return;
 				}
-				if((int)obj != 1)
+				if((int)deleted != 1)
 				{
 					MessageBox.Show("删除失败!");
 					return;

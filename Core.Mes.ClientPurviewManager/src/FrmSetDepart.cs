@@ -145,17 +145,17 @@ namespace Core.Mes.ClientPurviewManager
             // refreshed with no data.
             try
             {
-                CallingMessage _CallingMessageClient = new CallingMessage();
-                _CallingMessageClient.ServerName = "PurviewManager";
-                _CallingMessageClient.ClassName = "Core.Mes.PurviewManager.PurviewManager";
-                _CallingMessageClient.MethodName = "SelectUAM_DEPARTMENT";
+                CallingMessage msg = new CallingMessage();
+                msg.ServerName = "PurviewManager";
+                msg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
+                msg.MethodName = "SelectUAM_DEPARTMENT";
                 // The server receives this argument as an ordering clause, so departments arrive
                 // sorted by ID.
-                _CallingMessageClient.args = new object[] { " order by DEPARTMENTID " };
-                _CallingMessageClient.ServerType = MesServerType.PurviewServer;
-                string rst = "";
-                _departmentData = ClientCommon._RemotingHelp.ExecuteMethod(_CallingMessageClient, ref rst) as DataSet;
-                if (_departmentData == null) MessageBox.Show("查询失败! \n" + rst);
+                msg.args = new object[] { " order by DEPARTMENTID " };
+                msg.ServerType = MesServerType.PurviewServer;
+                string strException = "";
+                _departmentData = ClientCommon._RemotingHelp.ExecuteMethod(msg, ref strException) as DataSet;
+                if (_departmentData == null) MessageBox.Show("查询失败! \n" + strException);
             }
             catch
             {
@@ -251,12 +251,12 @@ namespace Core.Mes.ClientPurviewManager
         /// Appends the key of this node and of each ancestor below the root, each followed by ";".
         /// The root has no parent, so its key is never appended.
         /// </summary>
-        public void GetParenID(UltraTreeNode TreeNode)
+        public void GetParenID(UltraTreeNode node)
         {
-            if (TreeNode.Parent == null)
+            if (node.Parent == null)
                 return;
-            ParentID = ParentID + TreeNode.Key + ";";
-            GetParenID(TreeNode.Parent);
+            ParentID = ParentID + node.Key + ";";
+            GetParenID(node.Parent);
         }
 
         private void ultraTree1_DoubleClick(object sender, System.EventArgs e)

@@ -246,19 +246,19 @@ public class frmQuestionFeedback : Core.Mes.ClientFrameWork.FrmBase
 		{
 			// The index is read before the requery because the old row object no longer belongs to
 			// the rebound grid; curTopRow is cleared so nothing refers to it.
-			int curRow=curTopRow.Index;
+			int curIndex=curTopRow.Index;
 			curTopRow=null;			
 			doQuery();
 
 			// Reactivates the row now at the same position, or the last row when the deleted one
 			// was at the end; an empty result activates nothing.
-			if(curRow<ultraGrid1.Rows.Count)
+			if(curIndex<ultraGrid1.Rows.Count)
 			{
-				ultraGrid1.Rows[curRow].Activate();
+				ultraGrid1.Rows[curIndex].Activate();
 			}
-			else if(curRow==ultraGrid1.Rows.Count && ultraGrid1.Rows.Count > 0)
+			else if(curIndex==ultraGrid1.Rows.Count && ultraGrid1.Rows.Count > 0)
 			{
-				ultraGrid1.Rows[curRow-1].Activate();
+				ultraGrid1.Rows[curIndex-1].Activate();
 			}			
 		}
 		else

@@ -22,13 +22,13 @@ public class frmReply : System.Windows.Forms.Form
 	private System.Windows.Forms.Button btnClose;
 	private string id;
 
-	public frmReply(string id, string flag, string creator, string principal, string question)
+	public frmReply(string id, string completeFlag, string creator, string principal, string question)
 	{
 		InitializeComponent();
 		this.id = id;
 		lblInfo.Text = "提出人：" + creator + "    负责人：" + principal;
 		txtQuestion.Text = question;
-		chbxComplete.Checked = flag == "1";
+		chbxComplete.Checked = completeFlag == "1";
 	}
 
 	private void doQuery()
