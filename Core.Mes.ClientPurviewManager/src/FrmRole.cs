@@ -694,12 +694,12 @@ namespace Core.Mes.ClientPurviewManager
 			ultraGrid1.DisplayLayout.Bands[0].Columns[3].Header.Caption = "部门";
 			ultraGrid1.DisplayLayout.Bands[0].Columns[3].Width = 200;
 			ultraGrid1.DisplayLayout.Bands[0].Columns[3].CellActivation = Infragistics.Win.UltraWinGrid.Activation.NoEdit;
-			ultraGrid1.DisplayLayout.Bands[0].Columns[3].ValueList = (Infragistics.Win.IValueList)ultraGrid1.DisplayLayout.ValueLists["part"];
+			ultraGrid1.DisplayLayout.Bands[0].Columns[3].ValueList = ultraGrid1.DisplayLayout.ValueLists["part"];
 
 		}
 
 
-        private void Getroledata(string str)
+        private void Getroledata(string strWhere)
         {
             try
             {
@@ -707,7 +707,7 @@ namespace Core.Mes.ClientPurviewManager
                 callingMsg.ServerName = "PurviewManager";
                 callingMsg.ClassName = "Core.Mes.PurviewManager.PurviewManager";
                 callingMsg.MethodName = "SelectUAM_ROLE";
-                callingMsg.args = new object[] { str };
+                callingMsg.args = new object[] { strWhere };
                 string strException = "";
                 _roleData = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException) as DataSet;
             }
@@ -920,13 +920,13 @@ namespace Core.Mes.ClientPurviewManager
                 callingMsg.args = new object[] { row.Cells[0].Value.ToString() };
                 callingMsg.ServerType = MesServerType.Execute;
                 string strException = "";
-				object obj = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException);
+				object deleted = ClientCommon._RemotingHelp.ExecuteMethod(callingMsg, ref strException);
 				if(strException != "")
 				{
 					MessageBox.Show("删除失败! \n" + strException);
 					return;
 				}
-				if((int)obj != 1)
+				if((int)deleted != 1)
 				{
 					MessageBox.Show("删除失败!");
 					return;
@@ -1022,8 +1022,7 @@ namespace Core.Mes.ClientPurviewManager
                     MessageBox.Show("修改失败 \n" + strException);
                     return;
                 }
-                int iResult = (int)result;
-                if(iResult != 1)
+                if((int)result != 1)
                 {
                     MessageBox.Show("修改失败");
                     return;
@@ -1171,7 +1170,7 @@ namespace Core.Mes.ClientPurviewManager
 				this.ultraTextEditor1.Text     = row.Cells[0].Value.ToString();//角色编码
 				this.ultraTextEditor2.Text     = row.Cells[1].Value.ToString();//角色名称
 				this.ultraTextEditor4.Text     = row.Cells[2].Value.ToString();//角色描述
-				this.ultraComboEditor4.Value   = (object)row.Cells[3].Value;//部门编码
+				this.ultraComboEditor4.Value   = row.Cells[3].Value;//部门编码
 			}
 			catch(Exception exp)
 			{
