@@ -1455,7 +1455,7 @@ namespace Core.Mes.PurviewManager
 					if (strErr != "")
 						System.Windows.Forms.MessageBox.Show(strErr);
 					else
-						RefreshTreeDate();
+						RefreshTreeData();
 				}
 			}
 		}
@@ -1643,7 +1643,7 @@ namespace Core.Mes.PurviewManager
 								ultraTreeNode2.Tag = strID;
 								ultraTreeNode1.Nodes.Add(ultraTreeNode2);
 								if(tb.ToString().EndsWith("- PopupMenuTool"))
-									LoadChileMenu(tb,ultraTreeNode2);
+									LoadChildMenu(tb,ultraTreeNode2);
 							}
 						}
 					}
@@ -1669,7 +1669,7 @@ namespace Core.Mes.PurviewManager
 				return strRet;
 		}
 
-		private void LoadChileMenu(Infragistics.Win.UltraWinToolbars.ToolBase tb,Infragistics.Win.UltraWinTree.UltraTreeNode utn)
+		private void LoadChildMenu(Infragistics.Win.UltraWinToolbars.ToolBase tb,Infragistics.Win.UltraWinTree.UltraTreeNode utn)
 		{
 			foreach(Infragistics.Win.UltraWinToolbars.ToolBase tb1 in (tb as Infragistics.Win.UltraWinToolbars.PopupMenuTool).Tools)
 			{
@@ -1683,7 +1683,7 @@ namespace Core.Mes.PurviewManager
 				ultraTreeNode2.Tag = strID;
 				utn.Nodes.Add(ultraTreeNode2);
 				if(tb1.ToString().EndsWith("- PopupMenuTool"))
-					LoadChileMenu(tb1,ultraTreeNode2);
+					LoadChildMenu(tb1,ultraTreeNode2);
 			}
 		}
 
@@ -1730,12 +1730,12 @@ namespace Core.Mes.PurviewManager
 
 		private void ultraGrid2_AfterRowActivate(object sender, System.EventArgs e)
 		{
-			this.RefreshTreeDate();
+			this.RefreshTreeData();
 		}
 
 		
 
-		private void RefreshTreeDate()
+		private void RefreshTreeData()
 		{
 			string strErr = "";
 			System.Data.DataSet dsResult = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","GetPurviewTree",new object[]{this.ultraGrid2.ActiveRow.Cells["ROLEID"].Text},ref strErr) as System.Data.DataSet;
@@ -1771,7 +1771,7 @@ namespace Core.Mes.PurviewManager
 									utn.Nodes.Add(putn);
 								}
 								else
-									LoadChileNodes(utn,strSet,strKeys,strName);
+									LoadChildNodes(utn,strSet,strKeys,strName);
 							}
 						}
 					}
@@ -1780,7 +1780,7 @@ namespace Core.Mes.PurviewManager
 			}
 		}
 
-		private void LoadChileNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strSet,string strKey,string strName)
+		private void LoadChildNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strSet,string strKey,string strName)
 		{
 			foreach(Infragistics.Win.UltraWinTree.UltraTreeNode utn in putn.Nodes)
 			{
@@ -1791,7 +1791,7 @@ namespace Core.Mes.PurviewManager
 					utn.Nodes.Add(utn1);
 				}
 				if(utn.Nodes.Count > 0)
-					LoadChileNodes(utn,strSet,strKey,strName);
+					LoadChildNodes(utn,strSet,strKey,strName);
 			}
 		}
 	}
