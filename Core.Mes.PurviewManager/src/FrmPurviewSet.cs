@@ -1408,8 +1408,8 @@ namespace Core.Mes.PurviewManager
 		/// </summary>
 		private void DoCopy()
 		{
-			Infragistics.Win.UltraWinGrid.UltraGridRow ultra2 = this.ultraGrid2.ActiveRow;
-			if(ultra2 == null)
+			Infragistics.Win.UltraWinGrid.UltraGridRow ultActiveRow2 = this.ultraGrid2.ActiveRow;
+			if(ultActiveRow2 == null)
 				System.Windows.Forms.MessageBox.Show("请选择要复制的角色！");
 			else
 			{
@@ -1417,7 +1417,7 @@ namespace Core.Mes.PurviewManager
 				{
 					ultraGridRow1.Appearance.ForeColor = System.Drawing.Color.Black;
 				}
-				ultra2.Appearance.ForeColor = System.Drawing.Color.Red;
+				ultActiveRow2.Appearance.ForeColor = System.Drawing.Color.Red;
 			}
 		}
 		#endregion
@@ -1428,10 +1428,10 @@ namespace Core.Mes.PurviewManager
 		/// </summary>
 		private void DoPlast()
 		{
-			Infragistics.Win.UltraWinGrid.UltraGridRow ultra2 = this.ultraGrid2.ActiveRow;
-			if(ultra2 == null)
+			Infragistics.Win.UltraWinGrid.UltraGridRow ultActiveRow2 = this.ultraGrid2.ActiveRow;
+			if(ultActiveRow2 == null)
 				System.Windows.Forms.MessageBox.Show("请选择复制到角色！");
-			else if(ultra2.Appearance.ForeColor == System.Drawing.Color.Red)
+			else if(ultActiveRow2.Appearance.ForeColor == System.Drawing.Color.Red)
 				System.Windows.Forms.MessageBox.Show("复制到自己？");
 			else
 			{
@@ -1451,7 +1451,7 @@ namespace Core.Mes.PurviewManager
 					if(System.Windows.Forms.MessageBox.Show("是否确认复制选定的配置信息，原信息将被删除！","提示",System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
 						return;
 					string strErr = "";
-					object objRe = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","PlastPt_menuinfo",new object[]{ultraCopyRow.Cells["ROLEID"].Text,ultra2.Cells["ROLEID"].Text},ref strErr);
+					object objRe = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","PlastPt_menuinfo",new object[]{ultraCopyRow.Cells["ROLEID"].Text,ultActiveRow2.Cells["ROLEID"].Text},ref strErr);
 					if (strErr != "")
 						System.Windows.Forms.MessageBox.Show(strErr);
 					else
@@ -1492,7 +1492,7 @@ namespace Core.Mes.PurviewManager
 			}
 		}
 
-		private void SetChildNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strParent,ref System.Collections.ArrayList ar1,ref System.Collections.ArrayList ar2)
+		private void SetChildNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strParent,ref System.Collections.ArrayList vID,ref System.Collections.ArrayList vSet)
 		{
 			string strNewParent = "";
 			string strInd = "";
@@ -1500,10 +1500,10 @@ namespace Core.Mes.PurviewManager
 			{
 				strInd = un.Index.ToString().PadLeft(3,'0');
 				strNewParent = strParent + strInd;
-				ar1.Add(un.Tag);
-				ar2.Add(strNewParent);
+				vID.Add(un.Tag);
+				vSet.Add(strNewParent);
 				if(un.Nodes.Count > 0)
-					SetChildNodes(un,strNewParent,ref ar1,ref ar2);
+					SetChildNodes(un,strNewParent,ref vID,ref vSet);
 			}
 		}
 		#endregion
