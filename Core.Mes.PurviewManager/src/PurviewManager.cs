@@ -52,9 +52,9 @@ namespace Core.Mes.PurviewManager
                             user = SetUserInfo(PassportRow);
                             SetValidateInfo(user);
                         }
-                        catch (Exception ere)
+                        catch (Exception ex)
                         {
-                            return new ReturnObject(null, ere.Message);
+                            return new ReturnObject(null, ex.Message);
                         }
                         return new ReturnObject(user);
                     }

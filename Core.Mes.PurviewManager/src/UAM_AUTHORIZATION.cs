@@ -215,8 +215,8 @@ namespace Core.Mes.PurviewManager
 		public ReturnObject UpdateDataSet(DataSet ds, string sqlstr)
 		{
 			string errMsg = "";
-			bool stmp = DBManager.UpdateTable(ds.Tables[0],sqlstr, out errMsg);
-			return new ReturnObject(stmp, errMsg);
+			bool bRes = DBManager.UpdateTable(ds.Tables[0],sqlstr, out errMsg);
+			return new ReturnObject(bRes, errMsg);
 		}
         #endregion
 		#region 类中数据
