@@ -1615,7 +1615,7 @@ namespace Core.Mes.PurviewManager
 					this.ultraTree1.Nodes.Clear();
 					for(int i=0;i<this.ultraToolbarsManager3.Toolbars[0].Tools.Count ; i++)
 					{
-						Infragistics.Win.UltraWinToolbars.ToolBase ultraTool1 = this.ultraToolbarsManager3.Toolbars[0].Tools[i] as Infragistics.Win.UltraWinToolbars.ToolBase;
+						Infragistics.Win.UltraWinToolbars.ToolBase ultraTool1 = this.ultraToolbarsManager3.Toolbars[0].Tools[i];
 						string strCaption = ultraTool1.SharedProps.Caption;
 						string strKey = ultraTool1.Key;
 						string strID = FindIdFromKey(strKey);

@@ -79,8 +79,7 @@ namespace Core.Mes.PurviewManager
 			#region
 			if( err.Equals("") && ds != null && ds.Tables.Count > 0 && ds.Tables [0].Rows.Count > 0 )
 			{
-				DataRow dr = ds.Tables[0].Rows[0];
-				return dr;
+				return ds.Tables[0].Rows[0];
 			}
 			else
 				return null;
@@ -132,7 +131,7 @@ namespace Core.Mes.PurviewManager
 			{
 				try
 				{					
-					string function_name = xn.Attributes [0].Value.ToString ();				
+					string function_name = xn.Attributes [0].Value;				
 					DataRow dr = dt.Select ("FunctionID = '" + function_name + "'")[0];
 					AddFormInfoIntoXmlNode (xn, dr, doc);
 				}
@@ -157,7 +156,7 @@ namespace Core.Mes.PurviewManager
 				string function_name = "";
 				try
 				{					
-					function_name = xn.Attributes [0].Value.ToString ();				
+					function_name = xn.Attributes [0].Value;				
 					DataRow dr = dt.Select ("FunctionID = '" + function_name + "'")[0];
 					AddFormInfoIntoXmlNode (xn, dr, doc);
 				}				
@@ -187,8 +186,7 @@ namespace Core.Mes.PurviewManager
 			DataSet ds = this.DBManager.ExecuteQuery (sql);
 			if ( ds != null && ds.Tables.Count > 0 )
 			{
-				System.Data.DataTable dt = ds.Tables [0];
-				return dt;
+				return ds.Tables [0];
 			}
 			else
 				return null;			
@@ -317,14 +315,14 @@ namespace Core.Mes.PurviewManager
                 sql = "update UAMV_AUTHORROLE set PASSWORD = '" + EscapeSql(PasswdSecurity(userID, passwdNew)) + "' where LOGINID = '" + EscapeSql(userID) + "'";
                 err = "";
             }
-            object ret = this.DBManager.ExecuteNonQuery(sql, out err);
+            int ret = this.DBManager.ExecuteNonQuery(sql, out err);
             if (err != "")
             {
                 return new ReturnObject(null, "数据库连接错误！");
             }
             try
             {
-                if (Convert.ToInt32(ret) > 0)
+                if (ret > 0)
                 {
                     return new ReturnObject(1);
                 }
