@@ -145,7 +145,7 @@ namespace Core.Mes.PurviewManager
                         pParams[i].Direction = ParameterDirection.Output;
                         pParams[i].DbType = DbType.Int32;
                     }
-                    else if (i == Args.Length + 1)
+                    else
                     {
                         pParams[i].ParameterName = "sRet";
                         pParams[i].Direction = ParameterDirection.Output;

@@ -159,7 +159,7 @@ namespace Core.Mes.PurviewManager
                                 return new ReturnObject(0, errMsg); 
                             }
                             bool bCommit = DBManager.Commit(transId, out errMsg);
-                            if(bCommit == true)
+                            if(bCommit)
                                 return new ReturnObject(1, "");
                             else
                                 return new ReturnObject(0, errMsg); 
