@@ -159,7 +159,7 @@ namespace Core.Mes.PurviewManager
                                 return new ReturnObject(0, errMsg); 
                             }
                             bool bCommit = DBManager.Commit(transId, out errMsg);
-                            if(bCommit == true)
+                            if(bCommit)
                                 return new ReturnObject(1, "");
                             else
                                 return new ReturnObject(0, errMsg); 
@@ -189,8 +189,8 @@ namespace Core.Mes.PurviewManager
         public ReturnObject UpdateDataSet(DataSet ds, string sqlstr)
         {
             string errMsg = "";
-            bool stmp = DBManager.UpdateTable(ds.Tables[0],sqlstr, out errMsg);
-            return new ReturnObject(stmp, errMsg);
+            bool bRes = DBManager.UpdateTable(ds.Tables[0],sqlstr, out errMsg);
+            return new ReturnObject(bRes, errMsg);
         }
 
         /// <summary>

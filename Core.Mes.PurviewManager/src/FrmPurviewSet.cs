@@ -1408,8 +1408,8 @@ namespace Core.Mes.PurviewManager
 		/// </summary>
 		private void DoCopy()
 		{
-			Infragistics.Win.UltraWinGrid.UltraGridRow ultra2 = this.ultraGrid2.ActiveRow;
-			if(ultra2 == null)
+			Infragistics.Win.UltraWinGrid.UltraGridRow ultActiveRow2 = this.ultraGrid2.ActiveRow;
+			if(ultActiveRow2 == null)
 				System.Windows.Forms.MessageBox.Show("请选择要复制的角色！");
 			else
 			{
@@ -1417,7 +1417,7 @@ namespace Core.Mes.PurviewManager
 				{
 					ultraGridRow1.Appearance.ForeColor = System.Drawing.Color.Black;
 				}
-				ultra2.Appearance.ForeColor = System.Drawing.Color.Red;
+				ultActiveRow2.Appearance.ForeColor = System.Drawing.Color.Red;
 			}
 		}
 		#endregion
@@ -1428,10 +1428,10 @@ namespace Core.Mes.PurviewManager
 		/// </summary>
 		private void DoPlast()
 		{
-			Infragistics.Win.UltraWinGrid.UltraGridRow ultra2 = this.ultraGrid2.ActiveRow;
-			if(ultra2 == null)
+			Infragistics.Win.UltraWinGrid.UltraGridRow ultActiveRow2 = this.ultraGrid2.ActiveRow;
+			if(ultActiveRow2 == null)
 				System.Windows.Forms.MessageBox.Show("请选择复制到角色！");
-			else if(ultra2.Appearance.ForeColor == System.Drawing.Color.Red)
+			else if(ultActiveRow2.Appearance.ForeColor == System.Drawing.Color.Red)
 				System.Windows.Forms.MessageBox.Show("复制到自己？");
 			else
 			{
@@ -1451,11 +1451,11 @@ namespace Core.Mes.PurviewManager
 					if(System.Windows.Forms.MessageBox.Show("是否确认复制选定的配置信息，原信息将被删除！","提示",System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
 						return;
 					string strErr = "";
-					object objRe = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","PlastPt_menuinfo",new object[]{ultraCopyRow.Cells["ROLEID"].Text,ultra2.Cells["ROLEID"].Text},ref strErr);
+					object objRe = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","PlastPt_menuinfo",new object[]{ultraCopyRow.Cells["ROLEID"].Text,ultActiveRow2.Cells["ROLEID"].Text},ref strErr);
 					if (strErr != "")
 						System.Windows.Forms.MessageBox.Show(strErr);
 					else
-						RefreshTreeDate();
+						RefreshTreeData();
 				}
 			}
 		}
@@ -1492,7 +1492,7 @@ namespace Core.Mes.PurviewManager
 			}
 		}
 
-		private void SetChildNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strParent,ref System.Collections.ArrayList ar1,ref System.Collections.ArrayList ar2)
+		private void SetChildNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strParent,ref System.Collections.ArrayList vID,ref System.Collections.ArrayList vSet)
 		{
 			string strNewParent = "";
 			string strInd = "";
@@ -1500,10 +1500,10 @@ namespace Core.Mes.PurviewManager
 			{
 				strInd = un.Index.ToString().PadLeft(3,'0');
 				strNewParent = strParent + strInd;
-				ar1.Add(un.Tag);
-				ar2.Add(strNewParent);
+				vID.Add(un.Tag);
+				vSet.Add(strNewParent);
 				if(un.Nodes.Count > 0)
-					SetChildNodes(un,strNewParent,ref ar1,ref ar2);
+					SetChildNodes(un,strNewParent,ref vID,ref vSet);
 			}
 		}
 		#endregion
@@ -1615,7 +1615,7 @@ namespace Core.Mes.PurviewManager
 					this.ultraTree1.Nodes.Clear();
 					for(int i=0;i<this.ultraToolbarsManager3.Toolbars[0].Tools.Count ; i++)
 					{
-						Infragistics.Win.UltraWinToolbars.ToolBase ultraTool1 = this.ultraToolbarsManager3.Toolbars[0].Tools[i] as Infragistics.Win.UltraWinToolbars.ToolBase;
+						Infragistics.Win.UltraWinToolbars.ToolBase ultraTool1 = this.ultraToolbarsManager3.Toolbars[0].Tools[i];
 						string strCaption = ultraTool1.SharedProps.Caption;
 						string strKey = ultraTool1.Key;
 						string strID = FindIdFromKey(strKey);
@@ -1643,7 +1643,7 @@ namespace Core.Mes.PurviewManager
 								ultraTreeNode2.Tag = strID;
 								ultraTreeNode1.Nodes.Add(ultraTreeNode2);
 								if(tb.ToString().EndsWith("- PopupMenuTool"))
-									LoadChileMenu(tb,ultraTreeNode2);
+									LoadChildMenu(tb,ultraTreeNode2);
 							}
 						}
 					}
@@ -1669,7 +1669,7 @@ namespace Core.Mes.PurviewManager
 				return strRet;
 		}
 
-		private void LoadChileMenu(Infragistics.Win.UltraWinToolbars.ToolBase tb,Infragistics.Win.UltraWinTree.UltraTreeNode utn)
+		private void LoadChildMenu(Infragistics.Win.UltraWinToolbars.ToolBase tb,Infragistics.Win.UltraWinTree.UltraTreeNode utn)
 		{
 			foreach(Infragistics.Win.UltraWinToolbars.ToolBase tb1 in (tb as Infragistics.Win.UltraWinToolbars.PopupMenuTool).Tools)
 			{
@@ -1683,7 +1683,7 @@ namespace Core.Mes.PurviewManager
 				ultraTreeNode2.Tag = strID;
 				utn.Nodes.Add(ultraTreeNode2);
 				if(tb1.ToString().EndsWith("- PopupMenuTool"))
-					LoadChileMenu(tb1,ultraTreeNode2);
+					LoadChildMenu(tb1,ultraTreeNode2);
 			}
 		}
 
@@ -1730,12 +1730,12 @@ namespace Core.Mes.PurviewManager
 
 		private void ultraGrid2_AfterRowActivate(object sender, System.EventArgs e)
 		{
-			this.RefreshTreeDate();
+			this.RefreshTreeData();
 		}
 
 		
 
-		private void RefreshTreeDate()
+		private void RefreshTreeData()
 		{
 			string strErr = "";
 			System.Data.DataSet dsResult = Core.Mes.ClientFrameWork.ClientCommon._RemotingHelp.ExecuteMethod("ServerCommon","Core.Mes.ServerCommon.UserInfoManager","GetPurviewTree",new object[]{this.ultraGrid2.ActiveRow.Cells["ROLEID"].Text},ref strErr) as System.Data.DataSet;
@@ -1771,7 +1771,7 @@ namespace Core.Mes.PurviewManager
 									utn.Nodes.Add(putn);
 								}
 								else
-									LoadChileNodes(utn,strSet,strKeys,strName);
+									LoadChildNodes(utn,strSet,strKeys,strName);
 							}
 						}
 					}
@@ -1780,7 +1780,7 @@ namespace Core.Mes.PurviewManager
 			}
 		}
 
-		private void LoadChileNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strSet,string strKey,string strName)
+		private void LoadChildNodes(Infragistics.Win.UltraWinTree.UltraTreeNode putn,string strSet,string strKey,string strName)
 		{
 			foreach(Infragistics.Win.UltraWinTree.UltraTreeNode utn in putn.Nodes)
 			{
@@ -1791,7 +1791,7 @@ namespace Core.Mes.PurviewManager
 					utn.Nodes.Add(utn1);
 				}
 				if(utn.Nodes.Count > 0)
-					LoadChileNodes(utn,strSet,strKey,strName);
+					LoadChildNodes(utn,strSet,strKey,strName);
 			}
 		}
 	}
