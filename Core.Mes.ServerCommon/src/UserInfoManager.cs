@@ -29,12 +29,12 @@ namespace Core.Mes.ServerCommon
 		{
 			lock(this)
 			{
-				string err_ = "";
+				string err = "";
 
-				DataRow dr = GetPurviewRow(userID,passwd,out err_);
-				if(err_ != "")
+				DataRow dr = GetPurviewRow(userID,passwd,out err);
+				if(err != "")
 				{
-					return new ReturnObject(null,err_);
+					return new ReturnObject(null,err);
 				}
 
 				if(dr != null && dr["MEMO"]!=null)
@@ -329,8 +329,8 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			try
 			{
-				int iii = base.DBManager.ExecuteNonQuery (strSql,out err);
-				return new ReturnObject(iii,err);
+				int rows = base.DBManager.ExecuteNonQuery (strSql,out err);
+				return new ReturnObject(rows,err);
 
 			}
 			catch (Exception ex)
@@ -371,8 +371,8 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			try
 			{
-				int iii = base.DBManager.ExecuteNonQuery (strSql,out err);
-				return new ReturnObject(iii,err);
+				int rows = base.DBManager.ExecuteNonQuery (strSql,out err);
+				return new ReturnObject(rows,err);
 
 			}
 			catch (Exception ex)
@@ -636,8 +636,8 @@ namespace Core.Mes.ServerCommon
 			string err="";
 			DataSet ds =null;
 			string winID ="";
-			object obt=null;
-			int iii = 0;
+			object scalar=null;
+			int keyCount = 0;
 			string strSql = string.Format("SELECT COUNT(1) FROM CXUSER.PT_MENUINFO WHERE KEY_ = '{0}'" ,
 				EscapeSql(vkey) );
 			try
@@ -649,17 +649,17 @@ namespace Core.Mes.ServerCommon
 				return new ReturnObject(null,ex.Message +"\n" + err );
 			}
 
-			obt= ds.Tables[0].Rows[0][0];
-			if(obt == null || obt== System.DBNull.Value)
+			scalar= ds.Tables[0].Rows[0][0];
+			if(scalar == null || scalar== System.DBNull.Value)
 			{
-				iii =0;
+				keyCount =0;
 			}
 			else
 			{
-				iii = Convert.ToInt32(Convert.ToInt32(obt)) ;
+				keyCount = Convert.ToInt32(Convert.ToInt32(scalar)) ;
 			}
 
-			if(iii>0)
+			if(keyCount>0)
 			{
 				return new ReturnObject(null,"键值重复！请重新输入！");
 			}
@@ -675,14 +675,14 @@ namespace Core.Mes.ServerCommon
 				return new ReturnObject(null,ex.Message +"\n" + err );
 			}
 
-			obt= ds.Tables[0].Rows[0][0];
-			if(obt == null || obt== System.DBNull.Value)
+			scalar= ds.Tables[0].Rows[0][0];
+			if(scalar == null || scalar== System.DBNull.Value)
 			{
 				winID="0";
 			}
 			else
 			{
-				winID =Convert.ToString(Convert.ToInt32(obt)+1) ;
+				winID =Convert.ToString(Convert.ToInt32(scalar)+1) ;
 			}
 
 			strSql = string.Format("INSERT INTO CXUSER.PT_MENUINFO (ID_, KEY_, CATEGORY, CAPTION, REMARK, TYPE)  VALUES  ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}') " ,
@@ -836,7 +836,7 @@ namespace Core.Mes.ServerCommon
 			}
 
 			strSql = "SELECT MAX(TO_NUMBER(ID_)) FROM CXUSER.PT_USERMENUINFO " ;
-			int iii = 0;
+			int id = 0;
 			DataSet ds=null;
 			try
 			{
@@ -847,14 +847,14 @@ namespace Core.Mes.ServerCommon
 				return new ReturnObject(null,ex.Message + "\n" + err);
 			}
 
-			object obt= ds.Tables[0].Rows[0][0];
-			if(obt == null || obt== System.DBNull.Value)
+			object maxID= ds.Tables[0].Rows[0][0];
+			if(maxID == null || maxID== System.DBNull.Value)
 			{
-				iii=0;
+				id=0;
 			}
 			else
 			{
-				iii = Convert.ToInt32(obt );
+				id = Convert.ToInt32(maxID );
 			}
 
 			strSql=string.Format("SELECT * FROM CXUSER.PT_USERMENUINFO WHERE ROLEID = '{0}'",
@@ -870,10 +870,10 @@ namespace Core.Mes.ServerCommon
 
 			for(int i = 0; i< ds.Tables[0].Rows.Count ; i++)
 			{
-				iii++;
+				id++;
 
 				strSql = string.Format("INSERT INTO CXUSER.PT_USERMENUINFO (ID_, ROLEID, MENUID, SETINFO)  VALUES  ('{0}', '{1}', '{2}', '{3}' ) " ,
-					 Convert.ToString(iii) ,EscapeSql(newRole) ,EscapeSql(ds.Tables[0].Rows[i]["MENUID"].ToString()) ,EscapeSql(ds.Tables[0].Rows[i]["SETINFO"].ToString()) );
+					 Convert.ToString(id) ,EscapeSql(newRole) ,EscapeSql(ds.Tables[0].Rows[i]["MENUID"].ToString()) ,EscapeSql(ds.Tables[0].Rows[i]["SETINFO"].ToString()) );
 
 				err ="";
 				try
@@ -910,7 +910,7 @@ namespace Core.Mes.ServerCommon
 			}
 
 			strSql = "SELECT MAX(TO_NUMBER(ID_)) FROM CXUSER.PT_USERMENUINFO " ;
-			int iii = 0;
+			int id = 0;
 			DataSet ds=null;
 			try
 			{
@@ -921,22 +921,22 @@ namespace Core.Mes.ServerCommon
 				return new ReturnObject(null,ex.Message + "\n" + err);
 			}
 
-			object obt= ds.Tables[0].Rows[0][0];
-			if(obt == null || obt== System.DBNull.Value)
+			object maxID= ds.Tables[0].Rows[0][0];
+			if(maxID == null || maxID== System.DBNull.Value)
 			{
-				iii=0;
+				id=0;
 			}
 			else
 			{
-				iii = Convert.ToInt32(obt );
+				id = Convert.ToInt32(maxID );
 			}
 
 			for(int i = 0; i< arMenu.Count ; i++)
 			{
-				iii++;
+				id++;
 
 				strSql = string.Format("INSERT INTO CXUSER.PT_USERMENUINFO (ID_, ROLEID, MENUID, SETINFO)  VALUES  ('{0}', '{1}', '{2}', '{3}' ) " ,
-					 Convert.ToString(iii) ,EscapeSql(vRole) ,EscapeSql(arMenu[i].ToString()) ,EscapeSql(arSet[i].ToString()));
+					 Convert.ToString(id) ,EscapeSql(vRole) ,EscapeSql(arMenu[i].ToString()) ,EscapeSql(arSet[i].ToString()));
 
 				err ="";
 				try
