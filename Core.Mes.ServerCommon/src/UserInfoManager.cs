@@ -39,8 +39,7 @@ namespace Core.Mes.ServerCommon
 
 				if(dr != null && dr["MEMO"]!=null)
 				{
-					UserInfo ui = new UserInfo();
-					ui = SetUserInfo(dr);
+					UserInfo ui = SetUserInfo(dr);
 
 					return new ReturnObject(ui);
 				}
@@ -74,8 +73,7 @@ namespace Core.Mes.ServerCommon
 			{
 				return null;
 			}
-			DataRow dr = ds.Tables[0].Rows[0];
-			return dr;
+			return ds.Tables[0].Rows[0];
 		}
 
 		private XmlDocument ReadXmlDoc(string fileName)
@@ -356,7 +354,7 @@ namespace Core.Mes.ServerCommon
 			DataSet ds = new DataSet();
 			ds.ReadXml("MesServer.xml");
 			
-			if(ds==null || ds.Tables.Count==0)
+			if(ds.Tables.Count==0)
 				return new ReturnObject(null,"配置文件设置错误！");
 
 			ds.AcceptChanges();
@@ -584,7 +582,7 @@ namespace Core.Mes.ServerCommon
 			try
 			{
 				string err="";
-				bool yyy = base.DBManager.UpdateTable ( dt , "SELECT ID_,CAPTION,PARENTID,XH FROM CXUSER.PT_MENUINFO WHERE XH IS NOT NULL",out err);
+				base.DBManager.UpdateTable ( dt , "SELECT ID_,CAPTION,PARENTID,XH FROM CXUSER.PT_MENUINFO WHERE XH IS NOT NULL",out err);
 				return new ReturnObject(null,err);
 
 			}
@@ -656,7 +654,7 @@ namespace Core.Mes.ServerCommon
 			}
 			else
 			{
-				keyCount = Convert.ToInt32(Convert.ToInt32(scalar)) ;
+				keyCount = Convert.ToInt32(scalar) ;
 			}
 
 			if(keyCount>0)
