@@ -12,9 +12,9 @@ namespace Core.Mes.ServerManager
     {
         private ServerConfigure _servConf = null;
 
-        public RemotingGate(ServerConfigure _servCfg)
+        public RemotingGate(ServerConfigure servConf)
         {
-            _servConf = _servCfg;
+            _servConf = servConf;
             StartServer();
         }
 
