@@ -9,15 +9,15 @@ namespace DataTest
     class Program
     {
         private static int j = 0;
-        private static int count = 0;//线程个数
+        private static int lastThreadNo = 0;//最后排入的线程号
         private static int errnum = 0;//失败次数
-        private static ManualResetEvent arevent = null;//线程同步
+        private static ManualResetEvent startEvent = null;//线程同步
         private static System.Timers.Timer timer = new System.Timers.Timer();
         static void Main(string[] args)
         {
             String ConnUrls = System.Configuration.ConfigurationManager.AppSettings["RemoteServerUrl"];
             _RemotingHelp.InitServerUrlList("ServerCommon", ConnUrls);
-            arevent = new ManualResetEvent(false);//线程阻塞
+            startEvent = new ManualResetEvent(false);//线程阻塞
             timer.Elapsed += new System.Timers.ElapsedEventHandler(Timer_ElapsedEvent);
             timer.Interval = 10000;//设置的执行间隔时间10秒
             timer.Start();
@@ -27,32 +27,32 @@ namespace DataTest
         /// <summary>
         ///同时造成多个线程连接数据库 
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="sender"></param>
         /// <param name="args"></param>
-        private static void Timer_ElapsedEvent(object obj, System.Timers.ElapsedEventArgs args)
+        private static void Timer_ElapsedEvent(object sender, System.Timers.ElapsedEventArgs args)
         {
-            arevent.Reset();
+            startEvent.Reset();
             for (int i = 0; i < 5; i++)
             {
                 // Copies the loop index so each queued callback gets its own value from 0 to 4
                 // rather than the shared loop variable.
-                int j = i;
-                count = i;
-                ThreadPool.QueueUserWorkItem(d => GetTestData(j));
+                int threadNo = i;
+                lastThreadNo = i;
+                ThreadPool.QueueUserWorkItem(d => GetTestData(threadNo));
             }
             // Blocks this timer callback thread on console input; the timer keeps raising Elapsed
             // on other pool threads.
             Console.Read();
         }
-        private static void GetTestData(object a)
+        private static void GetTestData(object threadNo)
         {
-            // Only the worker that reads count as 4 calls Set; the others block until then, and
+            // Only the worker that reads lastThreadNo as 4 calls Set; the others block until then, and
             // that Set lets them all through until the next tick resets the event.
-            if (count == 4)
-                arevent.Set();
+            if (lastThreadNo == 4)
+                startEvent.Set();
             else
             {
-                arevent.WaitOne();
+                startEvent.WaitOne();
             }
             try
             {
@@ -70,7 +70,7 @@ namespace DataTest
                     Console.WriteLine("连接失败次数：{0}", errnum);
                 }
                 Console.WriteLine("");
-                Console.WriteLine("线程{0}开始运行...{1}", a, DateTime.Now.ToString());
+                Console.WriteLine("线程{0}开始运行...{1}", threadNo, DateTime.Now.ToString());
                 // The stopwatch is stopped after the console writes, so the measured time includes
                 // that output.
                 sw.Stop();
@@ -80,7 +80,7 @@ namespace DataTest
                     Console.WriteLine("执行超时。。。");
                     return;
                 }
-                Console.WriteLine("线程{0}运行时间：{1}ms", a, sw.ElapsedMilliseconds.ToString());
+                Console.WriteLine("线程{0}运行时间：{1}ms", threadNo, sw.ElapsedMilliseconds.ToString());
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     Console.WriteLine("数目：" + ds.Tables[0].Rows.Count.ToString()+"\r\n");
@@ -89,9 +89,9 @@ namespace DataTest
                     GC.Collect();
                 }
             }
-            catch (Exception es)
+            catch (Exception ex)
             {
-                Console.WriteLine("出错啦，跑不动啦~：" + es.Message);
+                Console.WriteLine("出错啦，跑不动啦~：" + ex.Message);
                 return;
             }
         }
