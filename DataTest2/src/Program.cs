@@ -41,9 +41,9 @@ namespace DataTest
                     GC.Collect();
                 }
             }
-            catch (Exception oEx)
+            catch (Exception ex)
             {
-                Console.WriteLine("出错啦，跑不动啦~：" + oEx.Message);
+                Console.WriteLine("出错啦，跑不动啦~：" + ex.Message);
             }
         }
     }
