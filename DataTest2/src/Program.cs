@@ -27,7 +27,7 @@ namespace DataTest
                     Console.WriteLine("失败:" + ResultMsg);
                     return;
                 }
-                else if (ResultMsg == "")
+                else
                 {
                     Console.WriteLine("success");
                 }
