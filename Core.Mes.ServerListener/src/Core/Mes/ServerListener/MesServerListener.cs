@@ -135,7 +135,7 @@ namespace Core.Mes.ServerListener
             message.MethodName = "MesSystemListener";
             message.args = null;//没有参数
             message.ServerType = MesServerType.MainServer;//访问主进程
-            // The same message object is reused for the child probe at 180, so ServerType stays
+            // The same message object is reused for the child probe below, so ServerType stays
             // MainServer there.
             message.TransType = NetWorkTransType.IPC;
             message.visitType = VisitType.ServerCommon;
@@ -150,7 +150,7 @@ namespace Core.Mes.ServerListener
                     Util.ExistCoreMesServer(serverManagerPath, true);//停止服务端管理程序的两个进程
                     Configuration config = ConfigurationManager.OpenExeConfiguration(serverManagerPath);
                     // Throws NullReferenceException, not ConfigurationErrorsException, when the
-                    // key is absent, and that escapes the handler at 176.
+                    // key is absent, and that escapes the ConfigurationErrorsException handler.
                     string mainProcessId = config.AppSettings.Settings["MainProcessId"].Value;
                     try
                     {
