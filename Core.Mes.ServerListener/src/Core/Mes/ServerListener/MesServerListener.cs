@@ -164,10 +164,10 @@ namespace Core.Mes.ServerListener
                         aProcess.Kill();
                         //开启新程序
                         string path = Path.GetDirectoryName(serverManagerPath);
-                        string firstFile = Path.GetFileName(serverManagerPath);
+                        string fileName = Path.GetFileName(serverManagerPath);
                         Process newProcess = new Process();
                         newProcess.StartInfo.WorkingDirectory = path;
-                        newProcess.StartInfo.FileName = firstFile;
+                        newProcess.StartInfo.FileName = fileName;
                         newProcess.Start();
                         EventLog.WriteEntry("主进程服务开启成功", EventLogEntryType.Information);
                         AppListenerLog("主进程服务开启成功");
@@ -178,10 +178,10 @@ namespace Core.Mes.ServerListener
                         {
                             //开启新程序
                             string path = Path.GetDirectoryName(serverManagerPath);
-                            string firstFile = Path.GetFileName(serverManagerPath);
+                            string fileName = Path.GetFileName(serverManagerPath);
                             Process newProcess = new Process();
                             newProcess.StartInfo.WorkingDirectory = path;
-                            newProcess.StartInfo.FileName = firstFile;
+                            newProcess.StartInfo.FileName = fileName;
                             newProcess.Start();
                             EventLog.WriteEntry("主进程服务开启成功", EventLogEntryType.Information);
                             AppListenerLog("主进程服务开启成功");
@@ -222,10 +222,10 @@ namespace Core.Mes.ServerListener
                         aProcess.Kill();
                         //开启新程序
                         string path = Path.GetDirectoryName(serverManagerPath);
-                        string firstFile = Path.GetFileName(serverManagerPath);
+                        string fileName = Path.GetFileName(serverManagerPath);
                         Process newProcess = new Process();
                         newProcess.StartInfo.WorkingDirectory = path;
-                        newProcess.StartInfo.FileName = firstFile;
+                        newProcess.StartInfo.FileName = fileName;
                         newProcess.Start();
                         EventLog.WriteEntry("子进程服务开启成功", EventLogEntryType.Information);
                         AppListenerLog("子进程服务开启成功");
@@ -236,10 +236,10 @@ namespace Core.Mes.ServerListener
                         {
                             //开启新程序
                             string path = Path.GetDirectoryName(serverManagerPath);
-                            string firstFile = Path.GetFileName(serverManagerPath);
+                            string fileName = Path.GetFileName(serverManagerPath);
                             Process newProcess = new Process();
                             newProcess.StartInfo.WorkingDirectory = path;
-                            newProcess.StartInfo.FileName = firstFile;
+                            newProcess.StartInfo.FileName = fileName;
                             newProcess.Start();
                             EventLog.WriteEntry("子进程服务开启成功", EventLogEntryType.Information);
                             AppListenerLog("子进程服务开启成功");
