@@ -27,7 +27,7 @@ namespace DataTest
                     Console.WriteLine("失败:" + ResultMsg);
                     return;
                 }
-                else if (ResultMsg == "")
+                else
                 {
                     Console.WriteLine("success");
                 }
@@ -41,9 +41,9 @@ namespace DataTest
                     GC.Collect();
                 }
             }
-            catch (Exception oEx)
+            catch (Exception ex)
             {
-                Console.WriteLine("出错啦，跑不动啦~：" + oEx.Message);
+                Console.WriteLine("出错啦，跑不动啦~：" + ex.Message);
             }
         }
     }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
-using System.IO;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -136,7 +135,7 @@ namespace Core.Mes.ServerListener
             message.MethodName = "MesSystemListener";
             message.args = null;//没有参数
             message.ServerType = MesServerType.MainServer;//访问主进程
-            // The same message object is reused for the child probe at 180, so ServerType stays
+            // The same message object is reused for the child probe below, so ServerType stays
             // MainServer there.
             message.TransType = NetWorkTransType.IPC;
             message.visitType = VisitType.ServerCommon;
@@ -151,7 +150,7 @@ namespace Core.Mes.ServerListener
                     Util.ExistCoreMesServer(serverManagerPath, true);//停止服务端管理程序的两个进程
                     Configuration config = ConfigurationManager.OpenExeConfiguration(serverManagerPath);
                     // Throws NullReferenceException, not ConfigurationErrorsException, when the
-                    // key is absent, and that escapes the handler at 176.
+                    // key is absent, and that escapes the ConfigurationErrorsException handler.
                     string mainProcessId = config.AppSettings.Settings["MainProcessId"].Value;
                     try
                     {
@@ -165,10 +164,10 @@ namespace Core.Mes.ServerListener
                         aProcess.Kill();
                         //开启新程序
                         string path = Path.GetDirectoryName(serverManagerPath);
-                        string firstFile = Path.GetFileName(serverManagerPath);
+                        string fileName = Path.GetFileName(serverManagerPath);
                         Process newProcess = new Process();
                         newProcess.StartInfo.WorkingDirectory = path;
-                        newProcess.StartInfo.FileName = firstFile;
+                        newProcess.StartInfo.FileName = fileName;
                         newProcess.Start();
                         EventLog.WriteEntry("主进程服务开启成功", EventLogEntryType.Information);
                         AppListenerLog("主进程服务开启成功");
@@ -179,10 +178,10 @@ namespace Core.Mes.ServerListener
                         {
                             //开启新程序
                             string path = Path.GetDirectoryName(serverManagerPath);
-                            string firstFile = Path.GetFileName(serverManagerPath);
+                            string fileName = Path.GetFileName(serverManagerPath);
                             Process newProcess = new Process();
                             newProcess.StartInfo.WorkingDirectory = path;
-                            newProcess.StartInfo.FileName = firstFile;
+                            newProcess.StartInfo.FileName = fileName;
                             newProcess.Start();
                             EventLog.WriteEntry("主进程服务开启成功", EventLogEntryType.Information);
                             AppListenerLog("主进程服务开启成功");
@@ -223,10 +222,10 @@ namespace Core.Mes.ServerListener
                         aProcess.Kill();
                         //开启新程序
                         string path = Path.GetDirectoryName(serverManagerPath);
-                        string firstFile = Path.GetFileName(serverManagerPath);
+                        string fileName = Path.GetFileName(serverManagerPath);
                         Process newProcess = new Process();
                         newProcess.StartInfo.WorkingDirectory = path;
-                        newProcess.StartInfo.FileName = firstFile;
+                        newProcess.StartInfo.FileName = fileName;
                         newProcess.Start();
                         EventLog.WriteEntry("子进程服务开启成功", EventLogEntryType.Information);
                         AppListenerLog("子进程服务开启成功");
@@ -237,10 +236,10 @@ namespace Core.Mes.ServerListener
                         {
                             //开启新程序
                             string path = Path.GetDirectoryName(serverManagerPath);
-                            string firstFile = Path.GetFileName(serverManagerPath);
+                            string fileName = Path.GetFileName(serverManagerPath);
                             Process newProcess = new Process();
                             newProcess.StartInfo.WorkingDirectory = path;
-                            newProcess.StartInfo.FileName = firstFile;
+                            newProcess.StartInfo.FileName = fileName;
                             newProcess.Start();
                             EventLog.WriteEntry("子进程服务开启成功", EventLogEntryType.Information);
                             AppListenerLog("子进程服务开启成功");
