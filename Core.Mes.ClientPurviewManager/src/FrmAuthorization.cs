@@ -46,11 +46,11 @@ namespace Core.Mes.ClientPurviewManager
         private System.ComponentModel.IContainer components;
         private DataSet _departmentData = null;
         public TreeView _departmentTree;
-        private string _selectPartSQL;
+        private string _selectPartError;
         private DataSet _roleData = null;
-        private string _selectRoleSQL;
+        private string _selectRoleError;
         private DataSet _auData = null;
-        private string _selectAuSQL;
+        private string _selectAuError;
         private DataSet _userData = null;
         private bool IsAdminFlag = false;
         private DataSet _validUserData = null;
@@ -753,7 +753,7 @@ namespace Core.Mes.ClientPurviewManager
 				pHas_Error	= "";
 				
 				_departmentData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectPartSQL = pHas_Error;
+				_selectPartError = pHas_Error;
 			}
 			catch(Exception ex)
 			{
@@ -774,7 +774,7 @@ namespace Core.Mes.ClientPurviewManager
 				pHas_Error	= "";
 				
 				_roleData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectRoleSQL = pHas_Error;
+				_selectRoleError = pHas_Error;
 			}
 			catch(Exception ex)
 			{
@@ -938,7 +938,7 @@ namespace Core.Mes.ClientPurviewManager
 				pHas_Error	= "";
 				
 				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectAuSQL = pHas_Error;
+				_selectAuError = pHas_Error;
 			}
 			catch(Exception ex)
 			{
@@ -1539,7 +1539,7 @@ namespace Core.Mes.ClientPurviewManager
 				pHas_Error	= "";
 				
 				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectAuSQL = pHas_Error;
+				_selectAuError = pHas_Error;
 			}
 			catch(Exception ex)
 			{
@@ -1547,7 +1547,7 @@ namespace Core.Mes.ClientPurviewManager
 			}
 			if(_auData==null)
 			{
-				MessageBox.Show("查询失败! \n" + _selectAuSQL);
+				MessageBox.Show("查询失败! \n" + _selectAuError);
 				return;
 			}
 			this.ultraGrid1.DataSource=_auData.Tables[0];
@@ -1721,7 +1721,7 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			FrmRole frm = new FrmRole();
 			frm._roleData=this._roleData;
-			frm._selectSQL = _selectRoleSQL;
+			frm._selectSQL = _selectRoleError;
 			frm.IsAdminFlag = IsAdminFlag;//如果是超级权限
 
             frm.Location = GetChildWindowLocation(frm.Size);
