@@ -8,7 +8,6 @@ namespace DataTest
 {
     class Program
     {
-        private static int j = 0;
         private static int lastThreadNo = 0;//最后排入的线程号
         private static int errnum = 0;//失败次数
         private static ManualResetEvent startEvent = null;//线程同步
