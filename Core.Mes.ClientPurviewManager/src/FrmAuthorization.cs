@@ -695,15 +695,15 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
 				CallingMessage oCallingMessage = new CallingMessage();
 				oCallingMessage.ServerName="PurviewManager";
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "SelectUAM_USER"; //调用存储过程的对象
 				oCallingMessage.args = new object[]{""};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_userData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
+				_userData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
 				return _userData ;
 			}
 			catch(Exception ex)
@@ -717,7 +717,7 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
 				string selectStr = "";
 				if(operDepart!="ROOT")
 					selectStr=" where DEPARTMENTID in ("+allDept+") order by 1" ;
@@ -728,9 +728,9 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "SelectUAM_USER"; //调用存储过程的对象
 				oCallingMessage.args = new object[]{selectStr};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_validUserData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
+				_validUserData =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
 				return _validUserData ;
 			}
 			catch(Exception ex)
@@ -744,16 +744,16 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
 				CallingMessage oCallingMessage = new CallingMessage();
 				oCallingMessage.ServerName="PurviewManager";
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "SelectUAM_DEPARTMENT"; //调用存储过程的对象
 				oCallingMessage.args = new object[]{""};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_departmentData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectPartError = pHas_Error;
+				_departmentData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
+				_selectPartError = strException;
 			}
 			catch(Exception ex)
 			{
@@ -765,16 +765,16 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
 				CallingMessage oCallingMessage = new CallingMessage();
 				oCallingMessage.ServerName="PurviewManager";
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "SelectUAM_ROLE"; //调用存储过程的对象
 				oCallingMessage.args = new object[]{" order by roleid"};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_roleData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectRoleError = pHas_Error;
+				_roleData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
+				_selectRoleError = strException;
 			}
 			catch(Exception ex)
 			{
@@ -818,15 +818,15 @@ namespace Core.Mes.ClientPurviewManager
 				else
 					selectStr=" order by roleid" ;
 
-				string pHas_Error = "";
+				string strException = "";
 				CallingMessage oCallingMessage = new CallingMessage();
 				oCallingMessage.ServerName="PurviewManager";
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "SelectUAM_ROLE"; //调用存储过程的对象
 				oCallingMessage.args = new object[]{selectStr};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_fitRole = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
+				_fitRole = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
 			}
 			catch(Exception ex)
 			{
@@ -929,16 +929,16 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
 				CallingMessage oCallingMessage = new CallingMessage();
 				oCallingMessage.ServerName="PurviewManager";
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "SelectUAM_AUTHORIZATION";//调用存储过程的对象
 				oCallingMessage.args = new object[]{" order by loginID"};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectAuError = pHas_Error;
+				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
+				_selectAuError = strException;
 			}
 			catch(Exception ex)
 			{
@@ -1159,15 +1159,15 @@ namespace Core.Mes.ClientPurviewManager
             sendMessage.ServerName = "TurnoffReport";
             sendMessage.ClassName = "Core.TelreNex.Server.TurnoffReport.TurnoffSCC_ZL";
             sendMessage.MethodName = "updateData";
-            string pHas_Error;
+            string strException;
             object curStatus;
             sendMessage.args = new object[1] { sUpdatStr };
 
-            pHas_Error = "";
-            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, ref pHas_Error);
-            if (pHas_Error != "")
+            strException = "";
+            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, ref strException);
+            if (strException != "")
             {
-                MessageBox.Show("注销失败! \n" + pHas_Error);
+                MessageBox.Show("注销失败! \n" + strException);
                 return;
             }
 
@@ -1201,15 +1201,15 @@ namespace Core.Mes.ClientPurviewManager
             sendMessage.ServerName = "TurnoffReport";
             sendMessage.ClassName = "Core.TelreNex.Server.TurnoffReport.TurnoffSCC_ZL";
             sendMessage.MethodName = "updateData";
-            string pHas_Error;
+            string strException;
             object curStatus;
             sendMessage.args = new object[1] { sUpdatStr };
 
-            pHas_Error = "";
-            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, ref pHas_Error);
-            if (pHas_Error != "")
+            strException = "";
+            curStatus = ClientCommon._RemotingHelp.ExecuteMethod(sendMessage, ref strException);
+            if (strException != "")
             {
-                MessageBox.Show("启用失败! \n" + pHas_Error);
+                MessageBox.Show("启用失败! \n" + strException);
                 return;
             }
 
@@ -1274,12 +1274,12 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.MethodName = "InsertUAM_AUTHORIZATION";  
 				oCallingMessage.args = new object[] {args}; 
 				oCallingMessage.ServerType=MesServerType.ClientServer;
-				String pHas_Error	= "";
+				String strException	= "";
 
-				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error);
-				if(pHas_Error != "")
+				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException);
+				if(strException != "")
 				{
-					MessageBox.Show("新增失败! \n" + pHas_Error);
+					MessageBox.Show("新增失败! \n" + strException);
 					return;
 				}
 					
@@ -1353,12 +1353,12 @@ namespace Core.Mes.ClientPurviewManager
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName = "DeleteUAM_AUTHORIZATION";  
 				oCallingMessage.args = new object[] {toDeleteKey}; 
-				String pHas_Error	= "";
+				String strException	= "";
 
-				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error);
-				if(pHas_Error != "")
+				object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException);
+				if(strException != "")
 				{
-					MessageBox.Show("删除失败! \n" + pHas_Error);
+					MessageBox.Show("删除失败! \n" + strException);
 					return;
 				}
 					
@@ -1440,12 +1440,12 @@ namespace Core.Mes.ClientPurviewManager
 						oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 						oCallingMessage.MethodName = "UpdateUAM_AUTHORIZATION";  
 						oCallingMessage.args = new object[] {args}; 
-						String pHas_Error = "";
+						String strException = "";
 
-						object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error);
-						if(pHas_Error != "")
+						object oValue =  ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException);
+						if(strException != "")
 						{
-							MessageBox.Show("修改失败 \n" + pHas_Error);
+							MessageBox.Show("修改失败 \n" + strException);
 							return;
 						}
 					
@@ -1530,16 +1530,16 @@ namespace Core.Mes.ClientPurviewManager
 
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
 				CallingMessage oCallingMessage = new CallingMessage();
 				oCallingMessage.ServerName="PurviewManager";
 				oCallingMessage.ClassName="Core.Mes.PurviewManager.PurviewManager";
 				oCallingMessage.MethodName	= "GetUAM_AUTHORIZATION"; //调用存储过程的对象
 				oCallingMessage.args = new object[]{selectStr};
-				pHas_Error	= "";
+				strException	= "";
 				
-				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref pHas_Error) as DataSet ; //创建对象
-				_selectAuError = pHas_Error;
+				_auData = ClientCommon._RemotingHelp.ExecuteMethod(oCallingMessage, ref strException) as DataSet ; //创建对象
+				_selectAuError = strException;
 			}
 			catch(Exception ex)
 			{
@@ -1746,11 +1746,11 @@ namespace Core.Mes.ClientPurviewManager
 		{
 			try
 			{
-				string pHas_Error = "";
+				string strException = "";
                 //通过该部门获取该部门下的子部门及该部门本身
                 DataSet ds = ClientCommon._RemotingHelp.ExecuteMethod("PurviewManager",
 					"Core.Mes.PurviewManager.UAM_USER","SelectChildDept", new object[]{operDepart},
-					ref pHas_Error) as DataSet; 
+					ref strException) as DataSet; 
                 if (ds.Tables[0].Rows[0][0].ToString() != "")
                 {
                     allDept = "'" + ds.Tables[0].Rows[0][0].ToString() + "'" + operDepart + "'";
