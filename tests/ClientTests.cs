@@ -74,6 +74,10 @@ public class ClientTests : IDisposable
         // the login thread's error box is shown on the form's own thread (two UI threads crash Mono's X11 driver)
         Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, _boxes.Threads);
 
+        // an empty user name matches no login
+        Assert.Equal(0, Login("", ""));
+        Assert.EndsWith("用户名或密码错误！", _boxes.Texts.Last());
+
         // without the login picture the server address is still read (url as at the client's start)
         File.Move("LoginPic.jpg", "LoginPic.h20");
         try
